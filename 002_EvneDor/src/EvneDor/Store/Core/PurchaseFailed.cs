@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace EvneDor.Store.Core
+{
+	public class PurchaseFailed : SelnoRelError
+	{
+		public PurchaseFailed ()
+		{}
+		protected override void SerialiseMembers(Dictionary<string,object> json)
+		{
+			base.SerialiseMembers (json);
+			json["$classname"] = "EvneDor.Store.Core.PurchaseFailed";
+			json["message"] = message;
+		}
+		public override void Deserialise(Dictionary<string,object> json)
+		{
+			message = json.GetValueOrDefault<String>("message");
+			base.Deserialise (json);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker subclass of Level that adds no fields or behaviour.
+/// </summary>
+public class LevelInfinite : Level
+{
+}
