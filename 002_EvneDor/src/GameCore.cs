@@ -141,7 +141,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 		return true;
 	}
 	
-	public void StartGame (LevelType type, int levelnum)
+	public void StartGame (LevelType type, int levelnum = 0)
 	{
 		_currentLevelType = type;
 		_levelNum = levelnum + 1;

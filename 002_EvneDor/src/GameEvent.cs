@@ -17,7 +17,7 @@ public class GameEvent
 	/// <summary>
 	/// overwriteCount defaults to false, so counts are added.
 	/// </summary>
-	public GameEvent (GameAction eventAction, Obstacle.ObstacleType eventObstacle, int eventCount, bool overwriteCount = false)
+	public GameEvent (GameAction eventAction, Obstacle.ObstacleType eventObstacle, int eventCount = 1, bool overwriteCount = false)
 	{
 		action = eventAction;
 		relevantObstacle = eventObstacle;

@@ -82,7 +82,7 @@ public class MinigameManager : SingletonMonoBehaviour<MinigameManager>
                     EndMinigame();
                     SingletonMonoBehaviour<DeathController>.Instance.Play(GameSession.Terrain.Cave,
                         (
-                            (UnityEngine.Random.Range(0,1) == 1) ? Obstacle.ObstacleType.StickyWeb : Obstacle.ObstacleType.Scylla
+                            (UnityEngine.Random.Range(0,1) == 1) ? Obstacle.ObstacleType.SpiderMinigame : Obstacle.ObstacleType.Scylla
                         )
                         , 0, true, delegate { 	SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(p_dist, p_distBest, p_score, p_scoreBest, p_comment); });
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using EvneDor;
-using EvneDor.PushNotifications;
+using PushNotifier = EvneDor.PushNotifications.PushNotifier;
 
 /// <summary>
 /// Wires up GCM callbacks and registers the device with the SelnoRel server once GCM returns an ID.

@@ -68,7 +68,7 @@ namespace BelroVel
         #region Display Logic
         public void ShowDialog(int lSizeX, int lSizeY, string lMessage, 
             string lYes, DialogCallback lYesOnPress, DialogCallback lYesOnFinish,
-            string lNo, DialogCallback lNoOnpress, DialogCallback lNoOnFinish) {
+            string lNo, DialogCallback lNoOnpress = null, DialogCallback lNoOnFinish = null) {
             this.gameObject.SetActive(true);
             
             _Resize(lSizeX, lSizeY, lMessage);
@@ -95,7 +95,7 @@ namespace BelroVel
             _TransitionIn();
 		}
         public void ShowDialog(int lSizeX, int lSizeY, string lMessage, 
-            string lOk, DialogCallback lOkOnPress, DialogCallback lOkOnFinish) {
+            string lOk, DialogCallback lOkOnPress = null, DialogCallback lOkOnFinish = null) {
             this.gameObject.SetActive(true);
             
             _Resize(lSizeX, lSizeY, lMessage);

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Challenge;
+using static Challenge;
 
 namespace BelroVel
 {

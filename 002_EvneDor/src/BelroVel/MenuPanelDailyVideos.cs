@@ -58,7 +58,7 @@ namespace BelroVel
                 {
                     // Example: with 2 videos watched, rows 0 and 1 are watched, row 2 is ready,
                     // row 3 onward unavailable.
-                    MenuItemDailyVideos.WatchedState state = ((itemCount < videslWatched) ? MenuItemDailyVideos.WatchedState.watched : ((itemCount == videslWatched) ? MenuItemDailyVideos.WatchedState.ready : MenuItemDailyVideos.WatchedState.unavailable));
+                    MenuItemDailyVideos.WatchedState state = ((itemCount < videslWatched) ? MenuItemDailyVideos.WatchedState.watched : ((itemCount == videslWatched) ? MenuItemDailyVideos.WatchedState.ready : MenuItemDailyVideos.WatchedState.locked));
 
                     Transform itemTransf = p_ItemTemplate.Create(item, state);
                     itemTransf.parent = m_Table.transform;
@@ -109,7 +109,7 @@ namespace BelroVel
         // Refresh panel if there is a change to the Daily Video count
         public void UpdateVideos()
         {
-            MenuItemDailyVideos.WatchedState currentVideoState = SingletonMonoBehaviour<AdController>.Instance.IsAdSectorAvailable(AdController.AdSector.WATERFALL) ? MenuItemDailyVideos.WatchedState.ready : MenuItemDailyVideos.WatchedState.toWatch;
+            MenuItemDailyVideos.WatchedState currentVideoState = SingletonMonoBehaviour<AdController>.Instance.IsAdSectorAvailable(AdController.AdSector.WATERFALL) ? MenuItemDailyVideos.WatchedState.ready : MenuItemDailyVideos.WatchedState.notready;
             if (currentVideoState == MenuItemDailyVideos.WatchedState.ready)
             {
                 m_WasVideoAvailable = true;
@@ -121,7 +121,7 @@ namespace BelroVel
             {
                 // The next row shows "ready" only while an ad is actually available, otherwise
                 // "toWatch".
-                MenuItemDailyVideos.WatchedState state = ((itemCount < videosWatched) ? MenuItemDailyVideos.WatchedState.watched : ((itemCount == videosWatched) ? currentVideoState : MenuItemDailyVideos.WatchedState.unavailable));
+                MenuItemDailyVideos.WatchedState state = ((itemCount < videosWatched) ? MenuItemDailyVideos.WatchedState.watched : ((itemCount == videosWatched) ? currentVideoState : MenuItemDailyVideos.WatchedState.locked));
                 video.SetState(state);
                 itemCount++;
             }

@@ -181,7 +181,7 @@ namespace BelroVel
                     }
 
                     // update the gold display
-                    SingletonMonoBehaviour<MenuController>.Instance.UpdateGoldDisplay();
+                    SingletonMonoBehaviour<MenuController>.Instance.UpdateGoldDisplay(SingletonMonoBehaviour<User>.Instance.numGold);
 
                 },
                 null,

@@ -76,7 +76,7 @@ namespace BrivaRo.Adverts
 				if(_providers[i].isAvailable(sectorType))
 				{
 					MetricsManager.LogEventWithParameters("AdvertShown", new Dictionary<string, string>{{"Network",_providers[i].getName()},{"Space",sectorName}});
-					MoonBug.Log("[Advert] Shwoing advert with provider: " + _providers[i].getName());
+					global::MoonBug.Log("[Advert] Shwoing advert with provider: " + _providers[i].getName());
 					_providers[i].showAd(sectorType, callback);
 					done = true;
 					break;

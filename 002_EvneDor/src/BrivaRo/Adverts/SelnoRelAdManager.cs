@@ -9,7 +9,7 @@ using BrivaRo.Adverts;
 
 using EvneDor;
 using EvneDor.MiniJSON;
-using EvneDor.AdPriority;
+using AdPriority = EvneDor.AdPriority.AdPriority;
 
 namespace BrivaRo.Adverts
 {

@@ -1,0 +1,14 @@
+namespace BrivaRo.Adverts
+{
+	/// <summary>
+	/// How an advert request ended, as reported to the caller's callback.
+	/// </summary>
+	public enum AdvertDisplayResult
+	{
+		Complete,
+		OnFinished,
+		Skipped,
+		Failed,
+		NotReady
+	}
+}

@@ -1,0 +1,7 @@
+namespace EvneDor.PushNotifications.PushNotifier
+{
+	public enum PushNotificationPlatform
+	{
+		GoogleCloud
+	}
+}

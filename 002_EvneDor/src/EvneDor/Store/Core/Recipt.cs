@@ -1,0 +1,4 @@
+namespace EvneDor.Store.Core
+{
+	public delegate void Recipt(bool success);
+}

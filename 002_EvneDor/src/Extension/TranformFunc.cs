@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Extension
+{
+    public delegate void TranformFunc(Transform transform);
+}

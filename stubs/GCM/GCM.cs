@@ -1,0 +1,40 @@
+// Stand-in for the Google Cloud Messaging plugin: Register answers the registered callback with a device id made
+// from the sender ids; the other callbacks are kept (public) and nothing is ever received.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class GCM
+{
+	public static bool NotificationsEnabled { get; private set; }
+	public static string RegistrationId { get; private set; }
+	public static Action<string> ErrorCallback { get; private set; }
+	public static Action<Dictionary<string, object>> MessageCallback { get; private set; }
+	public static Action<string> RegisteredCallback { get; private set; }
+	public static Action<string> UnregisteredCallback { get; private set; }
+	public static Action<int> DeleteMessagesCallback { get; private set; }
+
+	public static void Initialize()
+	{
+		Debug.Log("[GCM] Initialize");
+	}
+
+	public static void SetNotificationsEnabled(bool lEnabled)
+	{
+		NotificationsEnabled = lEnabled;
+	}
+
+	public static void SetErrorCallback(Action<string> lCallback) { ErrorCallback = lCallback; }
+	public static void SetMessageCallback(Action<Dictionary<string, object>> lCallback) { MessageCallback = lCallback; }
+	public static void SetRegisteredCallback(Action<string> lCallback) { RegisteredCallback = lCallback; }
+	public static void SetUnregisteredCallback(Action<string> lCallback) { UnregisteredCallback = lCallback; }
+	public static void SetDeleteMessagesCallback(Action<int> lCallback) { DeleteMessagesCallback = lCallback; }
+
+	public static void Register(params string[] lSenderIds)
+	{
+		RegistrationId = "gcm-standin-" + string.Join("-", lSenderIds);
+		Debug.Log("[GCM] Register " + string.Join(",", lSenderIds) + " -> " + RegistrationId);
+		if (NotificationsEnabled && RegisteredCallback != null)
+			RegisteredCallback(RegistrationId);
+	}
+}

@@ -1,0 +1,225 @@
+// Unity engine stand-in: Object, GameObject, Component, Behaviour, MonoBehaviour and their lifecycle.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int s_NextId;
+		internal int m_Id = ++s_NextId;
+		internal bool m_Destroyed;
+		string m_Name = "";
+		public virtual string name { get { return m_Name; } set { m_Name = value; } }
+		public int GetInstanceID() { return m_Id; }
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && m_Destroyed); }
+		public override int GetHashCode() { return m_Id; }
+
+		static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
+		public static bool operator ==(Object a, Object b) { bool an = IsNull(a), bn = IsNull(b); return an || bn ? an && bn : ReferenceEquals(a, b); }
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+
+		public static void Destroy(Object o) { Destroy(o, 0); }
+		public static void Destroy(Object o, float t) { if (!IsNull(o)) Engine.QueueDestroy(o, t); }
+		public static void DestroyImmediate(Object o) { if (!IsNull(o)) Engine.DestroyNow(o); }
+		public static void DontDestroyOnLoad(Object o)
+		{
+			GameObject go = o is Component ? ((Component)o).gameObject : o as GameObject;
+			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
+		}
+		public static Object Instantiate(Object o) { return Cloner.Clone(o, null, null); }
+		public static Object Instantiate(Object o, Vector3 pos, Quaternion rot) { return Cloner.Clone(o, pos, rot); }
+		public static T Instantiate<T>(T o) where T : Object { return (T)Cloner.Clone(o, null, null); }
+		public static T Instantiate<T>(T o, Vector3 pos, Quaternion rot) where T : Object { return (T)Cloner.Clone(o, pos, rot); }
+		public static Object FindObjectOfType(Type t) { foreach (Component c in Engine.Live(t, false)) return c; return null; }
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+		public static Object[] FindObjectsOfType(Type t) { return new List<Component>(Engine.Live(t, false)).ToArray(); }
+		public static T[] FindObjectsOfType<T>() where T : Object { List<T> l = new List<T>(); foreach (Component c in Engine.Live(typeof(T), false)) l.Add((T)(object)c); return l.ToArray(); }
+	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
+
+	public sealed class GameObject : Object
+	{
+		internal List<Component> m_Components = new List<Component>();
+		internal bool m_Active = true, m_DontDestroy, m_Asset;
+		public int layer;
+		public string tag = "Untagged";
+		public HideFlags hideFlags;
+		public Transform transform { get; private set; }
+		public GameObject gameObject { get { return this; } }
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name, params Type[] types)
+		{
+			this.name = name;
+			m_Asset = Engine.s_BuildingAsset;
+			transform = new Transform();
+			Engine.Attach(this, transform);
+			Engine.Register(this);
+			foreach (Type t in types) AddComponent(t);
+		}
+
+		public bool activeSelf { get { return m_Active; } }
+		public bool activeInHierarchy { get { return m_Active && !m_Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public void SetActive(bool v)
+		{
+			if (m_Active == v || m_Destroyed) return;
+			bool was = activeInHierarchy;
+			m_Active = v;
+			Engine.ActiveChanged(this, was);
+		}
+		public bool CompareTag(string t) { return tag == t; }
+
+		public Component AddComponent(Type t) { return Engine.AddComponent(this, t); }
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component GetComponent(Type t) { foreach (Component c in m_Components) if (t.IsInstanceOfType(c) && !c.m_Destroyed) return c; return null; }
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(string type) { foreach (Component c in m_Components) if (c.GetType().Name == type) return c; return null; }
+		public Component[] GetComponents(Type t) { return m_Components.FindAll(c => t.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
+		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
+		public Component GetComponentInChildren(Type t, bool inactive = false)
+		{
+			if (!inactive && !activeInHierarchy) return null;
+			Component c = GetComponent(t);
+			if (c != null) return c;
+			foreach (Transform ch in transform.m_Children) { c = ch.gameObject.GetComponentInChildren(t, inactive); if (c != null) return c; }
+			return null;
+		}
+		public T GetComponentInChildren<T>(bool inactive = false) { return (T)(object)GetComponentInChildren(typeof(T), inactive); }
+		public Component[] GetComponentsInChildren(Type t, bool inactive = false)
+		{
+			List<Component> l = new List<Component>();
+			Collect(t, inactive, l);
+			return l.ToArray();
+		}
+		void Collect(Type t, bool inactive, List<Component> l)
+		{
+			if (!inactive && !activeInHierarchy) return;
+			l.AddRange(GetComponents(t));
+			foreach (Transform ch in transform.m_Children) ch.gameObject.Collect(t, inactive, l);
+		}
+		public T[] GetComponentsInChildren<T>(bool inactive = false) { return Array.ConvertAll(GetComponentsInChildren(typeof(T), inactive), c => (T)(object)c); }
+		public Component GetComponentInParent(Type t)
+		{
+			for (Transform p = transform; p != null; p = p.parent) { Component c = p.gameObject.GetComponent(t); if (c != null) return c; }
+			return null;
+		}
+		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+
+		public void SendMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { Engine.SendMessage(this, m, arg, false); }
+		public void SendMessage(string m, SendMessageOptions o) { SendMessage(m, null, o); }
+		public void SendMessageUpwards(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
+		{
+			for (Transform p = transform; p != null; p = p.parent) Engine.SendMessage(p.gameObject, m, arg, false);
+		}
+		public void BroadcastMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
+		{
+			if (!activeInHierarchy) return;
+			Engine.SendMessage(this, m, arg, false);
+			foreach (Transform ch in transform.m_Children.ToArray()) ch.gameObject.BroadcastMessage(m, arg, o);
+		}
+		public void BroadcastMessage(string m, SendMessageOptions o) { BroadcastMessage(m, null, o); }
+
+		public static GameObject Find(string n)
+		{
+			foreach (GameObject g in Engine.s_Objects)
+			{
+				if (g.m_Destroyed || !g.activeInHierarchy) continue;
+				string lp = n.TrimStart('/'), lPath = Transform.PathOf(g.transform);
+				if (n.Contains("/") ? lPath == lp || (!n.StartsWith("/") && lPath.EndsWith("/" + lp)) : g.name == n) return g;
+			}
+			return null;
+		}
+		public static GameObject FindWithTag(string t) { return FindGameObjectWithTag(t); }
+		public static GameObject FindGameObjectWithTag(string t) { foreach (GameObject g in Engine.s_Objects) if (!g.m_Destroyed && g.tag == t && g.activeInHierarchy) return g; return null; }
+		public static GameObject[] FindGameObjectsWithTag(string t) { return Engine.s_Objects.FindAll(g => !g.m_Destroyed && g.tag == t && g.activeInHierarchy).ToArray(); }
+	}
+
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject.transform; } }
+		public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
+		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public bool CompareTag(string t) { return m_GameObject.tag == t; }
+		public Component GetComponent(Type t) { return m_GameObject.GetComponent(t); }
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+		public Component GetComponent(string t) { return m_GameObject.GetComponent(t); }
+		public Component[] GetComponents(Type t) { return m_GameObject.GetComponents(t); }
+		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>(bool inactive = false) { return m_GameObject.GetComponentInChildren<T>(inactive); }
+		public Component GetComponentInChildren(Type t) { return m_GameObject.GetComponentInChildren(t); }
+		public T[] GetComponentsInChildren<T>(bool inactive = false) { return m_GameObject.GetComponentsInChildren<T>(inactive); }
+		public Component[] GetComponentsInChildren(Type t, bool inactive = false) { return m_GameObject.GetComponentsInChildren(t, inactive); }
+		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+		public void SendMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessage(m, arg, o); }
+		public void SendMessage(string m, SendMessageOptions o) { m_GameObject.SendMessage(m, null, o); }
+		public void SendMessageUpwards(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(m, arg, o); }
+		public void BroadcastMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(m, arg, o); }
+	}
+
+	public class Behaviour : Component
+	{
+		bool m_Enabled = true;
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set { if (m_Enabled == value) return; m_Enabled = value; Engine.EnabledChanged(this); }
+		}
+		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_Awoken, m_Started, m_OnEnabled;
+		public bool useGUILayout;
+		public static void print(object o) { Debug.Log(o); }
+		public Coroutine StartCoroutine(IEnumerator e) { return Engine.StartCoroutine(this, e, null); }
+		public Coroutine StartCoroutine(string method, object arg = null) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, method, arg, true), method); }
+		public Coroutine StartCoroutine_Auto(IEnumerator e) { return StartCoroutine(e); }
+		public void StopCoroutine(string method) { Engine.StopCoroutines(this, c => c.m_Method == method); }
+		public void StopCoroutine(IEnumerator e) { Engine.StopCoroutines(this, c => c.m_Root == e); }
+		public void StopCoroutine(Coroutine co) { Engine.StopCoroutines(this, c => c == co); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
+		public void Invoke(string method, float delay) { StartCoroutine(Engine.Delayed(this, method, delay, -1)); }
+		public void InvokeRepeating(string method, float delay, float rate) { StartCoroutine(Engine.Delayed(this, method, delay, rate)); }
+		public void CancelInvoke() { Engine.StopCoroutines(this, c => c.m_Invoke != null); }
+		public void CancelInvoke(string method) { Engine.StopCoroutines(this, c => c.m_Invoke == method); }
+		public bool IsInvoking(string method) { return Engine.s_Coroutines.Exists(c => c.m_Owner == this && c.m_Invoke == method && !c.m_Done); }
+	}
+
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T)); }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type t) { m_Type0 = t; }
+		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
+		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
+	}
+	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string s) { } }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public class PropertyAttribute : Attribute { }
+	public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string h) { } }
+	public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string t) { } }
+	public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
+	public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float h = 8) { } }
+	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute(int l = 3) { } }
+	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute(int a = 3, int b = 3) { } }
+	public interface ISerializationCallbackReceiver { void OnBeforeSerialize(); void OnAfterDeserialize(); }
+}

@@ -1,0 +1,139 @@
+// Unity engine stand-in: colliders as world-space boxes, trigger enter/exit checked once a frame, RaycastAll.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic, useGravity = true, detectCollisions = true;
+		public Vector3 velocity, angularVelocity;
+		public float mass = 1, drag, angularDrag = 0.05f;
+		public RigidbodyConstraints constraints;
+		public void AddForce(Vector3 f, ForceMode m = ForceMode.Force) { }
+		public void MovePosition(Vector3 p) { transform.position = p; }
+		public void Sleep() { }
+		public void WakeUp() { }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		public Rigidbody attachedRigidbody { get { return (Rigidbody)gameObject.GetComponentInParent(typeof(Rigidbody)); } }
+		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
+		internal virtual Vector3 LocalSize { get { return Vector3.one; } }
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 c = LocalCenter, h = LocalSize * 0.5f;
+				Bounds b = new Bounds(transform.TransformPoint(c), Vector3.zero);
+				for (int i = 0; i < 8; i++)
+					b.Encapsulate(transform.TransformPoint(c + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z)));
+				return b;
+			}
+		}
+		public bool Raycast(Ray r, out RaycastHit hit, float max)
+		{
+			float d;
+			hit = default(RaycastHit);
+			if (!bounds.IntersectRay(r, out d) || d > max) return false;
+			hit = new RaycastHit { collider = this, distance = d, point = r.GetPoint(d) };
+			return true;
+		}
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero, size = Vector3.one;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalSize { get { return size; } }
+	}
+	public class SphereCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
+	}
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f, height = 2;
+		public int direction = 1;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalSize { get { Vector3 s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return s; } }
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+		static List<Collider> Active()
+		{
+			List<Collider> l = new List<Collider>();
+			foreach (Component c in Engine.Live(typeof(Collider), false)) if (((Collider)c).enabled) l.Add((Collider)c);
+			return l;
+		}
+
+		public static RaycastHit[] RaycastAll(Ray r, float max = float.PositiveInfinity, int mask = -5)
+		{
+			List<RaycastHit> l = new List<RaycastHit>();
+			RaycastHit h;
+			foreach (Collider c in Active()) if (c.Raycast(r, out h, max)) l.Add(h);
+			return l.ToArray();
+		}
+		public static RaycastHit[] RaycastAll(Vector3 o, Vector3 d, float max = float.PositiveInfinity, int mask = -5) { return RaycastAll(new Ray(o, d), max, mask); }
+		public static bool Raycast(Ray r, out RaycastHit hit, float max = float.PositiveInfinity, int mask = -5)
+		{
+			hit = default(RaycastHit);
+			RaycastHit[] all = RaycastAll(r, max, mask);
+			foreach (RaycastHit h in all) if (hit.collider == null || h.distance < hit.distance) hit = h;
+			return all.Length > 0;
+		}
+		public static bool Raycast(Ray r, float max = float.PositiveInfinity, int mask = -5) { RaycastHit h; return Raycast(r, out h, max, mask); }
+		// Box sweep along the direction; enough for the debugging helper that calls it.
+		public static RaycastHit[] CapsuleCastAll(Vector3 p1, Vector3 p2, float radius, Vector3 dir, float max = float.PositiveInfinity, int mask = -5)
+		{
+			return RaycastAll(new Ray((p1 + p2) * 0.5f, dir), max, mask);
+		}
+		public static bool CapsuleCast(Vector3 p1, Vector3 p2, float radius, Vector3 dir, out RaycastHit hit, float max = float.PositiveInfinity, int mask = -5)
+		{
+			return Raycast(new Ray((p1 + p2) * 0.5f, dir), out hit, max, mask);
+		}
+
+		// Sends OnTriggerEnter(Collider) once to both sides when a pair with a trigger starts to overlap, OnTriggerExit when it stops.
+		internal static void CheckTriggers(HashSet<long> pairs)
+		{
+			List<Collider> l = Active();
+			Bounds[] b = l.ConvertAll(c => c.bounds).ToArray();
+			HashSet<long> now = new HashSet<long>();
+			Dictionary<int, Collider> byId = new Dictionary<int, Collider>();
+			foreach (Collider c in l) byId[c.m_Id] = c;
+			for (int i = 0; i < l.Count; i++)
+				for (int j = i + 1; j < l.Count; j++)
+				{
+					Collider a = l[i], c = l[j];
+					if (!(a.isTrigger || c.isTrigger) || a.gameObject == c.gameObject || !b[i].Intersects(b[j])) continue;
+					long key = Math.Min(a.m_Id, c.m_Id) * 0x100000000L + Math.Max(a.m_Id, c.m_Id);
+					now.Add(key);
+					if (!pairs.Contains(key)) { Send(a, c, "OnTriggerEnter"); Send(c, a, "OnTriggerEnter"); }
+				}
+			foreach (long key in pairs)
+			{
+				Collider a, c;
+				if (!now.Contains(key) && byId.TryGetValue((int)(key >> 32), out a) && byId.TryGetValue((int)(key & 0xffffffff), out c)) { Send(a, c, "OnTriggerExit"); Send(c, a, "OnTriggerExit"); }
+			}
+			pairs.Clear();
+			pairs.UnionWith(now);
+		}
+		static void Send(Collider to, Collider other, string m)
+		{
+			if (!to || !other) return;
+			Engine.SendMessage(to.gameObject, m, other, false);
+			Rigidbody rb = to.attachedRigidbody;
+			if (rb != null && rb.gameObject != to.gameObject) Engine.SendMessage(rb.gameObject, m, other, false);
+		}
+	}
+}

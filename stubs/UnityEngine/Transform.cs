@@ -1,0 +1,115 @@
+// Unity engine stand-in: Transform (hierarchy, local and world placement).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space { World, Self }
+
+	public class Transform : Component, IEnumerable
+	{
+		internal List<Transform> m_Children = new List<Transform>();
+		Transform m_Parent;
+		public Vector3 localPosition = Vector3.zero, localScale = Vector3.one;
+		public Quaternion localRotation = Quaternion.identity;
+
+		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
+		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
+		public int childCount { get { return m_Children.Count; } }
+		public Transform GetChild(int i) { return m_Children[i]; }
+		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
+		public bool hasChanged { get; set; }
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p, bool worldStays)
+		{
+			if (p == m_Parent) return;
+			Vector3 lPos = position, lScale = lossyScale; Quaternion lRot = rotation;
+			bool was = gameObject.activeInHierarchy;
+			if (m_Parent != null) m_Parent.m_Children.Remove(this);
+			m_Parent = p;
+			if (p != null) p.m_Children.Add(this);
+			if (worldStays)
+			{
+				position = lPos; rotation = lRot;
+				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+				localScale = new Vector3(Div(lScale.x, ps.x), Div(lScale.y, ps.y), Div(lScale.z, ps.z));
+			}
+			Engine.ActiveChanged(gameObject, was);
+		}
+		static float Div(float a, float b) { return b == 0 ? a : a / b; }
+		public void DetachChildren() { foreach (Transform t in m_Children.ToArray()) t.parent = null; }
+		public int GetSiblingIndex() { return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0; }
+		public void SetSiblingIndex(int i) { if (m_Parent == null) return; m_Parent.m_Children.Remove(this); m_Parent.m_Children.Insert(Math.Min(i, m_Parent.m_Children.Count), this); }
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
+		public Transform Find(string n)
+		{
+			Transform t = this;
+			foreach (string part in n.Split('/'))
+			{
+				Transform found = null;
+				foreach (Transform c in t.m_Children) if (c.name == part) { found = c; break; }
+				if (found == null) return null;
+				t = found;
+			}
+			return t;
+		}
+		public Transform FindChild(string n) { return Find(n); }
+		internal static string PathOf(Transform t) { return t.m_Parent == null ? t.name : PathOf(t.m_Parent) + "/" + t.name; }
+
+		public Vector3 position
+		{
+			get { return m_Parent != null ? m_Parent.TransformPoint(localPosition) : localPosition; }
+			set { localPosition = m_Parent != null ? m_Parent.InverseTransformPoint(value) : value; }
+		}
+		public Quaternion rotation
+		{
+			get { return m_Parent != null ? m_Parent.rotation * localRotation : localRotation; }
+			set { localRotation = m_Parent != null ? Quaternion.Inverse(m_Parent.rotation) * value : value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return m_Parent != null ? Vector3.Scale(m_Parent.lossyScale, localScale) : localScale; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 v = localPosition + localRotation * Vector3.Scale(localScale, p);
+			return m_Parent != null ? m_Parent.TransformPoint(v) : v;
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
+			Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
+			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+		}
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		public void Translate(Vector3 v, Space s = Space.Self) { position += s == Space.Self ? TransformDirection(v) : v; }
+		public void Translate(float x, float y, float z, Space s = Space.Self) { Translate(new Vector3(x, y, z), s); }
+		public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(v) : v; }
+		public void Rotate(Vector3 e, Space s = Space.Self)
+		{
+			Quaternion q = Quaternion.Euler(e);
+			if (s == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
+		}
+		public void Rotate(float x, float y, float z, Space s = Space.Self) { Rotate(new Vector3(x, y, z), s); }
+		public void Rotate(Vector3 axis, float angle, Space s = Space.Self)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			if (s == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
+		}
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point); rotation = q * rotation;
+		}
+		public void LookAt(Vector3 target) { Vector3 d = target - position; if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d); }
+		public void LookAt(Transform target) { LookAt(target.position); }
+	}
+}
