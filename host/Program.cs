@@ -25,7 +25,10 @@ public static class Program
 				Console.WriteLine(lOut);
 			}
 		}
-		Host.Stop();
+		if (!Host.Quit)
+		{
+			Host.Stop();
+		}
 		return 0;
 	}
 }

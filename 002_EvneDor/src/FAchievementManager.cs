@@ -56,7 +56,7 @@ public class FAchievementManager : SingletonMonoBehaviour<FAchievementManager>
 	{
 
 
-		User.Instance.SetSetting("GameCenter",false);
+		User.Instance.SetSetting("GooglePlay_Auto",false);
 		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
 		m_Loggedin = false;
 		m_LoggingIn = false;

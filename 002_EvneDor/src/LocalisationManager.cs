@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Looks up display strings for the language saved in PlayerPrefs "langCode" (English when none is
-/// saved). Strings ship as Resources "Localisation/<code>", one key=value a line; an unknown key
+/// saved). Strings ship as Resources "Localisation/en" etc., one key=value a line; an unknown key
 /// reads as the key itself. Awake runs again after the language changes.
 /// </summary>
 public class LocalisationManager : SingletonMonoBehaviour<LocalisationManager>

@@ -838,8 +838,8 @@ public class User : UserBase<User> {
 		private void _ResetLevels() {
 			SetSetting(Keys.challengeTracking, 0);
             
-			// Stores a JSON array where UnpackMazeInfo expects an object.
-			int[] lMazed = new int[]{0,0,0};
+			// An empty JSON object: no maze complete.
+			Dictionary<string, string> lMazed = new Dictionary<string, string>();
             SetSetting(Keys.mazeTracking, Json.Serialize(lMazed));
 		}	
 	#endregion

@@ -1,7 +1,6 @@
 // Stand-in for the Google Play Games plugin: the engine's local social platform made active, plus step
-// increments (kept per achievement id and printed) and sign-out.
+// increments (kept in its increments and printed) and sign-out.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -10,8 +9,6 @@ namespace GooglePlayGames
 	public class PlayGamesPlatform : LocalSocialPlatform
 	{
 		static PlayGamesPlatform s_Instance;
-
-		public readonly Dictionary<string, int> increments = new Dictionary<string, int>();
 
 		public static PlayGamesPlatform Instance
 		{

@@ -15,7 +15,9 @@ namespace EvneDor
 
 		public static readonly Dictionary<string, Func<string, string>> Servers = new Dictionary<string, Func<string, string>>();
 
-		public List<string> endPointUrls;
+		// The client keeps its own copy of the endpoint list.
+		List<string> p_EndPoints;
+		public List<string> endPointUrls { get { return p_EndPoints; } set { p_EndPoints = new List<string>(value); } }
 
 		public BasicSelnoRelter(List<string> endPointUrls)
 		{
@@ -77,10 +79,12 @@ namespace EvneDor
 
 		private void Update()
 		{
-			List<KeyValuePair<int, Action>> lDue = m_Queue.FindAll(p => p.Key < Time.frameCount);
-			m_Queue.RemoveAll(p => p.Key < Time.frameCount);
-			foreach (KeyValuePair<int, Action> p in lDue)
-				p.Value();
+			while (m_Queue.Count > 0 && m_Queue[0].Key < Time.frameCount)
+			{
+				Action lAction = m_Queue[0].Value;
+				m_Queue.RemoveAt(0);
+				lAction();
+			}
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
 			List<FieldInfo> l = new List<FieldInfo>();
 			for (Type b = t; b != null && b != typeof(MonoBehaviour) && b != typeof(Behaviour) && b != typeof(Component) && b != typeof(Object) && b != typeof(object); b = b.BaseType)
 				foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (IsEngine(b) || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType)))
+					if (IsEngine(b) || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && Serializable(f.FieldType)))
 						l.Add(f);
 			return s_Fields[t] = l.ToArray();
 		}
@@ -33,7 +33,14 @@ namespace UnityEngine
 			if (t.IsArray) return Serializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
 			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (IsEngine(t) && !typeof(Delegate).IsAssignableFrom(t))
-				|| (t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && !typeof(IDictionary).IsAssignableFrom(t));
+				|| Custom(t);
+		}
+
+		// A [Serializable] class or struct of the game's own (not a system type, delegate or collection).
+		internal static bool Custom(Type t)
+		{
+			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && !(t.Namespace ?? "").StartsWith("System")
+				&& !typeof(Delegate).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t);
 		}
 
 		internal static Object Clone(Object o, Vector3? pos, Quaternion? rot)
@@ -107,7 +114,7 @@ namespace UnityEngine
 				return l;
 			}
 			if (v is IDictionary && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), v);
-			if (depth < 7 && (v is AnimationCurve || v.GetType().IsDefined(typeof(SerializableAttribute), false)) && !(v is Delegate))
+			if (depth < 7 && (v is AnimationCurve || Custom(v.GetType())))
 			{
 				object c = CopyObject(v);
 				foreach (FieldInfo f in Fields(v.GetType())) f.SetValue(c, Value(f.GetValue(v), map, depth + 1));
@@ -123,8 +130,12 @@ namespace UnityEngine
 	// Gives each still-null serialized reference of a scene's (or prefab's) MonoBehaviours a blank placeholder: a game
 	// component of a type already in the scene is that instance, otherwise a new child object (named after the field)
 	// with a component of the field's type. Null arrays and lists become empty, null strings "", curves blank.
+	// LeaveNull names fields that stay null: "Type.field", or a field type name (e.g. "DeathGroup"); a prefab
+	// description's explicit null also stays.
 	public static class Placeholders
 	{
+		public static HashSet<string> LeaveNull = new HashSet<string>();
+		internal static HashSet<(int, string)> s_Explicit = new HashSet<(int, string)>();
 		public static void Fill(IEnumerable<GameObject> objects)
 		{
 			Queue<MonoBehaviour> q = new Queue<MonoBehaviour>();
@@ -137,6 +148,7 @@ namespace UnityEngine
 				{
 					object v = f.GetValue(m);
 					if (v != null && (!(v is Object) || (Object)v)) continue;
+					if (LeaveNull.Contains(f.FieldType.Name) || LeaveNull.Contains(f.DeclaringType.Name + "." + f.Name) || s_Explicit.Contains((m.m_Id, f.Name))) continue;
 					object n = Blank(m, f, q);
 					if (n != null) f.SetValue(m, n);
 				}
@@ -172,7 +184,7 @@ namespace UnityEngine
 				if (n is MonoBehaviour) q.Enqueue((MonoBehaviour)n);
 				return n;
 			}
-			if (!typeof(Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+			if (!typeof(Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && Cloner.Custom(t) && t.GetConstructor(Type.EmptyTypes) != null)
 				return Activator.CreateInstance(t);
 			return null;
 		}

@@ -155,6 +155,8 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
+	public class ParticleSystemRenderer : Renderer { }
+	[RequireComponent(typeof(ParticleSystemRenderer))]
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission = true, loop = true, playOnAwake = true;

@@ -36,7 +36,7 @@ namespace UnityEngine
 			foreach (GameObject g in s_Objects) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
 			s_Objects.Clear(); s_Live.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_Scenes.Clear(); s_Loads.Clear(); s_Pairs.Clear();
 			s_Loading = s_BuildingAsset = QuitRequested = false;
-			Time.Reset(); Input.Clear(); Input.ClearHeld(); Resources.Clear(); PlayerPrefs.Reload();
+			Time.Reset(); Input.Clear(); Input.ClearHeld(); Resources.Clear(); PlayerPrefs.Reload(); Placeholders.LeaveNull.Clear();
 			Application.loadedLevel = 0; Application.loadedLevelName = ""; Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 
@@ -95,7 +95,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void Activate(GameObject g, MonoBehaviour only = null)
+		internal static void Activate(GameObject g, MonoBehaviour only = null, bool children = true)
 		{
 			if (g.m_Asset || s_Loading || !g.activeInHierarchy) return;
 			foreach (Component c in g.m_Components.ToArray())
@@ -105,7 +105,7 @@ namespace UnityEngine
 				if (!m.m_Awoken) { m.m_Awoken = true; Call(m, "Awake", null, false); }
 				if (m.enabled && !m.m_OnEnabled && !m.m_Destroyed && g.activeInHierarchy) { m.m_OnEnabled = true; Call(m, "OnEnable", null, false); }
 			}
-			if (only == null) foreach (Transform ch in g.transform.m_Children.ToArray()) Activate(ch.gameObject);
+			if (only == null && children) foreach (Transform ch in g.transform.m_Children.ToArray()) Activate(ch.gameObject);
 		}
 
 		static void Deactivate(GameObject g)
@@ -223,6 +223,13 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.m_Destroyed) Call(c, name, arg, arg != null);
 		}
 
+		// Sends a message to every script on active objects (e.g. OnApplicationQuit, OnApplicationPause).
+		public static void Broadcast(string name, object arg = null)
+		{
+			foreach (Component c in s_Live.ToArray())
+				if (c is MonoBehaviour && !c.m_Destroyed && c.m_GameObject.activeInHierarchy) Call(c, name, arg, arg != null);
+		}
+
 		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator e, string method)
 		{
@@ -303,8 +310,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Loads a registered scene now. Objects the builder makes get their placeholders, then Awake/OnEnable, then
-		// every script gets OnLevelWasLoaded(index) (not for additive loads).
+		// Loads a registered scene now. Objects the builder makes get their placeholders, then Awake/OnEnable in the order
+		// they were made (placeholders last), then every script gets OnLevelWasLoaded(index) (not for additive loads).
 		public static void LoadScene(string name, bool additive = false)
 		{
 			int idx = SceneIndex(name);
@@ -325,7 +332,7 @@ namespace UnityEngine
 			s_Loading = true;
 			try { Placeholders.Fill(made); }
 			finally { s_Loading = false; }
-			foreach (GameObject g in s_Objects.GetRange(first, s_Objects.Count - first)) if (g.transform.parent == null) Activate(g);
+			foreach (GameObject g in s_Objects.GetRange(first, s_Objects.Count - first)) Activate(g, null, false);
 			if (additive) return;
 			Application.loadedLevel = idx;
 			Application.loadedLevelName = name;

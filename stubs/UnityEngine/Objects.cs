@@ -131,8 +131,7 @@ namespace UnityEngine
 			foreach (GameObject g in Engine.s_Objects)
 			{
 				if (g.m_Destroyed || !g.activeInHierarchy) continue;
-				string lp = n.TrimStart('/'), lPath = Transform.PathOf(g.transform);
-				if (n.Contains("/") ? lPath == lp || (!n.StartsWith("/") && lPath.EndsWith("/" + lp)) : g.name == n) return g;
+				if (n.IndexOf('/') < 0 ? g.name == n : (Transform.PathOf(g.transform) == n.TrimStart('/') || (n[0] != '/' && Transform.PathOf(g.transform).EndsWith("/" + n)))) return g;
 			}
 			return null;
 		}

@@ -34,7 +34,7 @@ namespace UnityEngine.SocialPlatforms
 	}
 
 	// The local platform: it is its own local user. Progress is kept per achievement id (0-100), the best score
-	// per leaderboard id.
+	// per leaderboard id, and the steps a platform adds (increments) per achievement id.
 	public class LocalSocialPlatform : ISocialPlatform, ILocalUser
 	{
 		class Achievement : IAchievement
@@ -44,6 +44,7 @@ namespace UnityEngine.SocialPlatforms
 
 		public readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 		public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+		public readonly Dictionary<string, int> increments = new Dictionary<string, int>();
 		protected bool m_Authenticated;
 
 		public ILocalUser localUser { get { return this; } }
@@ -95,9 +96,11 @@ namespace UnityEngine.SocialPlatforms
 
 		public void ShowAchievementsUI()
 		{
-			Debug.Log("[Social] Achievements screen (" + achievements.Count + ")");
+			Debug.Log("[Social] Achievements screen (" + achievements.Count + " unlocked, " + increments.Count + " incremented)");
 			foreach (KeyValuePair<string, double> lPair in achievements)
 				Debug.Log("[Social]   " + lPair.Key + ": " + lPair.Value + "%");
+			foreach (KeyValuePair<string, int> lPair in increments)
+				Debug.Log("[Social]   " + lPair.Key + ": " + lPair.Value + " steps");
 		}
 
 		public void ShowLeaderboardUI()

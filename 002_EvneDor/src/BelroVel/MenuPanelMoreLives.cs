@@ -35,9 +35,9 @@ namespace BelroVel {
             SingletonMonoBehaviour<AdController>.Instance.DisplayAdvert(AdController.AdSector.SAVE_ME, delegate (BrivaRo.Adverts.AdvertDisplayResult lResult) {
                 Debug.Log("Save with video has been watched, processing callback.");
                 switch (lResult) {
-                    // Only a finished ad counts as success; every other result runs the failure
+                    // Only a completed ad counts as success; every other result runs the failure
                     // path after the panels clear.
-                    case BrivaRo.Adverts.AdvertDisplayResult.OnFinished:
+                    case BrivaRo.Adverts.AdvertDisplayResult.Complete:
                         SingletonMonoBehaviour<MenuController>.Instance.ClearPanels(true);
                         m_OnSucess();
                         m_OnSucess = null; m_OnFailed = null;

@@ -6,7 +6,6 @@ namespace BrivaRo.Adverts
 	public enum AdvertDisplayResult
 	{
 		Complete,
-		OnFinished,
 		Skipped,
 		Failed,
 		NotReady
