@@ -137,4 +137,38 @@ public class UtilitiesTests
 		Assert.False(lTimer.ShouldYield());
 		Assert.False(YieldTimer.NeverYield.ShouldYield());
 	}
+
+	static BrivaRo.Adverts.WebViewCrashDetector Boot()
+	{
+		Engine.Step();
+		Engine.Reset();
+		new GameObject("User").AddComponent<User>();
+		BrivaRo.Adverts.WebViewCrashDetector lDetector = new GameObject("Detector").AddComponent<BrivaRo.Adverts.WebViewCrashDetector>();
+		Engine.Step();
+		return lDetector;
+	}
+
+	[Fact]
+	public void WebViewCrashDetectorWhitelistsOnlyAfterACrashDuringACheck()
+	{
+		BrivaRo.Adverts.WebViewCrashDetector lDetector = Boot();
+		lDetector.setServerTriggerIndex(1);
+		lDetector.beginCheck();
+		lDetector.setCheckFlag();
+		lDetector = Boot();
+		lDetector.setWhitelist("wl|safe");
+		Assert.True(lDetector.isWhitelisted("safe"));
+		Assert.False(lDetector.isWhitelisted("other"));
+
+		lDetector.setServerTriggerIndex(2);
+		lDetector.beginCheck();
+		lDetector.setCheckFlag();
+		for (int i = 0; i < 6 * 60; i++)
+		{
+			Engine.Step();
+		}
+		lDetector = Boot();
+		lDetector.setWhitelist("wl|safe");
+		Assert.True(lDetector.isWhitelisted("other"));
+	}
 }
