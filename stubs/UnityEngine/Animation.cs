@@ -7,18 +7,12 @@ namespace UnityEngine
 {
 	[Serializable] public class AnimatorEvent { public string state, function, parameter; public float time; }
 	[Serializable] public class AnimatorTransition { public string from, when, to; }
-	public class RuntimeAnimatorController : Object { }
 
 	public struct AnimatorStateInfo
 	{
 		internal string m_Name, m_Tag;
 		public float normalizedTime { get; internal set; }
 		public float length { get; internal set; }
-		public int nameHash { get { return Animator.StringToHash(m_Name); } }
-		public int shortNameHash { get { return nameHash; } }
-		public int fullPathHash { get { return nameHash; } }
-		public int tagHash { get { return Animator.StringToHash(m_Tag); } }
-		public bool loop { get { return false; } }
 		public bool IsName(string n) { return n == m_Name || n.EndsWith("." + m_Name); }
 		public bool IsTag(string t) { return t == m_Tag; }
 	}
@@ -30,27 +24,18 @@ namespace UnityEngine
 		public AnimatorEvent[] events = new AnimatorEvent[0];
 		public AnimatorTransition[] transitions = new AnimatorTransition[0];
 		public string[] stateTags = new string[0];
-		public RuntimeAnimatorController runtimeAnimatorController;
-		public bool applyRootMotion;
 		Dictionary<string, object> m_Params = new Dictionary<string, object>();
 		float m_Time;
 		bool m_Playback;
 
-		public static int StringToHash(string s) { return s == null ? 0 : s.GetHashCode(); }
 		public void SetBool(string n, bool v) { m_Params[n] = v; }
 		public bool GetBool(string n) { object v; return m_Params.TryGetValue(n, out v) && v is bool && (bool)v; }
 		public void SetTrigger(string n) { m_Params[n] = "trigger"; }
 		public void ResetTrigger(string n) { m_Params.Remove(n); }
-		public void SetInteger(string n, int v) { m_Params[n] = v; }
-		public int GetInteger(string n) { object v; return m_Params.TryGetValue(n, out v) && v is int ? (int)v : 0; }
-		public void SetFloat(string n, float v) { m_Params[n] = v; }
-		public float GetFloat(string n) { object v; return m_Params.TryGetValue(n, out v) && v is float ? (float)v : 0; }
 		public void Play(string s, int layer = -1, float normalizedTime = 0) { state = s; m_Time = normalizedTime * stateLength; }
 		public void Play(int hash, int layer = -1, float normalizedTime = 0) { m_Time = normalizedTime * stateLength; }
-		public void CrossFade(string s, float t, int layer = -1) { Play(s); }
 		public void StartPlayback() { m_Playback = true; }
 		public void StopPlayback() { m_Playback = false; }
-		public void Rebind() { m_Params.Clear(); m_Time = 0; }
 		public bool IsInTransition(int layer) { return false; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{

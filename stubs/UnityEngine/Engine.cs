@@ -244,11 +244,6 @@ namespace UnityEngine
 
 		internal static void StopCoroutines(MonoBehaviour m, Predicate<Coroutine> p) { foreach (Coroutine c in s_Coroutines) if (c.m_Owner == m && p(c)) c.m_Done = true; }
 
-		internal static IEnumerator Delayed(MonoBehaviour m, string method, float delay, float rate)
-		{
-			yield return new WaitForSeconds(delay);
-			do { Call(m, method, null, false); if (rate >= 0) yield return new WaitForSeconds(rate); } while (rate >= 0);
-		}
 
 		static void Resume(Coroutine co)
 		{
@@ -285,7 +280,6 @@ namespace UnityEngine
 				if (w is WaitForSeconds && Time.time < co.m_Until) continue;
 				if (w is Coroutine && !((Coroutine)w).m_Done) continue;
 				if (w is AsyncOperation && !((AsyncOperation)w).isDone) continue;
-				if (w is CustomYieldInstruction && ((CustomYieldInstruction)w).keepWaiting) continue;
 				Resume(co);
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
@@ -307,6 +301,9 @@ namespace UnityEngine
 				s_Loads.RemoveAt(0);
 				LoadScene((string)l[0], (bool)l[1]);
 				((AsyncOperation)l[2]).Finish();
+				// A coroutine waiting on the load goes on in that frame, before the new scene's Start.
+				foreach (Coroutine co in s_Coroutines.ToArray())
+					if (co.m_Wait == l[2] && !co.m_Done && co.m_Owner && co.m_Owner.gameObject.activeInHierarchy) Resume(co);
 			}
 		}
 
@@ -322,7 +319,6 @@ namespace UnityEngine
 					if (!g.m_Destroyed && g.transform.parent == null && !g.m_DontDestroy) DestroyNow(g);
 				s_Live.RemoveAll(c => c.m_Destroyed);
 				s_Objects.RemoveAll(g => g.m_Destroyed);
-				s_Destroys.Clear();
 			}
 			int first = s_Objects.Count;
 			s_Loading = true;
@@ -336,7 +332,6 @@ namespace UnityEngine
 			if (additive) return;
 			Application.loadedLevel = idx;
 			Application.loadedLevelName = name;
-			Time.LevelLoaded();
 			foreach (Component c in s_Live.ToArray())
 				if (c is MonoBehaviour && !c.m_Destroyed && ((MonoBehaviour)c).isActiveAndEnabled) Call(c, "OnLevelWasLoaded", idx, true);
 		}
@@ -347,7 +342,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Root;
-		internal string m_Method, m_Invoke;
+		internal string m_Method;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal int m_Frame;
@@ -357,19 +352,10 @@ namespace UnityEngine
 	public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float s) { m_Seconds = s; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; private set; }
 		public float progress { get { return isDone ? 1 : 0; } }
-		public bool allowSceneActivation = true;
-		public int priority;
 		internal void Finish() { isDone = true; }
 	}
 
@@ -378,23 +364,17 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float fixedTime { get { return time; } }
-		public static float fixedDeltaTime { get { return Engine.Step60; } set { } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - s_LevelStart; } }
 		public static int frameCount { get; private set; }
-		static float s_LevelStart;
 		internal static void Advance()
 		{
 			unscaledDeltaTime = Engine.Step60;
 			deltaTime = Engine.Step60 * timeScale;
-			time += deltaTime; unscaledTime += Engine.Step60; realtimeSinceStartup += Engine.Step60;
+			time += deltaTime; realtimeSinceStartup += Engine.Step60;
 			frameCount++;
 		}
-		internal static void LevelLoaded() { s_LevelStart = time; }
-		internal static void Reset() { timeScale = 1; deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = s_LevelStart = 0; frameCount = 0; }
+		internal static void Reset() { timeScale = 1; deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0; frameCount = 0; }
 	}
 }

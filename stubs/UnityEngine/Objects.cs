@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal bool m_Destroyed;
 		string m_Name = "";
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return m_Id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && m_Destroyed); }
 		public override int GetHashCode() { return m_Id; }
@@ -24,7 +23,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { Destroy(o, 0); }
 		public static void Destroy(Object o, float t) { if (!IsNull(o)) Engine.QueueDestroy(o, t); }
-		public static void DestroyImmediate(Object o) { if (!IsNull(o)) Engine.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o is Component ? ((Component)o).gameObject : o as GameObject;
@@ -40,16 +38,12 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object { List<T> l = new List<T>(); foreach (Component c in Engine.Live(typeof(T), false)) l.Add((T)(object)c); return l.ToArray(); }
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
-
 	public sealed class GameObject : Object
 	{
 		internal List<Component> m_Components = new List<Component>();
 		internal bool m_Active = true, m_DontDestroy, m_Asset;
 		public int layer;
 		public string tag = "Untagged";
-		public HideFlags hideFlags;
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
@@ -112,19 +106,7 @@ namespace UnityEngine
 		}
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
-		public void SendMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { Engine.SendMessage(this, m, arg, false); }
-		public void SendMessage(string m, SendMessageOptions o) { SendMessage(m, null, o); }
-		public void SendMessageUpwards(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform p = transform; p != null; p = p.parent) Engine.SendMessage(p.gameObject, m, arg, false);
-		}
-		public void BroadcastMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
-		{
-			if (!activeInHierarchy) return;
-			Engine.SendMessage(this, m, arg, false);
-			foreach (Transform ch in transform.m_Children.ToArray()) ch.gameObject.BroadcastMessage(m, arg, o);
-		}
-		public void BroadcastMessage(string m, SendMessageOptions o) { BroadcastMessage(m, null, o); }
+		public void SendMessage(string m, object arg = null) { Engine.SendMessage(this, m, arg, false); }
 
 		public static GameObject Find(string n)
 		{
@@ -137,7 +119,6 @@ namespace UnityEngine
 		}
 		public static GameObject FindWithTag(string t) { return FindGameObjectWithTag(t); }
 		public static GameObject FindGameObjectWithTag(string t) { foreach (GameObject g in Engine.s_Objects) if (!g.m_Destroyed && g.tag == t && g.activeInHierarchy) return g; return null; }
-		public static GameObject[] FindGameObjectsWithTag(string t) { return Engine.s_Objects.FindAll(g => !g.m_Destroyed && g.tag == t && g.activeInHierarchy).ToArray(); }
 	}
 
 	public class Component : Object
@@ -158,10 +139,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool inactive = false) { return m_GameObject.GetComponentsInChildren<T>(inactive); }
 		public Component[] GetComponentsInChildren(Type t, bool inactive = false) { return m_GameObject.GetComponentsInChildren(t, inactive); }
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-		public void SendMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessage(m, arg, o); }
-		public void SendMessage(string m, SendMessageOptions o) { m_GameObject.SendMessage(m, null, o); }
-		public void SendMessageUpwards(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(m, arg, o); }
-		public void BroadcastMessage(string m, object arg = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(m, arg, o); }
+		public void SendMessage(string m, object arg = null) { m_GameObject.SendMessage(m, arg); }
 	}
 
 	public class Behaviour : Component
@@ -178,20 +156,12 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started, m_OnEnabled;
-		public bool useGUILayout;
-		public static void print(object o) { Debug.Log(o); }
 		public Coroutine StartCoroutine(IEnumerator e) { return Engine.StartCoroutine(this, e, null); }
 		public Coroutine StartCoroutine(string method, object arg = null) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, method, arg, true), method); }
-		public Coroutine StartCoroutine_Auto(IEnumerator e) { return StartCoroutine(e); }
 		public void StopCoroutine(string method) { Engine.StopCoroutines(this, c => c.m_Method == method); }
 		public void StopCoroutine(IEnumerator e) { Engine.StopCoroutines(this, c => c.m_Root == e); }
 		public void StopCoroutine(Coroutine co) { Engine.StopCoroutines(this, c => c == co); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
-		public void Invoke(string method, float delay) { StartCoroutine(Engine.Delayed(this, method, delay, -1)); }
-		public void InvokeRepeating(string method, float delay, float rate) { StartCoroutine(Engine.Delayed(this, method, delay, rate)); }
-		public void CancelInvoke() { Engine.StopCoroutines(this, c => c.m_Invoke != null); }
-		public void CancelInvoke(string method) { Engine.StopCoroutines(this, c => c.m_Invoke == method); }
-		public bool IsInvoking(string method) { return Engine.s_Coroutines.Exists(c => c.m_Owner == this && c.m_Invoke == method && !c.m_Done); }
 	}
 
 	public class ScriptableObject : Object
@@ -209,16 +179,10 @@ namespace UnityEngine
 		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
 		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string s) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class PropertyAttribute : Attribute { }
 	public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string h) { } }
-	public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string t) { } }
-	public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-	public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float h = 8) { } }
 	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute(int l = 3) { } }
-	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute(int a = 3, int b = 3) { } }
 	public interface ISerializationCallbackReceiver { void OnBeforeSerialize(); void OnAfterDeserialize(); }
 }

@@ -4,20 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
 
-	public class Rigidbody : Component
-	{
-		public bool isKinematic, useGravity = true, detectCollisions = true;
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public RigidbodyConstraints constraints;
-		public void AddForce(Vector3 f, ForceMode m = ForceMode.Force) { }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void Sleep() { }
-		public void WakeUp() { }
-	}
+	public class Rigidbody : Component { }
 
 	public class Collider : Component
 	{
@@ -51,25 +39,9 @@ namespace UnityEngine
 		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalSize { get { return size; } }
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
-	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f, height = 2;
-		public int direction = 1;
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { Vector3 s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return s; } }
-	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
 		static List<Collider> Active()
 		{
 			List<Collider> l = new List<Collider>();
@@ -84,15 +56,6 @@ namespace UnityEngine
 			foreach (Collider c in Active()) if (c.Raycast(r, out h, max)) l.Add(h);
 			return l.ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Vector3 o, Vector3 d, float max = float.PositiveInfinity, int mask = -5) { return RaycastAll(new Ray(o, d), max, mask); }
-		public static bool Raycast(Ray r, out RaycastHit hit, float max = float.PositiveInfinity, int mask = -5)
-		{
-			hit = default(RaycastHit);
-			RaycastHit[] all = RaycastAll(r, max, mask);
-			foreach (RaycastHit h in all) if (hit.collider == null || h.distance < hit.distance) hit = h;
-			return all.Length > 0;
-		}
-		public static bool Raycast(Ray r, float max = float.PositiveInfinity, int mask = -5) { RaycastHit h; return Raycast(r, out h, max, mask); }
 		// Box sweep along the direction; enough for the debugging helper that calls it.
 		public static RaycastHit[] CapsuleCastAll(Vector3 p1, Vector3 p2, float radius, Vector3 dir, float max = float.PositiveInfinity, int mask = -5)
 		{
@@ -100,7 +63,9 @@ namespace UnityEngine
 		}
 		public static bool CapsuleCast(Vector3 p1, Vector3 p2, float radius, Vector3 dir, out RaycastHit hit, float max = float.PositiveInfinity, int mask = -5)
 		{
-			return Raycast(new Ray((p1 + p2) * 0.5f, dir), out hit, max, mask);
+			RaycastHit[] all = CapsuleCastAll(p1, p2, radius, dir, max, mask);
+			hit = all.Length > 0 ? all[0] : default(RaycastHit);
+			return all.Length > 0;
 		}
 
 		// Sends OnTriggerEnter(Collider) once to both sides when a pair with a trigger starts to overlap, OnTriggerExit when it stops.

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object m) { Console.WriteLine(m); }
 		public static void Log(object m, Object ctx) { Log(m); }
 		public static void LogWarning(object m) { Console.WriteLine("Warning: " + m); }
@@ -16,10 +15,6 @@ namespace UnityEngine
 		public static void LogError(object m) { Console.WriteLine("Error: " + m); }
 		public static void LogError(object m, Object ctx) { LogError(m); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
-		public static void LogFormat(string f, params object[] a) { Log(string.Format(f, a)); }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float d = 0) { }
-		public static void DrawRay(Vector3 a, Vector3 b, Color c = default(Color), float d = 0) { }
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -38,16 +33,11 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate = -1;
-		public static string productName = "Game", version = "1.0", bundleIdentifier = "com.game";
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static bool isPlaying { get { return true; } }
+		public static string productName = "Game", version = "1.0";
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
-		public static int levelCount { get { return Engine.SceneCount; } }
 		public static string dataPath { get { return Path.GetDirectoryName(Engine.ResourcesPath); } }
 		public static string persistentDataPath { get { return Engine.DataPath; } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 		public static void Quit() { Engine.QuitRequested = true; PlayerPrefs.Flush(); }
 		public static void LoadLevel(string n) { Engine.QueueLoad(n, -1, false); }
 		public static void LoadLevel(int i) { Engine.QueueLoad(null, i, false); }
@@ -55,62 +45,42 @@ namespace UnityEngine
 		public static void LoadLevelAdditive(int i) { Engine.QueueLoad(null, i, true); }
 		public static AsyncOperation LoadLevelAsync(string n) { return Engine.QueueLoad(n, -1, false); }
 		public static AsyncOperation LoadLevelAsync(int i) { return Engine.QueueLoad(null, i, false); }
-		public static AsyncOperation LoadLevelAdditiveAsync(string n) { return Engine.QueueLoad(n, -1, true); }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
-		public static float dpi = 160;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319, Mouse0 = 323 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	// The host sets this frame's input (SetKeyDown, SetTouches, SetMouse) before Engine.Step; the frame clears it.
 	public static class Input
 	{
-		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Held = new HashSet<KeyCode>();
+		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		static Touch[] s_Touches = new Touch[0];
-		static bool s_MouseHeld, s_MouseDown, s_MouseUp;
+		static bool s_MouseHeld, s_MouseDown;
 		public static Vector3 mousePosition;
-		public static bool multiTouchEnabled;
 		public static void SetKeyDown(KeyCode k) { s_Down.Add(k); }
-		public static void SetKeyHeld(KeyCode k, bool held) { if (held) s_Held.Add(k); else s_Held.Remove(k); }
 		public static void SetTouches(params Touch[] t) { s_Touches = t ?? new Touch[0]; }
 		public static void SetMouse(Vector3 pos, bool held)
 		{
 			mousePosition = pos;
 			if (held && !s_MouseHeld) s_MouseDown = true;
-			if (!held && s_MouseHeld) s_MouseUp = true;
 			s_MouseHeld = held;
 		}
-		internal static void Clear() { s_Down.Clear(); s_Touches = new Touch[0]; s_MouseDown = s_MouseUp = false; }
-		internal static void ClearHeld() { s_Held.Clear(); s_MouseHeld = false; mousePosition = Vector3.zero; }
+		internal static void Clear() { s_Down.Clear(); s_Touches = new Touch[0]; s_MouseDown = false; }
+		internal static void ClearHeld() { s_MouseHeld = false; mousePosition = Vector3.zero; }
 		public static bool GetKeyDown(KeyCode k) { return s_Down.Contains(k); }
-		public static bool GetKey(KeyCode k) { return s_Held.Contains(k) || s_Down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
 		public static bool GetMouseButton(int b) { return b == 0 && s_MouseHeld; }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && s_MouseDown; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && s_MouseUp; }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch GetTouch(int i) { return s_Touches[i]; }
-		public static bool anyKeyDown { get { return s_Down.Count > 0 || s_MouseDown; } }
 	}
 
 	// Kept in memory, written as JSON to persistentDataPath/PlayerPrefs.json at the end of a frame that changed it.
@@ -127,7 +97,7 @@ namespace UnityEngine
 				s_Values = new Dictionary<string, object>();
 				if (File.Exists(FilePath))
 					foreach (JsonProperty p in JsonDocument.Parse(File.ReadAllText(FilePath)).RootElement.EnumerateObject())
-						s_Values[p.Name] = p.Value.ValueKind == JsonValueKind.String ? (object)p.Value.GetString() : p.Value.TryGetInt32(out int i) ? (object)i : (object)p.Value.GetSingle();
+						s_Values[p.Name] = p.Value.ValueKind == JsonValueKind.String ? (object)p.Value.GetString() : p.Value.GetInt32();
 				return s_Values;
 			}
 		}
@@ -141,21 +111,13 @@ namespace UnityEngine
 		}
 		static void Set(string k, object v) { Values[k] = v; s_Dirty = true; }
 		public static void SetInt(string k, int v) { Set(k, v); }
-		public static void SetFloat(string k, float v) { Set(k, v); }
 		public static void SetString(string k, string v) { Set(k, v ?? ""); }
 		public static int GetInt(string k, int d = 0) { object v; return Values.TryGetValue(k, out v) && v is int ? (int)v : d; }
-		public static float GetFloat(string k, float d = 0) { object v; return Values.TryGetValue(k, out v) && v is float ? (float)v : v is int ? (int)v : d; }
 		public static string GetString(string k, string d = "") { object v; return Values.TryGetValue(k, out v) && v is string ? (string)v : d; }
 		public static bool HasKey(string k) { return Values.ContainsKey(k); }
 		public static void DeleteKey(string k) { if (Values.Remove(k)) s_Dirty = true; }
 		public static void DeleteAll() { Values.Clear(); s_Dirty = true; }
 		public static void Save() { s_Dirty = true; Flush(); }
-	}
-
-	public static class SystemInfo
-	{
-		public static string deviceUniqueIdentifier = "0123456789abcdef", deviceModel = "Stand-in", deviceName = "stand-in", operatingSystem = "Android OS 4.4";
-		public static int systemMemorySize = 2048, graphicsMemorySize = 512;
 	}
 
 	public static class Gizmos
