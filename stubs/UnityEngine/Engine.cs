@@ -19,6 +19,10 @@ namespace UnityEngine
 
 		internal static List<GameObject> s_Objects = new List<GameObject>();
 		internal static List<Component> s_Live = new List<Component>();
+		// Sublists of s_Live in its order: scripts not yet started, scripts with Update, with LateUpdate, animators, colliders.
+		static List<MonoBehaviour> s_Starts = new List<MonoBehaviour>(), s_Updates = new List<MonoBehaviour>(), s_LateUpdates = new List<MonoBehaviour>();
+		static List<Animator> s_Animators = new List<Animator>();
+		internal static List<Collider> s_Colliders = new List<Collider>();
 		internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
 		internal static bool s_BuildingAsset, s_Loading;
 		static List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
@@ -27,6 +31,9 @@ namespace UnityEngine
 		static Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static HashSet<long> s_Pairs = new HashSet<long>();
 
+		// XmlSerializer reads by reflection as on Unity's Mono; .NET would emit and JIT a new assembly per serializer made.
+		static Engine() { PropertyInfo p = typeof(System.Xml.Serialization.XmlSerializer).GetProperty("Mode", BindingFlags.NonPublic | BindingFlags.Static); p?.SetValue(null, Enum.Parse(p.PropertyType, "ReflectionOnly")); }
+
 		public static void AddScene(string name, Action build) { s_Scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static int SceneIndex(string name) { return s_Scenes.FindIndex(s => s.Key == name); }
 		public static int SceneCount { get { return s_Scenes.Count; } }
@@ -34,7 +41,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in s_Objects) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
-			s_Objects.Clear(); s_Live.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_Scenes.Clear(); s_Loads.Clear(); s_Pairs.Clear();
+			s_Objects.Clear(); s_Live.Clear(); s_Starts.Clear(); s_Updates.Clear(); s_LateUpdates.Clear(); s_Animators.Clear(); s_Colliders.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_Scenes.Clear(); s_Loads.Clear(); s_Pairs.Clear();
 			s_Loading = s_BuildingAsset = QuitRequested = false;
 			Time.Reset(); Input.Clear(); Input.ClearHeld(); Resources.Clear(); PlayerPrefs.Reload(); Placeholders.LeaveNull.Clear();
 			Application.loadedLevel = 0; Application.loadedLevelName = ""; Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -45,10 +52,10 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			RunStarts();
-			foreach (Component c in s_Live.ToArray()) if (Runs(c)) Call(c, "Update", null, false);
+			RunLoop(s_Updates, "Update");
 			RunCoroutines(false);
-			foreach (Component c in s_Live.ToArray()) if (c is Animator && ((Animator)c).isActiveAndEnabled) ((Animator)c).Advance(Time.deltaTime);
-			foreach (Component c in s_Live.ToArray()) if (Runs(c)) Call(c, "LateUpdate", null, false);
+			for (int i = 0, n = s_Animators.Count; i < n; i++) if (s_Animators[i].isActiveAndEnabled) s_Animators[i].Advance(Time.deltaTime);
+			RunLoop(s_LateUpdates, "LateUpdate");
 			Physics.CheckTriggers(s_Pairs);
 			RunCoroutines(true);
 			RunDestroys();
@@ -57,20 +64,26 @@ namespace UnityEngine
 			PlayerPrefs.Flush();
 		}
 
-		static bool Runs(Component c) { MonoBehaviour m = c as MonoBehaviour; return m != null && m.m_Started && !m.m_Destroyed && m.isActiveAndEnabled; }
+		// Update or LateUpdate of the scripts there were when the phase began.
+		static void RunLoop(List<MonoBehaviour> l, string name)
+		{
+			for (int i = 0, n = l.Count; i < n && i < l.Count; i++)
+				if (l[i].m_Started && !l[i].m_Destroyed && l[i].isActiveAndEnabled) Call(l[i], name, null, false);
+		}
 
 		static void RunStarts()
 		{
 			for (int n = 0; n < 10; n++)
 			{
 				bool any = false;
-				foreach (Component c in s_Live.ToArray())
+				for (int i = 0, count = s_Starts.Count; i < count; i++)
 				{
-					MonoBehaviour m = c as MonoBehaviour;
-					if (m == null || m.m_Started || !m.m_Awoken || m.m_Destroyed || !m.isActiveAndEnabled) continue;
+					MonoBehaviour m = s_Starts[i];
+					if (m.m_Started || !m.m_Awoken || m.m_Destroyed || !m.isActiveAndEnabled) continue;
 					m.m_Started = any = true;
 					Call(m, "Start", null, false);
 				}
+				s_Starts.RemoveAll(m => m.m_Started || m.m_Destroyed);
 				if (!any) return;
 			}
 		}
@@ -81,7 +94,14 @@ namespace UnityEngine
 		{
 			c.m_GameObject = g;
 			g.m_Components.Add(c);
-			if (!g.m_Asset) s_Live.Add(c);
+			if (g.m_Asset) return;
+			s_Live.Add(c);
+			MonoBehaviour m = c as MonoBehaviour;
+			if (m != null) s_Starts.Add(m);
+			if (m != null && Find(m.GetType(), "Update", false) != null) s_Updates.Add(m);
+			if (m != null && Find(m.GetType(), "LateUpdate", false) != null) s_LateUpdates.Add(m);
+			if (c is Animator) s_Animators.Add((Animator)c);
+			if (c is Collider) s_Colliders.Add((Collider)c);
 		}
 
 		internal static Component AddComponent(GameObject g, Type t)
@@ -138,18 +158,25 @@ namespace UnityEngine
 
 		internal static IEnumerable<Component> Live(Type t, bool inactive)
 		{
-			foreach (Component c in s_Live.ToArray())
-				if (!c.m_Destroyed && t.IsInstanceOfType(c) && (inactive || c.m_GameObject.activeInHierarchy)) yield return c;
+			for (int i = 0, n = s_Live.Count; i < n && i < s_Live.Count; i++)
+				if (!s_Live[i].m_Destroyed && t.IsInstanceOfType(s_Live[i]) && (inactive || s_Live[i].m_GameObject.activeInHierarchy)) yield return s_Live[i];
 		}
 
 		internal static void QueueDestroy(Object o, float t) { s_Destroys.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
 
 		static void RunDestroys()
 		{
+			if (s_Destroys.Count == 0) return;
 			List<KeyValuePair<Object, float>> l = s_Destroys.FindAll(p => p.Value <= Time.time);
 			s_Destroys.RemoveAll(p => p.Value <= Time.time);
 			foreach (KeyValuePair<Object, float> p in l) if (p.Key) DestroyNow(p.Key);
-			s_Live.RemoveAll(c => c.m_Destroyed);
+			Sweep();
+		}
+
+		static void Sweep()
+		{
+			s_Live.RemoveAll(c => c.m_Destroyed); s_Starts.RemoveAll(c => c.m_Destroyed); s_Updates.RemoveAll(c => c.m_Destroyed); s_LateUpdates.RemoveAll(c => c.m_Destroyed);
+			s_Animators.RemoveAll(c => c.m_Destroyed); s_Colliders.RemoveAll(c => c.m_Destroyed);
 			s_Objects.RemoveAll(g => g.m_Destroyed);
 		}
 
@@ -317,8 +344,7 @@ namespace UnityEngine
 			{
 				foreach (GameObject g in s_Objects.ToArray())
 					if (!g.m_Destroyed && g.transform.parent == null && !g.m_DontDestroy) DestroyNow(g);
-				s_Live.RemoveAll(c => c.m_Destroyed);
-				s_Objects.RemoveAll(g => g.m_Destroyed);
+				Sweep();
 			}
 			int first = s_Objects.Count;
 			s_Loading = true;

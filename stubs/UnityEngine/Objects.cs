@@ -59,7 +59,7 @@ namespace UnityEngine
 		}
 
 		public bool activeSelf { get { return m_Active; } }
-		public bool activeInHierarchy { get { return m_Active && !m_Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { for (Transform t = transform; t != null; t = t.m_Parent) if (!t.m_GameObject.m_Active || t.m_GameObject.m_Destroyed) return false; return true; } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool v)
 		{
@@ -73,7 +73,7 @@ namespace UnityEngine
 		public Component AddComponent(Type t) { return Engine.AddComponent(this, t); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component GetComponent(Type t) { foreach (Component c in m_Components) if (t.IsInstanceOfType(c) && !c.m_Destroyed) return c; return null; }
-		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public T GetComponent<T>() { foreach (Component c in m_Components) if (c is T && !c.m_Destroyed) return (T)(object)c; return default(T); }
 		public Component GetComponent(string type) { foreach (Component c in m_Components) if (c.GetType().Name == type) return c; return null; }
 		public Component[] GetComponents(Type t) { return m_Components.FindAll(c => t.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
 		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }

@@ -17,11 +17,14 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 c = LocalCenter, h = LocalSize * 0.5f;
-				Bounds b = new Bounds(transform.TransformPoint(c), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(c + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z)));
-				return b;
+				// The box's centre and half-axes carried up the hierarchy; the world box holds the axes' absolute sums.
+				Vector3 o = LocalCenter, h = LocalSize * 0.5f, x = new Vector3(h.x, 0, 0), y = new Vector3(0, h.y, 0), z = new Vector3(0, 0, h.z);
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Quaternion q = t.localRotation; Vector3 s = t.localScale;
+					o = t.localPosition + q * Vector3.Scale(s, o); x = q * Vector3.Scale(s, x); y = q * Vector3.Scale(s, y); z = q * Vector3.Scale(s, z);
+				}
+				return new Bounds(o, 2 * new Vector3(Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x), Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y), Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z)));
 			}
 		}
 		public bool Raycast(Ray r, out RaycastHit hit, float max)
@@ -45,7 +48,7 @@ namespace UnityEngine
 		static List<Collider> Active()
 		{
 			List<Collider> l = new List<Collider>();
-			foreach (Component c in Engine.Live(typeof(Collider), false)) if (((Collider)c).enabled) l.Add((Collider)c);
+			foreach (Collider c in Engine.s_Colliders) if (c.enabled && !c.m_Destroyed && c.m_GameObject.activeInHierarchy) l.Add(c);
 			return l;
 		}
 
@@ -72,11 +75,11 @@ namespace UnityEngine
 		internal static void CheckTriggers(HashSet<long> pairs)
 		{
 			List<Collider> l = Active();
-			Bounds[] b = l.ConvertAll(c => c.bounds).ToArray();
+			Bounds[] b = l.Exists(c => c.isTrigger) ? l.ConvertAll(c => c.bounds).ToArray() : new Bounds[0];
 			HashSet<long> now = new HashSet<long>();
 			Dictionary<int, Collider> byId = new Dictionary<int, Collider>();
 			foreach (Collider c in l) byId[c.m_Id] = c;
-			for (int i = 0; i < l.Count; i++)
+			for (int i = 0; i < b.Length; i++)
 				for (int j = i + 1; j < l.Count; j++)
 				{
 					Collider a = l[i], c = l[j];

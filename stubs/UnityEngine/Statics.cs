@@ -80,7 +80,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode k) { return s_Down.Contains(k); }
 		public static bool GetMouseButton(int b) { return b == 0 && s_MouseHeld; }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && s_MouseDown; }
-		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+		public static Touch[] touches { get { return s_Touches.Length == 0 ? s_Touches : (Touch[])s_Touches.Clone(); } }
 	}
 
 	// Kept in memory, written as JSON to persistentDataPath/PlayerPrefs.json at the end of a frame that changed it.

@@ -10,7 +10,7 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		internal List<Transform> m_Children = new List<Transform>();
-		Transform m_Parent;
+		internal Transform m_Parent;
 		public Vector3 localPosition = Vector3.zero, localScale = Vector3.one;
 		public Quaternion localRotation = Quaternion.identity;
 
