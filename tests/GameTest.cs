@@ -13,10 +13,12 @@ public abstract class GameTest : IDisposable
 		Boot();
 	}
 
-	// Starts (or restarts) the game on the same save folder and waits for the main menu.
+	// Starts (or restarts) the game on the same save folder and waits for the main menu; the random numbers start
+	// from the same seed each time, so a test's run does not depend on the tests before it.
 	protected void Boot()
 	{
 		Host.Start("--data", Data);
+		UnityEngine.Random.InitState(1);
 		Run("wait 8");
 	}
 

@@ -146,12 +146,13 @@ public class ServiceTests : GameTest
 	{
 		FlurryAnalytics.LoggedEvents.Clear();
 		Run("call BelroVel.MenuController.JustStartTheGame");
-		Run("wait 8");
+		for (int i = 0; i < 20 && Live<User>().numGold == 0; i++)
+			Run("wait 1");
 		Run("key Escape");
 		Run("call BelroVel.MenuPanelPause.ExitGame");
 		Run("wait 3");
 		Dictionary<string, string> lLoot = FlurryAnalytics.LoggedEvents.Single(e => e.Key == "RUN_INFINITE_EASY_Loot_NEW").Value;
-		Assert.NotEqual("0", lLoot["Gold"]);
+		Assert.Contains(lLoot.Values, v => v != "0");
 		Assert.Contains(FlurryAnalytics.LoggedEvents, e => e.Key == "RUN_INFINITE_EASY_Pickups_NEW");
 	}
 

@@ -62,6 +62,7 @@ public class UtilitiesTests
 		Engine.Reset();
 		Screen.width = 720; Screen.height = 1280;
 		Assert.Equal(1f, new GameObject("B").AddComponent<AspectControl>().AspectDelta, 3);
+		Screen.width = 1280; Screen.height = 720;
 	}
 
 	[Fact]

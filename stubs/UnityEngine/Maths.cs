@@ -98,6 +98,7 @@ namespace UnityEngine
 		}
 		public static Vector3 operator *(Quaternion q, Vector3 v)
 		{
+			if (q.x == 0 && q.y == 0 && q.z == 0) return v;
 			Vector3 u = new Vector3(q.x, q.y, q.z); Vector3 t = Vector3.Cross(u, v) * 2;
 			return v + t * q.w + Vector3.Cross(u, t);
 		}

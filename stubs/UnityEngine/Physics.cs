@@ -75,15 +75,20 @@ namespace UnityEngine
 		internal static void CheckTriggers(HashSet<long> pairs)
 		{
 			List<Collider> l = Active();
-			Bounds[] b = l.Exists(c => c.isTrigger) ? l.ConvertAll(c => c.bounds).ToArray() : new Bounds[0];
+			int n = l.Count;
+			int[] next = new int[n + 1];
+			next[n] = n;
+			for (int k = n - 1; k >= 0; k--) next[k] = l[k].isTrigger ? k : next[k + 1];
+			Bounds[] b = next[0] < n ? l.ConvertAll(c => c.bounds).ToArray() : new Bounds[0];
 			HashSet<long> now = new HashSet<long>();
 			Dictionary<int, Collider> byId = new Dictionary<int, Collider>();
 			foreach (Collider c in l) byId[c.m_Id] = c;
+			// Pairs (i, j > i) in order; after a collider that is no trigger, only the triggers (next[]) are tried.
 			for (int i = 0; i < b.Length; i++)
-				for (int j = i + 1; j < l.Count; j++)
+				for (int j = l[i].isTrigger ? i + 1 : next[i + 1]; j < n; j = l[i].isTrigger ? j + 1 : next[j + 1])
 				{
 					Collider a = l[i], c = l[j];
-					if (!(a.isTrigger || c.isTrigger) || a.gameObject == c.gameObject || !b[i].Intersects(b[j])) continue;
+					if (a.gameObject == c.gameObject || !b[i].Intersects(b[j])) continue;
 					long key = Math.Min(a.m_Id, c.m_Id) * 0x100000000L + Math.Max(a.m_Id, c.m_Id);
 					now.Add(key);
 					if (!pairs.Contains(key)) { Send(a, c, "OnTriggerEnter"); Send(c, a, "OnTriggerEnter"); }
