@@ -119,10 +119,11 @@ public class GameSession : MonoBehaviour {
                 SingletonMonoBehaviour<AudioManager>.Instance.CutSounds();
                 if (sessionType == SessionType.Challenge)
                 {
+                    BelroVel.MenuPanelChallengeSucceeded.Challenge[] lChallengeData = CurrentChallengeData(false);
                     SingletonMonoBehaviour<DeathController>.Instance.Play(MiderelCurrentTerrain(), Obstacle.ObstacleType.Dynamite, 0, false, () => 
                     {
                         SingletonMonoBehaviour<HUD>.Instance.Hide();
-                        SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushChallengeFailed(CurrentChallengeData(false));
+                        SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushChallengeFailed(lChallengeData);
                         ResetChallenge();
                     });
                 }
