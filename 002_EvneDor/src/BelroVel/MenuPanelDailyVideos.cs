@@ -120,7 +120,7 @@ namespace BelroVel
             foreach (MenuItemDailyVideos video in p_VideoButtons)
             {
                 // The next row shows "ready" only while an ad is actually available, otherwise
-                // "toWatch".
+                // "notready".
                 MenuItemDailyVideos.WatchedState state = ((itemCount < videosWatched) ? MenuItemDailyVideos.WatchedState.watched : ((itemCount == videosWatched) ? currentVideoState : MenuItemDailyVideos.WatchedState.locked));
                 video.SetState(state);
                 itemCount++;
