@@ -56,6 +56,5 @@ namespace AndroidBridge
 	public class Build
 	{
 		public string BOARD = "standin";
-		public string MODEL = "Stand-in";
 	}
 }

@@ -10,12 +10,10 @@ namespace Heyzap
 	{
 		public const int FLAG_NO_OPTIONS = 0;
 
-		public static string PublisherId { get; private set; }
 		public static readonly List<string> Shown = new List<string>();
 
 		public static void Start(string lPublisherId, int lFlags)
 		{
-			PublisherId = lPublisherId;
 			Debug.Log("[Heyzap] Start " + lPublisherId);
 		}
 	}

@@ -84,21 +84,10 @@ public class UICenterOnChild : MonoBehaviour
 	}
 }
 
-// The game's copy calls onClick with its object on click; it also centres the object in the
-// UICenterOnChild above it (after onClick, so the map drawn by onFinished stays shown).
+// Holds the game's onClick callback; no click reaches it here (nothing sends it OnClick).
 public class UICenterOnClick : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject lClicked);
 
 	public OnCenterCallback onClick;
-
-	private void OnClick()
-	{
-		if (onClick != null) onClick(gameObject);
-		for (Transform lParent = transform.parent; lParent != null; lParent = lParent.parent)
-		{
-			UICenterOnChild lCenter = lParent.GetComponent<UICenterOnChild>();
-			if (lCenter != null) { lCenter.CenterOn(transform); return; }
-		}
-	}
 }

@@ -5,16 +5,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[Serializable] public class AnimatorEvent { public string state, function, parameter; public float time; }
-	[Serializable] public class AnimatorTransition { public string from, when, to; }
+	[Serializable] public class AnimatorEvent { public string state, function; public float time; }
+	[Serializable] public class AnimatorTransition { public string when, to; }
 
 	public struct AnimatorStateInfo
 	{
-		internal string m_Name, m_Tag;
+		internal string m_Name;
 		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
 		public bool IsName(string n) { return n == m_Name || n.EndsWith("." + m_Name); }
-		public bool IsTag(string t) { return t == m_Tag; }
+		public bool IsTag(string t) { return t == m_Name; }
 	}
 
 	public class Animator : Behaviour
@@ -23,7 +22,6 @@ namespace UnityEngine
 		public float speed = 1, stateLength = 1;
 		public AnimatorEvent[] events = new AnimatorEvent[0];
 		public AnimatorTransition[] transitions = new AnimatorTransition[0];
-		public string[] stateTags = new string[0];
 		Dictionary<string, object> m_Params = new Dictionary<string, object>();
 		float m_Time;
 		bool m_Playback;
@@ -39,9 +37,7 @@ namespace UnityEngine
 		public bool IsInTransition(int layer) { return false; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
-			string tag = state;
-			foreach (string t in stateTags) if (t.StartsWith(state + ":")) tag = t.Substring(state.Length + 1);
-			return new AnimatorStateInfo { m_Name = state, m_Tag = tag, normalizedTime = m_Time / stateLength, length = stateLength };
+			return new AnimatorStateInfo { m_Name = state, normalizedTime = m_Time / stateLength };
 		}
 
 		internal void Advance(float dt)
@@ -50,7 +46,7 @@ namespace UnityEngine
 			foreach (AnimatorTransition t in transitions)
 			{
 				object v;
-				if ((string.IsNullOrEmpty(t.from) || t.from == state) && t.to != state && m_Params.TryGetValue(t.when, out v) && (v is string || (v is bool && (bool)v)))
+				if (t.to != state && m_Params.TryGetValue(t.when, out v) && (v is string || (v is bool && (bool)v)))
 				{
 					if (v is string) m_Params.Remove(t.when);
 					state = t.to; m_Time = 0;
@@ -63,7 +59,7 @@ namespace UnityEngine
 			string lState = state;
 			foreach (AnimatorEvent e in events)
 				if (e.state == lState && e.time > was && e.time <= now && gameObject.activeInHierarchy)
-					Engine.SendMessage(gameObject, e.function, e.parameter, false);
+					Engine.SendMessage(gameObject, e.function, null, false);
 		}
 	}
 }

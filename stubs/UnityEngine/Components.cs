@@ -1,6 +1,4 @@
-// Unity engine stand-in: rendering, audio, animation and asset types (they hold their values; nothing is drawn or played).
-using System;
-using System.Collections.Generic;
+// Unity engine stand-in: rendering, audio, particle and asset types (they hold their values; nothing is drawn or played).
 
 namespace UnityEngine
 {
@@ -26,16 +24,14 @@ namespace UnityEngine
 	}
 	public class Material : Object
 	{
-		public Color color = Color.white;
 		public int renderQueue = 2000;
 		internal Material Copy() { return (Material)Object.Instantiate(this); }
 	}
-	public class Sprite : Object { }
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder, sortingLayerID;
+		public int sortingOrder;
 		public string sortingLayerName = "Default";
 		Material m_Material;
 		public Material sharedMaterial;
@@ -44,7 +40,6 @@ namespace UnityEngine
 	}
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 		public Color color = Color.white;
 	}
 
@@ -52,11 +47,7 @@ namespace UnityEngine
 	{
 		public float length;
 	}
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1;
-		public static bool pause;
-	}
+	public class AudioListener : Behaviour { }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -69,13 +60,11 @@ namespace UnityEngine
 		public bool isPlaying { get { return m_Playing && clip != null && (loop || Time.frameCount <= m_Frame || Time.realtimeSinceStartup < m_Start + clip.length); } }
 		public void Play() { m_Playing = clip != null; m_Frame = Time.frameCount; m_Start = Time.realtimeSinceStartup; }
 		public void Stop() { m_Playing = false; }
-		public void Pause() { m_Playing = false; }
 	}
 
 	public class TextAsset : Object
 	{
 		byte[] m_Bytes;
-		public TextAsset() { m_Bytes = new byte[0]; }
 		public TextAsset(byte[] b) { m_Bytes = b; }
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text
@@ -86,7 +75,6 @@ namespace UnityEngine
 				return System.Text.Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
 			}
 		}
-		public override string ToString() { return text; }
 	}
 
 	public class ParticleSystemRenderer : Renderer { }
@@ -96,10 +84,9 @@ namespace UnityEngine
 		public bool enableEmission = true;
 		public float time;
 		public bool isPlaying { get; private set; }
-		public bool isPaused { get; private set; }
-		public void Play(bool children = true) { isPlaying = true; isPaused = false; }
-		public void Stop(bool children = true) { isPlaying = isPaused = false; }
-		public void Pause(bool children = true) { isPlaying = false; isPaused = true; }
+		public void Play(bool children = true) { isPlaying = true; }
+		public void Stop(bool children = true) { isPlaying = false; }
+		public void Pause(bool children = true) { isPlaying = false; }
 		public void Clear(bool children = true) { time = 0; }
 		public void Emit(int n) { }
 	}

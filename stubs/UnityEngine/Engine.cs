@@ -1,6 +1,6 @@
 // Unity engine stand-in: the frame loop, messages, coroutines, deferred Destroy and scene loading.
 // Host and tests: Engine.Step() runs one frame; Engine.AddScene(name, builder) registers a scene (index = order);
-// Engine.LoadScene(name) loads now; Engine.Reset() clears the engine; Engine.DataPath is persistentDataPath.
+// Engine.LoadScene(name) loads now; Engine.Reset() clears the engine; Engine.DataPath is where PlayerPrefs are saved.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		public static void AddScene(string name, Action build) { s_Scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static int SceneIndex(string name) { return s_Scenes.FindIndex(s => s.Key == name); }
-		public static int SceneCount { get { return s_Scenes.Count; } }
 
 		public static void Reset()
 		{
@@ -44,7 +43,7 @@ namespace UnityEngine
 			s_Objects.Clear(); s_Live.Clear(); s_Starts.Clear(); s_Updates.Clear(); s_LateUpdates.Clear(); s_Animators.Clear(); s_Colliders.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_Scenes.Clear(); s_Loads.Clear(); s_Pairs.Clear();
 			s_Loading = s_BuildingAsset = QuitRequested = false;
 			Time.Reset(); Input.Clear(); Input.ClearHeld(); Resources.Clear(); PlayerPrefs.Reload(); Placeholders.LeaveNull.Clear();
-			Application.loadedLevel = 0; Application.loadedLevelName = ""; Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 
 		// One frame: Start, Update, coroutines, animators, LateUpdate, triggers, end of frame, destroys, scene loads.
@@ -107,8 +106,7 @@ namespace UnityEngine
 		internal static Component AddComponent(GameObject g, Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type rt in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (rt != null && g.GetComponent(rt) == null) AddComponent(g, rt == typeof(Collider) ? typeof(BoxCollider) : rt == typeof(Renderer) ? typeof(SpriteRenderer) : rt);
+				if (g.GetComponent(r.m_Type0) == null) AddComponent(g, r.m_Type0 == typeof(Collider) ? typeof(BoxCollider) : r.m_Type0 == typeof(Renderer) ? typeof(SpriteRenderer) : r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(t);
 			Attach(g, c);
 			if (c is MonoBehaviour) Activate(g, (MonoBehaviour)c);
@@ -239,7 +237,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			catch (ArgumentException e) { Debug.LogException(e); }
-			if (r is IEnumerator && !hasArg && (name == "Start" || name == "OnLevelWasLoaded")) StartCoroutine((MonoBehaviour)c, (IEnumerator)r, null);
+			if (r is IEnumerator && !hasArg && (name == "Start" || name == "OnLevelWasLoaded")) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 			return r;
 		}
 
@@ -258,11 +256,11 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator e, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator e)
 		{
 			if (e == null) return null;
 			if (!m.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + m.name + "' is inactive!"); return null; }
-			Coroutine co = new Coroutine { m_Owner = m, m_Root = e, m_Method = method };
+			Coroutine co = new Coroutine { m_Owner = m };
 			co.m_Stack.Push(e);
 			s_Coroutines.Add(co);
 			Resume(co);
@@ -313,10 +311,10 @@ namespace UnityEngine
 		}
 
 		// ---- scenes ----
-		internal static AsyncOperation QueueLoad(string name, int index, bool additive)
+		internal static AsyncOperation QueueLoad(string name, bool additive)
 		{
 			AsyncOperation op = new AsyncOperation();
-			s_Loads.Add(new object[] { name ?? (index >= 0 && index < s_Scenes.Count ? s_Scenes[index].Key : null), additive, op });
+			s_Loads.Add(new object[] { name, additive, op });
 			return op;
 		}
 
@@ -356,8 +354,6 @@ namespace UnityEngine
 			finally { s_Loading = false; }
 			foreach (GameObject g in s_Objects.GetRange(first, s_Objects.Count - first)) Activate(g, null, false);
 			if (additive) return;
-			Application.loadedLevel = idx;
-			Application.loadedLevelName = name;
 			foreach (Component c in s_Live.ToArray())
 				if (c is MonoBehaviour && !c.m_Destroyed && ((MonoBehaviour)c).isActiveAndEnabled) Call(c, "OnLevelWasLoaded", idx, true);
 		}
@@ -367,8 +363,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Root;
-		internal string m_Method;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal int m_Frame;
@@ -377,11 +371,9 @@ namespace UnityEngine
 	}
 	public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float s) { m_Seconds = s; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1 : 0; } }
 		internal void Finish() { isDone = true; }
 	}
 

@@ -29,7 +29,6 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
 		}
 		public static Object Instantiate(Object o) { return Cloner.Clone(o, null, null); }
-		public static Object Instantiate(Object o, Vector3 pos, Quaternion rot) { return Cloner.Clone(o, pos, rot); }
 		public static T Instantiate<T>(T o) where T : Object { return (T)Cloner.Clone(o, null, null); }
 		public static T Instantiate<T>(T o, Vector3 pos, Quaternion rot) where T : Object { return (T)Cloner.Clone(o, pos, rot); }
 		public static Object FindObjectOfType(Type t) { foreach (Component c in Engine.Live(t, false)) return c; return null; }
@@ -60,7 +59,6 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { for (Transform t = transform; t != null; t = t.m_Parent) if (!t.m_GameObject.m_Active || t.m_GameObject.m_Destroyed) return false; return true; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool v)
 		{
 			if (m_Active == v || m_Destroyed) return;
@@ -68,13 +66,11 @@ namespace UnityEngine
 			m_Active = v;
 			Engine.ActiveChanged(this, was);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type t) { return Engine.AddComponent(this, t); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component GetComponent(Type t) { foreach (Component c in m_Components) if (t.IsInstanceOfType(c) && !c.m_Destroyed) return c; return null; }
 		public T GetComponent<T>() { foreach (Component c in m_Components) if (c is T && !c.m_Destroyed) return (T)(object)c; return default(T); }
-		public Component GetComponent(string type) { foreach (Component c in m_Components) if (c.GetType().Name == type) return c; return null; }
 		public Component[] GetComponents(Type t) { return m_Components.FindAll(c => t.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
 		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 		public Component GetComponentInChildren(Type t, bool inactive = false)
@@ -104,7 +100,6 @@ namespace UnityEngine
 			for (Transform p = transform; p != null; p = p.parent) { Component c = p.gameObject.GetComponent(t); if (c != null) return c; }
 			return null;
 		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
 		public void SendMessage(string m, object arg = null) { Engine.SendMessage(this, m, arg, false); }
 
@@ -117,7 +112,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string t) { return FindGameObjectWithTag(t); }
 		public static GameObject FindGameObjectWithTag(string t) { foreach (GameObject g in Engine.s_Objects) if (!g.m_Destroyed && g.tag == t && g.activeInHierarchy) return g; return null; }
 	}
 
@@ -127,18 +121,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public string tag { get { return m_GameObject.tag; } }
 		public bool CompareTag(string t) { return m_GameObject.tag == t; }
 		public Component GetComponent(Type t) { return m_GameObject.GetComponent(t); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string t) { return m_GameObject.GetComponent(t); }
-		public Component[] GetComponents(Type t) { return m_GameObject.GetComponents(t); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool inactive = false) { return m_GameObject.GetComponentInChildren<T>(inactive); }
-		public Component GetComponentInChildren(Type t) { return m_GameObject.GetComponentInChildren(t); }
 		public T[] GetComponentsInChildren<T>(bool inactive = false) { return m_GameObject.GetComponentsInChildren<T>(inactive); }
-		public Component[] GetComponentsInChildren(Type t, bool inactive = false) { return m_GameObject.GetComponentsInChildren(t, inactive); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string m, object arg = null) { m_GameObject.SendMessage(m, arg); }
 	}
 
@@ -156,28 +144,21 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started, m_OnEnabled;
-		public Coroutine StartCoroutine(IEnumerator e) { return Engine.StartCoroutine(this, e, null); }
-		public Coroutine StartCoroutine(string method, object arg = null) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, method, arg, true), method); }
-		public void StopCoroutine(string method) { Engine.StopCoroutines(this, c => c.m_Method == method); }
-		public void StopCoroutine(IEnumerator e) { Engine.StopCoroutines(this, c => c.m_Root == e); }
+		public Coroutine StartCoroutine(IEnumerator e) { return Engine.StartCoroutine(this, e); }
+		public Coroutine StartCoroutine(string method, object arg = null) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, method, arg, true)); }
 		public void StopCoroutine(Coroutine co) { Engine.StopCoroutines(this, c => c == co); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T)); }
-	}
+	public class ScriptableObject : Object { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string s) { } }

@@ -32,7 +32,7 @@ namespace UnityEngine
 			float d;
 			hit = default(RaycastHit);
 			if (!bounds.IntersectRay(r, out d) || d > max) return false;
-			hit = new RaycastHit { collider = this, distance = d, point = r.GetPoint(d) };
+			hit = new RaycastHit { collider = this, point = r.GetPoint(d) };
 			return true;
 		}
 	}

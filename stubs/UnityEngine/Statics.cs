@@ -9,22 +9,17 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object m) { Console.WriteLine(m); }
-		public static void Log(object m, Object ctx) { Log(m); }
 		public static void LogWarning(object m) { Console.WriteLine("Warning: " + m); }
-		public static void LogWarning(object m, Object ctx) { LogWarning(m); }
 		public static void LogError(object m) { Console.WriteLine("Error: " + m); }
-		public static void LogError(object m, Object ctx) { LogError(m); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { Android = 11 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
-		French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian,
-		Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian,
-		Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
+		Czech, Danish, Dutch, English, Finnish, French, German, Italian, Japanese, Korean, Norwegian, Portuguese, Russian, Spanish,
+		Swedish, Thai, Turkish
 	}
 
 	public static class Application
@@ -34,17 +29,11 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate = -1;
 		public static string productName = "Game", version = "1.0";
-		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get; internal set; }
 		public static string dataPath { get { return Path.GetDirectoryName(Engine.ResourcesPath); } }
-		public static string persistentDataPath { get { return Engine.DataPath; } }
 		public static void Quit() { Engine.QuitRequested = true; PlayerPrefs.Flush(); }
-		public static void LoadLevel(string n) { Engine.QueueLoad(n, -1, false); }
-		public static void LoadLevel(int i) { Engine.QueueLoad(null, i, false); }
-		public static void LoadLevelAdditive(string n) { Engine.QueueLoad(n, -1, true); }
-		public static void LoadLevelAdditive(int i) { Engine.QueueLoad(null, i, true); }
-		public static AsyncOperation LoadLevelAsync(string n) { return Engine.QueueLoad(n, -1, false); }
-		public static AsyncOperation LoadLevelAsync(int i) { return Engine.QueueLoad(null, i, false); }
+		public static void LoadLevel(string n) { Engine.QueueLoad(n, false); }
+		public static void LoadLevelAdditive(string n) { Engine.QueueLoad(n, true); }
+		public static AsyncOperation LoadLevelAsync(string n) { return Engine.QueueLoad(n, false); }
 	}
 
 	public static class Screen
@@ -52,8 +41,8 @@ namespace UnityEngine
 		public static int width = 1280, height = 720;
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319, Mouse0 = 323 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
@@ -83,7 +72,7 @@ namespace UnityEngine
 		public static Touch[] touches { get { return s_Touches.Length == 0 ? s_Touches : (Touch[])s_Touches.Clone(); } }
 	}
 
-	// Kept in memory, written as JSON to persistentDataPath/PlayerPrefs.json at the end of a frame that changed it.
+	// Kept in memory, written as JSON to Engine.DataPath/PlayerPrefs.json at the end of a frame that changed it.
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> s_Values;
