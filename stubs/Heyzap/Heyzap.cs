@@ -50,34 +50,11 @@ namespace Heyzap
 				HeyzapAds.Shown.Add(m_Kind);
 			m_Available = false;
 			Debug.Log("[Heyzap] Show " + m_Kind + ": " + string.Join(", ", lStates));
-			HZRunner.Later(() => {
+			Engine.Later(() => {
 				foreach (string lState in lStates)
 					if (listener != null)
 						listener(lState, "default");
 			});
-		}
-	}
-
-	// Reports a showing on the next frame, as the ad would after the game's call returns.
-	class HZRunner : MonoBehaviour
-	{
-		static HZRunner s_Runner;
-		readonly Queue<Action> m_Queue = new Queue<Action>();
-
-		public static void Later(Action lAction)
-		{
-			if (s_Runner == null)
-			{
-				s_Runner = new GameObject("Heyzap").AddComponent<HZRunner>();
-				DontDestroyOnLoad(s_Runner.gameObject);
-			}
-			s_Runner.m_Queue.Enqueue(lAction);
-		}
-
-		void Update()
-		{
-			for (int i = m_Queue.Count; i > 0; i--)
-				m_Queue.Dequeue()();
 		}
 	}
 

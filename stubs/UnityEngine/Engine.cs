@@ -37,6 +37,8 @@ namespace UnityEngine
 		public static void AddScene(string name, Action build) { s_Scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static int SceneIndex(string name) { return s_Scenes.FindIndex(s => s.Key == name); }
 
+		public static void Later(Action a) { LaterRunner.Add(a); }
+
 		public static void Reset()
 		{
 			foreach (GameObject g in s_Objects) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
@@ -394,5 +396,29 @@ namespace UnityEngine
 			frameCount++;
 		}
 		internal static void Reset() { timeScale = 1; deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0; frameCount = 0; }
+	}
+
+	// Runs the actions handed to Engine.Later from a hidden object's Update: stand-ins that answer after the caller's
+	// call has returned, as the plugin would.
+	class LaterRunner : MonoBehaviour
+	{
+		static LaterRunner s_Runner;
+		readonly Queue<Action> m_Queue = new Queue<Action>();
+
+		internal static void Add(Action lAction)
+		{
+			if (s_Runner == null)
+			{
+				s_Runner = new GameObject("Later").AddComponent<LaterRunner>();
+				DontDestroyOnLoad(s_Runner.gameObject);
+			}
+			s_Runner.m_Queue.Enqueue(lAction);
+		}
+
+		void Update()
+		{
+			for (int i = m_Queue.Count; i > 0; i--)
+				m_Queue.Dequeue()();
+		}
 	}
 }

@@ -54,7 +54,7 @@ namespace UnityEngine.SocialPlatforms
 		// Answers on the next frame, after the caller's own code has run, as a real sign-in would.
 		public void Authenticate(Action<bool> lCallback)
 		{
-			SocialRunner.Later(() => {
+			Engine.Later(() => {
 				m_Authenticated = true;
 				Debug.Log("[Social] " + userName + " signed in");
 				lCallback(true);
@@ -114,28 +114,6 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine
 {
-	class SocialRunner : MonoBehaviour
-	{
-		static SocialRunner s_Runner;
-		readonly Queue<Action> m_Queue = new Queue<Action>();
-
-		public static void Later(Action lAction)
-		{
-			if (s_Runner == null)
-			{
-				s_Runner = new GameObject("Social").AddComponent<SocialRunner>();
-				DontDestroyOnLoad(s_Runner.gameObject);
-			}
-			s_Runner.m_Queue.Enqueue(lAction);
-		}
-
-		void Update()
-		{
-			for (int i = m_Queue.Count; i > 0; i--)
-				m_Queue.Dequeue()();
-		}
-	}
-
 	public static class Social
 	{
 		public static ISocialPlatform Active { get; set; } = new LocalSocialPlatform();
