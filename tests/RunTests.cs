@@ -205,13 +205,16 @@ public class RunTests : GameTest
 		Cheat("x10 Speed");
 		Assert.True(Until(() => Show().Contains("[MenuPanelChallengeSucceeded]"), 30));
 		Do("call MenuPanelChallengeSucceeded.ExitGame", "wait 2");
-		// Collect 75 gold in 120 s, with no pickup possible.
-		PlayChallenge(11);
+		// Collect 50 gold and run 100 m in 145 s, with no pickup possible: the failed panel keeps the distance met.
+		PlayChallenge(10);
 		Cheat("Untouchable");
-		Run("wait 120");
+		Run("wait 145");
 		Assert.True(Until(() => State == GameCore.GameState.STATE_DEATH, 2));
 		Do("wait 0.5", "tap 1 1", "wait 1");
 		Assert.Contains("[MenuPanelChallengeFailed]", Show());
+		MenuItemChallengeComplete[] lItems = UnityEngine.Object.FindObjectsOfType<MenuItemChallengeComplete>();
+		Assert.True(On(lItems.First(c => c.name == "Challenge: Run 100 m"), "p_Success"));
+		Assert.True(On(lItems.First(c => c.name != "Challenge: Run 100 m"), "p_Failed"));
 	}
 
 	[Fact]
