@@ -44,7 +44,7 @@ public class MenuTests : GameTest
 		Assert.Equal("STATE_RUNNING", Run("call GameCore.get_currentState"));
 		Assert.False(Shown("MenuPanelMain"));
 		Run("swipe left");
-		Assert.Equal("-1", Run("call RMPlayer.CurrentTargetLane"));
+		Assert.Equal(-1, Live<RMPlayer>().CurrentTargetLane());
 		Run("wait 2");
 		Assert.Matches("distance [1-9][0-9]*m", Run("show"));
 	}
@@ -98,13 +98,15 @@ public class MenuTests : GameTest
 		string s = Run("show");
 		Assert.Contains("sprite p_ToggleMusic: toggle_off", s);
 		Assert.Contains("sprite p_ToggleSoundEffects: toggle_off", s);
-		Assert.All(Sources(), a => Assert.Equal(0f, a.volume));
+		Assert.Contains("music Title 0.00\nsounds 0.00\n", s.Replace("\r", ""));
 		Run("quit");
 		Boot();
-		Assert.All(Sources(), a => Assert.Equal(0f, a.volume));
+		s = Run("show").Replace("\r", "");
+		Assert.DoesNotContain("\nmusic ", s);
+		Assert.Contains("\nsounds 0.00\n", s);
 		Run("push MenuPanelOptions");
 		Run("call MenuPanelOptions.Button_Music");
-		Assert.Contains(Sources(), a => a.isPlaying && a.volume == 1 && a.clip.name == "Title");
+		Assert.Contains("music Title 1.00\nsounds 0.00\n", Run("show").Replace("\r", ""));
 	}
 
 	[Fact]
@@ -119,19 +121,21 @@ public class MenuTests : GameTest
 		Run("wait 2.5");
 		Transform h = Live<HUD>().transform;
 		Assert.True(h.Find("p_Controlls").gameObject.activeSelf);
-		Assert.True(h.Find("p_JumpLeft").gameObject.activeSelf);
-		Assert.False(h.Find("p_JumpRight").gameObject.activeSelf);
+		Assert.True(h.Find("p_Controlls/p_JumpLeft").gameObject.activeSelf);
+		Assert.False(h.Find("p_Controlls/p_JumpRight").gameObject.activeSelf);
 		Run("swipe left");
-		Assert.Equal("0", Run("call RMPlayer.CurrentTargetLane"));
+		Assert.Equal(0, Live<RMPlayer>().CurrentTargetLane());
 		Run("call HUD.Button_Left");
-		Assert.Equal("-1", Run("call RMPlayer.CurrentTargetLane"));
+		Assert.Equal(-1, Live<RMPlayer>().CurrentTargetLane());
 	}
 
 	[Fact]
 	public void ResetTheGameClearsCoinsButKeepsOptionsLanguageAndStoreCache()
 	{
 		Run("debug 0");
+		Run("push MenuPanelLanguage");
 		Run("call MenuPanelLanguage.SetLanguage fr");
+		Run("key Escape");
 		Run("push MenuPanelOptions");
 		Run("call MenuPanelOptions.Button_Music");
 		Run("call MenuPanelOptions.Button_ResetTheGame");
@@ -238,6 +242,14 @@ public class MenuTests : GameTest
 		string s = Run("show");
 		Assert.Contains("sprite Page1: pageTab\n", s.Replace("\r", ""));
 		Assert.Contains("sprite Page2: pageTabCurrent", s);
+		// Reopened on page 3, it shows page 1 and pages on from there.
+		Run("swipe left");
+		Run("key Escape");
+		Run("wait 0.5");
+		Run("push MenuPanelHelp");
+		Assert.Contains("sprite Page1: pageTabCurrent", Run("show"));
+		Run("swipe left");
+		Assert.Contains("sprite Page2: pageTabCurrent", Run("show"));
 	}
 
 	[Fact]

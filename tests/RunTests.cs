@@ -53,7 +53,8 @@ public class RunTests : GameTest
 	// Maze N of the first pack, started as the maze item's intro callback does, with the opening map closed.
 	void StartMaze(int n)
 	{
-		Do("call GameCore.StartGame MazePack1 " + n, "wait 3", "call MenuController.PopPanel", "wait 0.5");
+		GameCore.Instance.StartGame("MazePack1", n);
+		Do("wait 3", "call MenuController.PopPanel", "wait 0.5");
 	}
 
 	// Steers into the nearest hazard ahead until the run stops, then lets the death scene fade in.
@@ -73,7 +74,7 @@ public class RunTests : GameTest
 
 	void LoseAllLives()
 	{
-		Do("call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
+		Do("push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
 		for (int i = 0; i < 3; i++)
 		{
 			HitHazard();
@@ -98,7 +99,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void EasyRunMovesJumpsCollectsGoldAndLosesALifeOnAHazard()
 	{
-		Do("call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
+		Do("push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
 		RMPlayer p = Live<RMPlayer>();
 		Cheat("Invulnerable");
 		Do("call HUD.Button_Left", "wait 0.5");
@@ -118,7 +119,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void HardRunPotionWearsOffAfterTwoSeconds()
 	{
-		Run("call MenuPanelSelectDifficulty.StartInfiniteHard");
+		Do("push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteHard");
 		SpriteRenderer lLook = Live<RMPlayer>().GetComponent<SpriteRenderer>();
 		// The first easy modules hold a potion in the middle lane; an easy run keeps it 4 s.
 		Assert.True(Until(() => lLook.color.a < 1, 30));
@@ -138,16 +139,16 @@ public class RunTests : GameTest
 		Run("call HUD.Button_GoUp");
 		Assert.True(Until(() => User.Instance.GetMazeInfo("MazePack1", 0).complete, 5));
 		Boot();
-		Assert.True(User.Instance.GetMazeInfo("MazePack1", 0).complete);
-		Assert.False(User.Instance.GetMazeInfo("MazePack1", 1).complete);
+		Do("push MenuPanelSelectMazePackage", "wait 1", "call MenuItemMazePackage.Click", "wait 1");
+		Assert.Contains("marker Maze: Straight On/p_Complete", Show());
+		Assert.DoesNotContain("Turn Right/p_Complete", Show());
 	}
 
 	[Fact]
 	public void MazeJunctionOffersItsWaysADeadEndTurnsBackAndTheDoorWins()
 	{
 		StartMaze(2);
-		HUD lHud = Live<HUD>();
-		Func<string> lWays = () => string.Concat(new[] { "Left", "Right", "Up", "Down" }.Where(w => On(lHud, "p_Go" + w)).Select(w => w[0]));
+		Func<string> lWays = () => string.Concat(Regex.Matches(Show(), "marker p_Go(\\w)").Select(m => m.Groups[1].Value));
 		Assert.True(Until(() => Live<RMPlayer>().IsWaiting(), 15));
 		Assert.Equal("LRU", lWays());
 		Run("call HUD.Button_GoRight");
@@ -279,7 +280,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void BackKeyPausesTheRunResumesItAndQuitsToTheMenu()
 	{
-		Do("call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 3", "key Escape");
+		Do("push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 3", "key Escape");
 		int lAt = Distance();
 		Run("wait 2");
 		Assert.Contains("[MenuPanelPause]", Show());
@@ -294,10 +295,11 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void DecliningTheSaveMeShowsTheScoreRowsKeepsTheBestAndLeadsOnOrHome()
+	public void AnUnansweredSaveMeShowsTheScoreRowsKeepsTheBestAndLeadsOnOrHome()
 	{
+		// The offer is let run out: it ends by itself.
 		LoseAllLives();
-		Do("call MenuPanelMoreLives.No", "wait 3");
+		Run("wait 8");
 		int lDist = int.Parse(Label("p_AmountDistance")), lScore = int.Parse(Label("p_score"));
 		Assert.Equal("" + lDist * 50, Label("p_TotalDistance"));
 		Assert.Equal(lScore, Regex.Matches(Show(), "label p_Total\\w+: (\\d+)").Sum(m => int.Parse(m.Groups[1].Value)));
@@ -322,12 +324,12 @@ public class RunTests : GameTest
 		Do("dialog yes", "wait 1", "key Escape", "wait 1");
 		StartMaze(0);
 		HUD lHud = Live<HUD>();
-		Assert.True(On(lHud, "p_PotionLeft") || On(lHud, "p_PotionRight"));
+		Assert.True(On(lHud, "p_Header/p_PotionLeft") || On(lHud, "p_Header/p_PotionRight"));
 		Do("call HUD.Button_Potion", "call HUD.Button_Left");
 		Assert.True(Until(() => Live<RMPlayer>().IsWaiting(), 10));
 		Assert.Contains("HUD lives 3", Show());
 		Assert.False(User.Instance.superInvincible);
-		Assert.False(On(lHud, "p_PotionLeft") || On(lHud, "p_PotionRight"));
+		Assert.False(On(lHud, "p_Header/p_PotionLeft") || On(lHud, "p_Header/p_PotionRight"));
 	}
 
 	[Fact]
@@ -335,15 +337,16 @@ public class RunTests : GameTest
 	{
 		Run("push MenuPanelOptions");
 		Assert.Contains("sprite p_ToggleAccelerometer: toggle_on", Show());
-		Do("key Escape", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
+		Do("key Escape", "push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
 		RMPlayer p = Live<RMPlayer>();
-		Do("swipe left", "wait 0.5");
+		// A tap ends where it began, so the swipe after it is measured from its own start.
+		Do("tap 1 1", "swipe left", "wait 0.5");
 		Assert.Equal(-1, p.CurrentLane());
 		Run("swipe up");
 		Assert.True(p.IsJumping());
 		Do("key Escape", "wait 0.5", "call MenuPanelPause.ExitGame", "wait 2", "push MenuPanelOptions", "call MenuPanelOptions.Button_Accelerometer");
 		Assert.Contains("sprite p_ToggleAccelerometer: toggle_off", Show());
-		Do("key Escape", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5", "swipe left", "wait 0.5");
+		Do("key Escape", "push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5", "swipe left", "wait 0.5");
 		Assert.Equal(0, p.CurrentLane());
 	}
 

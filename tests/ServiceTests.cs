@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using AndroidBridge;
 using GooglePlayGames;
 using Heyzap;
@@ -58,16 +59,13 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void ARunCrossFadesToItsTrackAndBackUnlessMusicIsOff()
 	{
-		AudioSource[] lMusic = Live<AudioManager>().GetComponents<AudioSource>().Skip(8).ToArray();
 		Run("call BelroVel.MenuController.JustStartTheGame");
 		Run("wait 5");
-		AudioSource lPlaying = lMusic.Single(s => s.isPlaying);
-		Assert.Equal("Music01", lPlaying.clip.name);
-		Assert.Equal(1f, lPlaying.volume);
+		Assert.Single(Regex.Matches(Run("show"), "music .*"), m => m.Value == "music Music01 1.00");
 		Run("key Escape");
 		Run("call BelroVel.MenuPanelPause.ExitGame");
 		Run("wait 4");
-		Assert.Equal("Title", lMusic.Single(s => s.isPlaying).clip.name);
+		Assert.Single(Regex.Matches(Run("show"), "music .*"), m => m.Value == "music Title 1.00");
 
 		// Music off: the next run starts no track.
 		Run("push MenuPanelOptions");
@@ -76,8 +74,7 @@ public class ServiceTests : GameTest
 		Run("wait 1");
 		Run("call BelroVel.MenuController.JustStartTheGame");
 		Run("wait 3");
-		Assert.DoesNotContain(lMusic, s => s.clip != null && s.clip.name == "Music01");
-		Assert.All(lMusic, s => Assert.Equal(0f, s.volume));
+		Assert.Empty(Regex.Matches(Run("show"), "music (?!Title 0.00).*"));
 	}
 
 	[Fact]
@@ -98,10 +95,10 @@ public class ServiceTests : GameTest
 	public void RemindersAreScheduledOnPauseOrQuitAndClearedOnResume()
 	{
 		AndroidNativeBridge.Scheduled.Clear();
-		Engine.Broadcast("OnApplicationPause", true);
+		Run("pause");
 		Assert.Equal(3, AndroidNativeBridge.Scheduled.Count);
 		Assert.Contains(AndroidNativeBridge.Scheduled, n => n.body.Contains("daily challenge"));
-		Engine.Broadcast("OnApplicationPause", false);
+		Run("resume");
 		Assert.Empty(AndroidNativeBridge.Scheduled);
 		Run("quit");
 		Assert.Equal(3, AndroidNativeBridge.Scheduled.Count);

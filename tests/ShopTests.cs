@@ -42,7 +42,7 @@ public class ShopTests : GameTest
 	{
 		Assert.Equal("ran Give Gold 1k", Run("debug 0"));
 		Assert.Contains("label p_Name: Ice Skates", Open("MenuPanelShop"));
-		Run("call MenuItemShop.Click");
+		Run("call MenuItemShop.Click \"More Lives\"");
 		Assert.Contains("Buy More Lives for 500 coins?", Show());
 		Press("dialog yes");
 		string s = Show();
@@ -52,6 +52,19 @@ public class ShopTests : GameTest
 		Run("call MenuController.JustStartTheGame");
 		Run("wait 3");
 		Assert.Contains("HUD lives 4", Show());
+	}
+
+	// A typed call is a button press: the save store, setters and the buttons of a panel that is not shown are out of reach.
+	[Fact]
+	public void TypedCallsPressOnlyTheButtonsOnScreen()
+	{
+		Assert.StartsWith("refused", Run("call User.IncrementGold 30000"));
+		Assert.StartsWith("refused", Run("call HUD.set_timer true"));
+		Assert.Equal("no live MenuItemShop on screen", Run("call MenuItemShop.Click \"More Lives\""));
+		Open("MenuPanelShop");
+		Assert.Equal("ok", Run("call MenuItemShop.Click \"More Lives\""));
+		Assert.Contains("Not enough coins. Buy more?", Show());
+		Assert.EndsWith("coins 0", Show());
 	}
 
 	[Fact]
@@ -129,8 +142,8 @@ public class ShopTests : GameTest
 		for (int i = 0; i < 3; i++) User.Instance.SetMazeComplete("MazePack1", i);
 		string s = Open("MenuPanelSelectMazePackage");
 		Assert.Contains("label p_Label: Maze Pack 1\n  label p_Amount: 2.500\n  label p_Label: Maze Pack 2\n  label p_Amount: Bonus\n  label p_Label: Maze Pack 3", s);
-		MenuItemMazePackage lPack1 = Item<MenuItemMazePackage>("Maze Package: Maze Pack 1"), lPack2 = Item<MenuItemMazePackage>("Maze Package: Maze Pack 2");
-		Assert.True(Shown(lPack1, "p_Unlocked") && !Shown(lPack1, "p_Locked") && Shown(lPack2, "p_Locked"));
+		MenuItemMazePackage lPack2 = Item<MenuItemMazePackage>("Maze Package: Maze Pack 2");
+		Assert.Contains("marker Maze Package: Maze Pack 1/p_Unlocked\n  marker Maze Package: Maze Pack 2/p_Locked", s);
 		Item<MenuItemMazePackage>("Maze Package: Maze Pack 3").Click();
 		Assert.Contains("[DialogPanel] Complete a daily challenge to unlock this maze pack.", Show());
 		Press("dialog ok");
@@ -204,7 +217,8 @@ public class ShopTests : GameTest
 	[Fact]
 	public void DailyTokensGiveTheDaysRewardAndANotificationAndThePanelShowsTheStreak()
 	{
-		for (int i = 0; i < 5; i++) Run("call User.AddDailyToken");
+		for (int i = 0; i < 5; i++) User.Instance.AddDailyToken();
+		Run("frames 1");
 		string s = Show();
 		Assert.Contains("[MenuPanelNotification]", s);
 		Assert.Contains("Daily challenge complete!", s);
@@ -263,8 +277,8 @@ public class ShopTests : GameTest
 	[Fact]
 	public void QueuedNotificationsShowOneAtATime()
 	{
-		Run("call MenuController.QueueNotification First");
-		Run("call MenuController.QueueNotification Second");
+		MenuController.Instance.QueueNotification("First");
+		MenuController.Instance.QueueNotification("Second");
 		string s = Show();
 		Assert.Contains("First", s);
 		Assert.DoesNotContain("Second", s);

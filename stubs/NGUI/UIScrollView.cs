@@ -1,6 +1,6 @@
 // Small replacement of NGUI's scroll list parts, written for this game: the table lays its children
 // out in a row and calls onReposition; centring moves the scroll view so the child sits at its
-// parent's centre, then calls onCenter and onFinished at once.
+// parent's centre, then calls onCenter and onFinished at once; enabling it centres the nearest child.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -65,22 +65,40 @@ public class UICenterOnChild : MonoBehaviour
 
 	public GameObject centeredObject { get; private set; }
 
+	// As NGUI's, it centres the child nearest the view's centre when it is enabled (the view may have been reset).
+	private void OnEnable()
+	{
+		Transform lNearest = null;
+		foreach (Transform lChild in transform)
+		{
+			if (lChild.gameObject.activeSelf && (lNearest == null || Offset(lChild).sqrMagnitude < Offset(lNearest).sqrMagnitude)) lNearest = lChild;
+		}
+		if (lNearest != null) CenterOn(lNearest);
+	}
+
 	public void CenterOn(Transform lTarget)
 	{
-		Transform lContent = lTarget.parent;
-		for (Transform lParent = transform; lParent != null; lParent = lParent.parent)
-		{
-			if (lParent.GetComponent<UIScrollView>() != null) { lContent = lParent; break; }
-		}
-		if (lContent != null)
-		{
-			Vector3 lCentre = lContent.parent != null ? lContent.parent.position : Vector3.zero;
-			Vector3 lOffset = lTarget.position - lCentre;
-			lContent.position -= new Vector3(lOffset.x, lOffset.y, 0f);
-		}
+		Vector3 lOffset = Offset(lTarget);
+		View().position -= new Vector3(lOffset.x, lOffset.y, 0f);
 		centeredObject = lTarget.gameObject;
 		if (onCenter != null) onCenter(centeredObject);
 		if (onFinished != null) onFinished();
+	}
+
+	// The scroll view that moves (else this), and a child's offset from the centre of the view's parent.
+	private Transform View()
+	{
+		for (Transform lParent = transform; lParent != null; lParent = lParent.parent)
+		{
+			if (lParent.GetComponent<UIScrollView>() != null) return lParent;
+		}
+		return transform;
+	}
+
+	private Vector3 Offset(Transform lChild)
+	{
+		Transform lView = View();
+		return lChild.position - (lView.parent != null ? lView.parent.position : Vector3.zero);
 	}
 }
 
