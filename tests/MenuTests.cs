@@ -211,6 +211,13 @@ public class MenuTests : GameTest
 	[Fact]
 	public void LanguageChangesTheTextsAndIsKeptAcrossARestart()
 	{
+		// Pause is seen once in English, so its label is hidden during the change.
+		Run("call MenuController.JustStartTheGame");
+		Run("wait 2.5");
+		Run("key Escape");
+		Assert.Contains("label Continue: Continue", Run("show"));
+		Run("call MenuPanelPause.ExitGame");
+		Run("wait 2");
 		Run("push MenuPanelOptions");
 		Run("wait 0.3");
 		Run("push MenuPanelLanguage");
@@ -221,14 +228,14 @@ public class MenuTests : GameTest
 		Run("key Escape");
 		Run("wait 0.3");
 		Assert.Contains("label p_SignInOut: Déconnexion", Run("show"));
-		Run("quit");
-		Boot();
-		Assert.Equal("Défi 1", GameCore.Instance.challengeCollection.allChallenges[0].name);
+		Run("key Escape");
 		Run("call MenuController.JustStartTheGame");
 		Run("wait 2.5");
 		Run("key Escape");
-		Run("wait 0.3");
 		Assert.Contains("label Continue: Continuer", Run("show"));
+		Run("quit");
+		Boot();
+		Assert.Equal("Défi 1", GameCore.Instance.challengeCollection.allChallenges[0].name);
 	}
 
 	[Fact]

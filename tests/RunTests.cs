@@ -72,9 +72,9 @@ public class RunTests : GameTest
 		Run("wait 0.5");
 	}
 
-	void LoseAllLives()
+	void LoseAllLives(string lRun = "StartInfiniteEasy")
 	{
-		Do("push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
+		Do("push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty." + lRun, "wait 2.5");
 		for (int i = 0; i < 3; i++)
 		{
 			HitHazard();
@@ -129,6 +129,18 @@ public class RunTests : GameTest
 		Assert.Equal(1f, lLook.color.a);
 	}
 
+	// An endless run has no time limit: its results score no time, and the best hard score is the sum of the rows.
+	[Fact]
+	public void HardRunResultsScoreNoTime()
+	{
+		LoseAllLives("StartInfiniteHard");
+		Do("call MenuPanelMoreLives.No", "wait 3");
+		int lScore = int.Parse(Label("p_score"));
+		Assert.Equal("0", Label("p_AmountTime"));
+		Assert.Equal(lScore, Regex.Matches(Show(), "label p_Total\\w+: (\\d+)").Sum(m => int.Parse(m.Groups[1].Value)));
+		Assert.Equal(lScore, User.Instance.hardScore);
+	}
+
 	[Fact]
 	public void MazeFromTheMenuOpensOnTheMapAndItsDoorCompletesItForGood()
 	{
@@ -159,6 +171,17 @@ public class RunTests : GameTest
 		Assert.False(User.Instance.GetMazeInfo("MazePack1", 2).complete);
 		Run("call HUD.Button_GoUp");
 		Assert.True(Until(() => User.Instance.GetMazeInfo("MazePack1", 2).complete, 5));
+	}
+
+	[Fact]
+	public void TurnRightIsCompletedByItsTurns()
+	{
+		StartMaze(1);
+		Assert.True(Until(() => Live<RMPlayer>().IsWaiting(), 15));
+		Run("call HUD.Button_GoRight");
+		Assert.True(Until(() => Live<RMPlayer>().IsWaiting(), 5));
+		Run("call HUD.Button_GoLeft");
+		Assert.True(Until(() => User.Instance.GetMazeInfo("MazePack1", 1).complete, 5));
 	}
 
 	[Fact]
@@ -195,6 +218,17 @@ public class RunTests : GameTest
 		Assert.Equal(GameCore.GameState.STATE_RUNNING, State);
 		Assert.Equal(2, GameCore.Instance._levelNum);
 		Assert.Contains("HUD lives 3", Show());
+	}
+
+	[Fact]
+	public void AChallengeWithoutATimeLimitStaysUntimedAfterMoreTimeIsBought()
+	{
+		User.Instance.SetSetting("Item_MoreTime", 1);
+		PlayChallenge(0);
+		Cheat("Untouchable");
+		Assert.DoesNotContain(" time ", Show());
+		Run("wait 20");
+		Assert.DoesNotContain("[MenuPanelChallengeFailed]", Show());
 	}
 
 	[Fact]

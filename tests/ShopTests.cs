@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using BelroVel;
 using UnityEngine;
@@ -235,20 +236,36 @@ public class ShopTests : GameTest
 	[Fact]
 	public void NextDayAfterACompleteDayAdvancesTheStreakAndDayTwoGivesMazePack3OrGoldOnceOwned()
 	{
+		// Yesterday complete, the game started today: the boot runs through, the streak counts yesterday and today's
+		// tokens pay day 2's bonus maze.
+		for (int i = 0; i < 5; i++) User.Instance.AddDailyToken();
+		User.Instance.SetSetting(User.Keys.dailyChallengeLastDate, DateTime.Today.AddDays(-1).Ticks);
+		Run("quit");
+		TextWriter lOut = Console.Out;
+		StringWriter lLog = new StringWriter();
+		Console.SetOut(lLog);
+		Boot();
+		Console.SetOut(lOut);
+		Assert.DoesNotContain("Exception", lLog.ToString());
+		Assert.Contains("label p_Streak: Streak: 1 days", Open("MenuPanelDailyChallenge"));
+		Press("key Escape");
 		User u = User.Instance;
-		for (int lRound = 0; lRound < 2; lRound++)
-		{
-			u.SetSetting(User.Keys.dailyChallengeLastDate, DateTime.Today.AddDays(-1).Ticks);
-			u.SetSetting(User.Keys.dailyChallengeCount, 5);
-			u.SetSetting(User.Keys.dailyChallengeDay, 0);
-			Assert.Equal(1, u.DailyDate());
-			Assert.Equal(0, u.DailyTokens());
-			for (int i = 0; i < 5; i++) u.AddDailyToken();
-		}
+		for (int i = 0; i < 5; i++) u.AddDailyToken();
 		int lOwned;
 		u.GetSetting("MazePack3", out lOwned);
 		Assert.Equal(1, lOwned);
-		Assert.Equal(200, u.numGold);
+		Assert.Equal(100, u.numGold);
+		Run("wait 4");
+		Assert.Contains("label p_Streak: Streak: 2 days", Open("MenuPanelDailyChallenge"));
+		Press("key Escape");
+		// Day 2 again with the pack owned pays its gold.
+		u.SetSetting(User.Keys.dailyChallengeLastDate, DateTime.Today.AddDays(-1).Ticks);
+		u.SetSetting(User.Keys.dailyChallengeDay, 0);
+		Assert.Equal(1, u.DailyDate());
+		Assert.Equal(0, u.DailyTokens());
+		for (int i = 0; i < 5; i++) u.AddDailyToken();
+		Assert.Equal(300, u.numGold);
+		Run("wait 4");
 		u.SetSetting(User.Keys.dailyChallengeLastDate, DateTime.Today.AddDays(-2).Ticks);
 		string s = Open("MenuPanelDailyChallenge");
 		Assert.Contains("label p_Streak: Streak: 0 days", s);

@@ -489,8 +489,9 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 				_currentLevel = _challengesCollection.allChallenges[index];
 				_currentLevel.ForcePadding ();
 				
+				// A challenge without a time limit (timeToComplete 0) stays untimed, whatever time was bought.
 				_currentSession.StartChallenge(_challengesCollection.allChallenges[index], false, _restart, _persistantDistance, Miderel.MiderelZ (), 0, 
-					_challengesCollection.allChallenges[index].timeToComplete + (startTimePerSession - DEFAULT_START_TIME), 
+					_challengesCollection.allChallenges[index].timeToComplete == 0 ? 0 : _challengesCollection.allChallenges[index].timeToComplete + (startTimePerSession - DEFAULT_START_TIME), 
 					_challengesCollection.allChallenges[index].timeToComplete + DEFAULT_START_TIME, Miderel, _currentChunk);
 				// A challenge with a timeToComplete of zero is started as non-infinite, any other
 				// value as infinite.

@@ -127,8 +127,9 @@ namespace BelroVel
 			p_ScoreTweens.EnableAllTweens();
 
 			// The remaining session time is truncated to whole seconds; each second is worth 100
-			// points outside easy infinite mode.
-			p_TimeLeft			= (int)SingletonMonoBehaviour<GameCore>.Instance.SessionTimeRemaining();
+			// points. An endless run, easy or hard, has no time limit and so no time left to score.
+			GameCore.LevelType lType	= SingletonMonoBehaviour<GameCore>.Instance._currentLevelType;
+			p_TimeLeft			= (lType == GameCore.LevelType.INFINITE_EASY || lType == GameCore.LevelType.INFINITE_HARD) ? 0 : (int)SingletonMonoBehaviour<GameCore>.Instance.SessionTimeRemaining();
 
 			// These per-item values must match the multipliers in the totals, calcscore and
 			// PlayJingle; change all four together.

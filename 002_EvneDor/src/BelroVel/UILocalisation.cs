@@ -3,14 +3,15 @@ using UnityEngine;
 namespace BelroVel
 {
 	/// <summary>
-	/// Sets the UILabel on its object to the localised string for m_Id.
+	/// Sets the UILabel on its object to the localised string for m_Id whenever it is enabled.
 	/// </summary>
 	[RequireComponent(typeof(UILabel))]
 	public class UILocalisation : MonoBehaviour
 	{
 		public string m_Id;
 
-		void Start()
+		// Each time it is shown, so a label hidden during a change of language reads the new one.
+		void OnEnable()
 		{
 			SetID(m_Id);
 		}
