@@ -6,7 +6,9 @@ using UnityEngine;
 // and drives it with the host's typed commands.
 public abstract class GameTest : IDisposable
 {
-	protected readonly string Data = Path.Combine(Path.GetTempPath(), "evnedor-tests", Guid.NewGuid().ToString("N"));
+	// The test's own folder, deleted when it ends; Data is the save folder in it (a test may use others beside it).
+	readonly string m_Folder = Path.Combine(Path.GetTempPath(), "evnedor-tests-" + Guid.NewGuid().ToString("N"));
+	protected string Data { get { return Path.Combine(m_Folder, "save"); } }
 
 	protected GameTest()
 	{
@@ -17,8 +19,8 @@ public abstract class GameTest : IDisposable
 	// from the same seed each time, so a test's run does not depend on the tests before it.
 	protected void Boot()
 	{
-		Host.Start("--data", Data);
 		UnityEngine.Random.InitState(1);
+		Host.Start("--data", Data);
 		Run("wait 8");
 	}
 
@@ -35,5 +37,6 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Host.Stop();
+		if (Directory.Exists(m_Folder)) Directory.Delete(m_Folder, true);
 	}
 }

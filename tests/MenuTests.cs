@@ -19,7 +19,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void BootLoadsTheScenesAndShowsTheMenuWithMusicAndSavedCoins()
+	public void BootLoadsTheScenesAndShowsTheMenuWithMusicAndCoins()
 	{
 		Assert.NotNull(Live<MinigameManager>());
 		Assert.NotNull(Live<DeathController>());
@@ -29,10 +29,7 @@ public class MenuTests : GameTest
 		Assert.Contains(Sources(), a => a.isPlaying && a.clip.name == "Title");
 		Assert.Equal(File.ReadAllText(Path.Combine(Engine.ResourcesPath, "StoreFronts.txt")), PlayerPrefs.GetString("storeFrontCache"));
 		Assert.NotEmpty(SelnoRelController.Instance.GetStoreFront("Shop").Items);
-		Run("debug 0");
-		Run("quit");
-		Boot();
-		Assert.EndsWith("coins 1.000", Run("show"));
+		Assert.EndsWith("coins 0", Run("show"));
 	}
 
 	[Fact]

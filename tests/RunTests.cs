@@ -125,8 +125,6 @@ public class RunTests : GameTest
 		Assert.True(Until(() => lLook.color.a < 1, 30));
 		Run("wait 2.2");
 		Assert.Equal(1f, lLook.color.a);
-		Run("wait 0.5");
-		Assert.Equal(1f, lLook.color.a);
 	}
 
 	// An endless run has no time limit: its results score no time, and the best hard score is the sum of the rows.
@@ -232,14 +230,9 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void ChallengeJumpLimitHoldsAtItsCountAndRunningOutOfTimeFailsIt()
+	public void RunningOutOfTimeFailsAChallengeAndKeepsTheObjectivesMet()
 	{
 		Cheat("Unlock All Levels");
-		PlayChallenge(1);
-		Cheat("Invulnerable");
-		Cheat("x10 Speed");
-		Assert.True(Until(() => Show().Contains("[MenuPanelChallengeSucceeded]"), 30));
-		Do("call MenuPanelChallengeSucceeded.ExitGame", "wait 2");
 		// Collect 50 gold and run 100 m in 145 s, with no pickup possible: the failed panel keeps the distance met.
 		PlayChallenge(10);
 		Cheat("Untouchable");

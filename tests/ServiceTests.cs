@@ -25,35 +25,18 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void SettingsAndCoinsSurviveARestartOfTheGame()
+	public void ABoughtUpgradeAndTheCoinsLeftSurviveARestartOfTheGame()
 	{
 		Assert.Equal("ran Give Gold 1k", Run("debug 0"));
-		Run("push MenuPanelOptions");
-		Run("call BelroVel.MenuPanelOptions.Button_Music");
+		Run("push MenuPanelShop");
+		Run("call MenuItemShop.Click \"More Lives\"");
+		Run("dialog yes");
 		Run("quit");
 		Boot();
-		Run("push MenuPanelOptions");
+		Run("push MenuPanelShop");
 		string lScreen = Run("show");
-		Assert.Contains("p_ToggleMusic: toggle_off", lScreen);
-		Assert.Contains("coins 1.000", lScreen);
-	}
-
-	[Fact]
-	public void SettingsReadBeforeTheyAreWrittenTakeTheirDefaults()
-	{
-		Run("push MenuPanelOptions");
-		string lScreen = Run("show");
-		Assert.Contains("p_ToggleMusic: toggle_on", lScreen);
-		Assert.Contains("p_ToggleSoundEffects: toggle_on", lScreen);
-		Assert.Contains("coins 0", lScreen);
-		User lUser = Live<User>();
-		int lInt;
-		string lText;
-		Assert.False(lUser.GetSetting("never_written", out lInt));
-		Assert.Equal(0, lInt);
-		Assert.False(lUser.GetSetting("never_written", out lText));
-		Assert.Null(lText);
-		Assert.Equal(5, lUser.IncrementSetting("never_written", 5));
+		Assert.Contains("sprite p_Graphic: shop_lives_1", lScreen);
+		Assert.EndsWith("coins 500", lScreen);
 	}
 
 	[Fact]

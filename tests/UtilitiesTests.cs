@@ -8,12 +8,19 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Job 45: the utilities the game offers to its callers, run on the engine stand-in.
-public class UtilitiesTests
+public class UtilitiesTests : IDisposable
 {
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "evnedor-tests-" + Guid.NewGuid().ToString("N"));
+
 	public UtilitiesTests()
 	{
 		Engine.Reset();
-		Engine.DataPath = Path.Combine(Path.GetTempPath(), "evnedor-tests", Guid.NewGuid().ToString("N"));
+		Engine.DataPath = m_Data;
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
 	}
 
 	[Fact]

@@ -19,7 +19,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
 	}
 
 	// Indexed by AdSector.
-	private static readonly string[] ms_SectorNames = { "Waterfall", "Interstitial", "SaveMe" };
+	private static readonly string[] m_SectorNames = { "Waterfall", "Interstitial", "SaveMe" };
 
 	private const string HEYZAP_PUBLISHER_ID = "YOUR_HEYZAP_PUBLISHER_ID";
 	private const int TIER_SETTING = 1;
@@ -62,7 +62,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
 
 	public bool IsAdSectorAvailable(AdSector lSector)
 	{
-		return m_AdManager != null && m_AdManager.isAdSectorAvailable(ms_SectorNames[(int)lSector]);
+		return m_AdManager != null && m_AdManager.isAdSectorAvailable(m_SectorNames[(int)lSector]);
 	}
 
 	/// <summary>
@@ -73,7 +73,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
 	{
 		if (IsAdSectorAvailable(lSector))
 		{
-			m_AdManager.showAd(ms_SectorNames[(int)lSector], lCallback);
+			m_AdManager.showAd(m_SectorNames[(int)lSector], lCallback);
 		}
 		else if (lCallback != null)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for the Google Cloud Messaging plugin: Register answers the registered callback with a device id made
-// from the sender ids; the other callbacks are kept (public) and nothing is ever received.
+// from the sender ids; nothing is ever received, so the other callbacks are not kept.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,11 +8,7 @@ public static class GCM
 {
 	public static bool NotificationsEnabled { get; private set; }
 	public static string RegistrationId { get; private set; }
-	public static Action<string> ErrorCallback { get; private set; }
-	public static Action<Dictionary<string, object>> MessageCallback { get; private set; }
 	public static Action<string> RegisteredCallback { get; private set; }
-	public static Action<string> UnregisteredCallback { get; private set; }
-	public static Action<int> DeleteMessagesCallback { get; private set; }
 
 	public static void Initialize()
 	{
@@ -24,11 +20,11 @@ public static class GCM
 		NotificationsEnabled = lEnabled;
 	}
 
-	public static void SetErrorCallback(Action<string> lCallback) { ErrorCallback = lCallback; }
-	public static void SetMessageCallback(Action<Dictionary<string, object>> lCallback) { MessageCallback = lCallback; }
+	public static void SetErrorCallback(Action<string> lCallback) { }
+	public static void SetMessageCallback(Action<Dictionary<string, object>> lCallback) { }
 	public static void SetRegisteredCallback(Action<string> lCallback) { RegisteredCallback = lCallback; }
-	public static void SetUnregisteredCallback(Action<string> lCallback) { UnregisteredCallback = lCallback; }
-	public static void SetDeleteMessagesCallback(Action<int> lCallback) { DeleteMessagesCallback = lCallback; }
+	public static void SetUnregisteredCallback(Action<string> lCallback) { }
+	public static void SetDeleteMessagesCallback(Action<int> lCallback) { }
 
 	public static void Register(params string[] lSenderIds)
 	{

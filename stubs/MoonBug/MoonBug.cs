@@ -1,5 +1,5 @@
 // Small replacement of the MoonBug debug console library, written for this game: it keeps the
-// registered functions and toggles (by slot) and a log; the host lists and runs them.
+// registered functions and toggles (by slot); the host lists and runs them. Log lines go to the console.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,7 +37,6 @@ public static class MoonBug
 {
 	public static List<BrivaRo.MoonBug.Function> Functions = new List<BrivaRo.MoonBug.Function>();
 	public static List<BrivaRo.MoonBug.Toggle> Toggles = new List<BrivaRo.MoonBug.Toggle>();
-	public static List<string> Lines = new List<string>();
 
 	// A slot registered again replaces its entry in place.
 	public static void AddFunction(int lSlot, string lLabel, Action lCallback)
@@ -62,10 +61,9 @@ public static class MoonBug
 		}
 	}
 
-	// lToConsole false keeps the line in the console's log only.
+	// lToConsole false keeps the line in the debug console's own log, which is not shown here.
 	public static void Log(string lMessage, bool lToConsole = true)
 	{
-		Lines.Add(lMessage);
 		if(lToConsole) {
 			Debug.Log(lMessage);
 		}
@@ -73,7 +71,6 @@ public static class MoonBug
 
 	public static void LogWarning(string lMessage, bool lToConsole = true)
 	{
-		Lines.Add(lMessage);
 		if(lToConsole) {
 			Debug.LogWarning(lMessage);
 		}
