@@ -368,7 +368,7 @@ public class RunTests : GameTest
 		RMPlayer p = Live<RMPlayer>();
 		// A tap ends where it began, so the swipe after it is measured from its own start.
 		Do("tap 1 1", "swipe left", "wait 0.5");
-		Assert.Equal(-1, p.CurrentLane());
+		Assert.Matches("HUD .* lane -1", Show());
 		Run("swipe up");
 		Assert.True(p.IsJumping());
 		Do("key Escape", "wait 0.5", "call MenuPanelPause.ExitGame", "wait 2", "push MenuPanelOptions", "call MenuPanelOptions.Button_Accelerometer");
