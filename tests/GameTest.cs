@@ -29,6 +29,23 @@ public abstract class GameTest : IDisposable
 		return Host.Run(command);
 	}
 
+	// What the game prints while lAction runs.
+	protected static string Logged(Action lAction)
+	{
+		TextWriter lOut = Console.Out;
+		StringWriter lLog = new StringWriter();
+		Console.SetOut(lLog);
+		try
+		{
+			lAction();
+		}
+		finally
+		{
+			Console.SetOut(lOut);
+		}
+		return lLog.ToString();
+	}
+
 	protected T Live<T>() where T : Component
 	{
 		return (T)Host.Live(typeof(T));

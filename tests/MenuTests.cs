@@ -186,22 +186,15 @@ public class MenuTests : GameTest
 		Assert.True(Social.localUser.authenticated);
 		Assert.False(lSignIn.activeSelf);
 		Run("call MenuPanelOptions.Button_SignOut");
-		TextWriter lOut = Console.Out;
-		StringWriter lLog = new StringWriter();
-		Console.SetOut(lLog);
-		try
+		string lLog = Logged(delegate
 		{
 			Run("call MenuController.DisplayAchivements");
 			Run("frames 2");
 			Run("call MenuController.DisplayLeaderboards");
-		}
-		finally
-		{
-			Console.SetOut(lOut);
-		}
+		});
 		Assert.True(Social.localUser.authenticated);
-		Assert.Contains("[Social] Achievements screen", lLog.ToString());
-		Assert.Contains("[Social] Leaderboards screen", lLog.ToString());
+		Assert.Contains("[Social] Achievements screen", lLog);
+		Assert.Contains("[Social] Leaderboards screen", lLog);
 	}
 
 	// Issue 6: the chosen language reaches the panels' texts and the challenges, and is kept across a restart.

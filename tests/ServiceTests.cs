@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using AndroidBridge;
@@ -186,13 +185,12 @@ public class ServiceTests : GameTest
 		Assert.Equal(0, PopToEmptyMenu());
 
 		// A new player: the bundled catalogue and ad list serve.
-		TextWriter lOut = Console.Out;
-		StringWriter lLog = new StringWriter();
-		Console.SetOut(lLog);
-		Host.Start("--data", Data + "-new", "--server", "nowhere:0");
-		Run("wait 8");
-		Console.SetOut(lOut);
-		Assert.Contains("[Update Server List] Failed to download server list: Network error", lLog.ToString());
+		string lLog = Logged(delegate
+		{
+			Host.Start("--data", Data + "-new", "--server", "nowhere:0");
+			Run("wait 8");
+		});
+		Assert.Contains("[Update Server List] Failed to download server list: Network error", lLog);
 		Run("push MenuPanelShop");
 		Run("wait 1");
 		Assert.Contains("p_Cost: 2.000", Run("show"));

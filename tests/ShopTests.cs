@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using BelroVel;
 using UnityEngine;
@@ -241,12 +240,7 @@ public class ShopTests : GameTest
 		for (int i = 0; i < 5; i++) User.Instance.AddDailyToken();
 		User.Instance.SetSetting(User.Keys.dailyChallengeLastDate, DateTime.Today.AddDays(-1).Ticks);
 		Run("quit");
-		TextWriter lOut = Console.Out;
-		StringWriter lLog = new StringWriter();
-		Console.SetOut(lLog);
-		Boot();
-		Console.SetOut(lOut);
-		Assert.DoesNotContain("Exception", lLog.ToString());
+		Assert.DoesNotContain("Exception", Logged(Boot));
 		Assert.Contains("label p_Streak: Streak: 1 days", Open("MenuPanelDailyChallenge"));
 		Press("key Escape");
 		User u = User.Instance;
