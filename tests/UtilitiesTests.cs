@@ -38,6 +38,18 @@ public class UtilitiesTests : IDisposable
 		Assert.False(lChild == null);
 		Engine.Step();
 		Assert.True(lChild == null);
+
+		// A replacement takes the old object's name, place and children; the old object goes.
+		GameObject lOld = new GameObject("Old");
+		lOld.transform.localPosition = new Vector3(1, 2, 3);
+		new GameObject("Kid").transform.parent = lOld.transform;
+		GameObject lNew = new GameObject("New");
+		Generic.ReplaceGameObject(lOld, lNew);
+		Engine.Step();
+		Assert.Equal("Old", lNew.name);
+		Assert.Equal(new Vector3(1, 2, 3), lNew.transform.localPosition);
+		Assert.Equal(1, lNew.transform.childCount);
+		Assert.True(lOld == null);
 	}
 
 	[Fact]
@@ -65,7 +77,14 @@ public class UtilitiesTests : IDisposable
 	public void AspectControlMapsFourThreeToZeroAndSixteenNineToOne()
 	{
 		Screen.width = 1024; Screen.height = 768;
-		Assert.Equal(0f, new GameObject("A").AddComponent<AspectControl>().AspectDelta, 3);
+		AspectControl lFirst = new GameObject("A").AddComponent<AspectControl>();
+		Assert.Equal(0f, lFirst.AspectDelta, 3);
+		// A second instance (a reloaded scene's) goes, and the first stays the one instance.
+		GameObject lSecond = new GameObject("A2");
+		lSecond.AddComponent<AspectControl>();
+		Engine.Step();
+		Assert.True(lSecond == null);
+		Assert.Same(lFirst, AspectControl.Instance);
 		Engine.Reset();
 		Screen.width = 720; Screen.height = 1280;
 		Assert.Equal(1f, new GameObject("B").AddComponent<AspectControl>().AspectDelta, 3);

@@ -87,13 +87,13 @@ public class Generic
 		Transform lStartTransform = lStart.transform;
 		Transform lReplacementTransform = lReplacement.transform;
 		// Name
-		lStartTransform.name = lReplacementTransform.name;
+		lReplacementTransform.name = lStartTransform.name;
 		// Position
-		lStartTransform.localPosition = lReplacementTransform.localPosition;
+		lReplacementTransform.localPosition = lStartTransform.localPosition;
 		// Scale
-		lStartTransform.localScale = lReplacementTransform.localScale;
+		lReplacementTransform.localScale = lStartTransform.localScale;
 		// Rotation
-		lStartTransform.localRotation = lReplacementTransform.localRotation;
+		lReplacementTransform.localRotation = lStartTransform.localRotation;
 
 		// Relink all the children of the old GO to the new one
 		Transform lTransform;

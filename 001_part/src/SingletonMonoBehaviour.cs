@@ -16,11 +16,12 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Single
 
 	public virtual void Awake()
 	{
-		// A second instance only logs and returns, so it never becomes Instance and is not kept
+		// A second instance logs and destroys itself, so it never becomes Instance and is not kept
 		// across scenes.
 		if (null != m_Instance && (this as T) != m_Instance)
 		{
 			Debug.LogWarning("[Singleton]" + GetType().Name + ".Awake DEFINED");
+			Destroy(gameObject);
 			return;
 		}
 
