@@ -59,6 +59,14 @@ public class MenuTests : GameTest
 		Assert.False(Shown("MenuPanelLanguage"));
 		Run("call MenuPanelMain.TapMiderel");
 		Assert.Contains(Sources(), a => a.clip == Resources.Load("Sounds/speak/fr/410-39", typeof(AudioClip)));
+		// Play pressed while he talks: back on the menu he talks again.
+		Run("call MenuController.JustStartTheGame");
+		Run("wait 2.5");
+		Run("key Escape");
+		Run("call MenuPanelPause.ExitGame");
+		Run("wait 3");
+		Run("call MenuPanelMain.TapMiderel");
+		Assert.Contains(Sources(), a => a.isPlaying && a.clip == Resources.Load("Sounds/speak/fr/410-39", typeof(AudioClip)));
 	}
 
 	// Issue 3: a pushed panel hides the one under it, and the back key shows that one again after the tween.
@@ -258,6 +266,31 @@ public class MenuTests : GameTest
 		Assert.Contains("label p_Name: Trophy 20", s);
 		Live<MenuPanelTrophies>().GetComponentsInChildren<MenuItemAchivement>().Single(i => i.name == "Achivement: Trophy 7").Click();
 		Assert.Contains("[DialogPanel] Unlock trophy 7", Run("show"));
+	}
+
+	// A dialog opened by another's finish callback shows and answers; panels cleared on the menu free its background, and
+	// a panel's show or hide callback may chain another on the same panel.
+	[Fact]
+	public void ChainedDialogsAndPanelCallbacksAndClearedPanels()
+	{
+		DialogPanel d = DialogPanel.Instance;
+		d.ShowDialog(700, 400, "First", "Ok", null, delegate { d.ShowDialog(700, 400, "Second", "Ok"); });
+		Run("dialog ok");
+		Run("wait 1");
+		Assert.Contains("[DialogPanel] Second", Run("show"));
+		Run("dialog ok");
+		Run("wait 1");
+		Assert.DoesNotContain("[DialogPanel]", Run("show"));
+		Run("push MenuPanelOptions");
+		Run("wait 0.3");
+		MenuPanelBase p = Live<MenuPanelOptions>();
+		bool lDone = false;
+		p.Hide(delegate { p.Show(delegate { p.Hide(delegate { lDone = true; }); }); });
+		Run("wait 1.5");
+		Assert.True(lDone);
+		MenuController.Instance.ClearPanels(false);
+		Run("wait 0.5");
+		Assert.DoesNotContain("marker p_BackgroundClickBlocker", Run("show"));
 	}
 
 	// The back key waits out transitions, is swallowed by an open shop, answers an open dialog with its No, and the

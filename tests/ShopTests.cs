@@ -271,11 +271,13 @@ public class ShopTests : GameTest
 	public void DailyVideoPaysCoinsAndTheCountResetsOnTheServersNextDay()
 	{
 		Heyzap.HeyzapAds.Shown.Clear();
+		User.Instance.musicEnabled = false;
 		Open("MenuPanelDailyVideos");
 		Press("call MenuItemDailyVideos.Click");
 		string s = Show();
 		Assert.Equal(new[] { "incentivized" }, Heyzap.HeyzapAds.Shown);
 		Assert.EndsWith("coins 50", s);
+		Assert.Contains("music Title 0.00", s);
 		MenuItemDailyVideos lFirst = Item<MenuItemDailyVideos>("Video: 50"), lSecond = Item<MenuItemDailyVideos>("Video: 75");
 		Assert.True(Shown(lFirst, "p_Watched") && !Shown(lSecond, "p_Locked"));
 		Host.Start("--data", Data);

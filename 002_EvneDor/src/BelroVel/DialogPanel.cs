@@ -146,8 +146,6 @@ namespace BelroVel
             if(p_TransitionOutCallback != null) {
                 p_TransitionOutCallback();
             }
-            // A callback that calls ShowDialog is still hidden by this second deactivation.
-            this.gameObject.SetActive(false);
         }
         #endregion
 

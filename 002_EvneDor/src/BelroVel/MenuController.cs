@@ -243,6 +243,7 @@ namespace BelroVel {
 			
 			MenuPanelBase lPanelBase = p_PanelStack.Peek();
 			p_PanelStack.Clear();
+			p_Background.clickBlocker = false;
 			
 			if( lHideNow ) {
 				// ResetAllEnd leaves a group at its shown end, and ResetAll leaves it at its
@@ -284,6 +285,7 @@ namespace BelroVel {
 			if( p_PanelStack.Count > 0 ) {
 				MenuPanelBase lPanelBase = p_PanelStack.Peek();
 				p_PanelStack.Clear();
+				p_Background.clickBlocker = false;
 				
 				if( lHideNow ) {
 					if( p_DefaultConextState.m_Back ) {

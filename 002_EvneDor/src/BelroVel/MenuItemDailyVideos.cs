@@ -108,7 +108,8 @@ namespace BelroVel
 			// Only the ready state plays an ad; locked, not-ready and watched clicks do nothing.
 			if (p_State == WatchedState.ready) {
 				
-				// Music is unmuted before the ad and muted again in the callback for every result.
+				// Music is muted before the ad and set back to the player's option in the callback for
+				// every result.
 				AudioManager.Instance.MuteMusic (false);
                 MenuClickBlocker.Instance.enabled = true;
 
@@ -140,7 +141,7 @@ namespace BelroVel
 					}
 
 					MoonBug.Log ("[Ad] Callback result: " + lResult.ToString ());
-					AudioManager.Instance.MuteMusic (true);
+					AudioManager.Instance.MuteMusic (User.Instance.musicEnabled);
                     // Runs after every result, so the click blocker is always released.
                     MenuClickBlocker.Instance.enabled = false;
 				});

@@ -25,7 +25,7 @@ namespace BelroVel {
 		[SerializeField] private ContextState p_ContextState;
 		/// <summary>
 		/// A single slot, so a new Show or Hide with a callback replaces any pending one. It is
-		/// cleared after it runs.
+		/// cleared before it runs, so it may set the next one.
 		/// </summary>
 		private MenuCallback p_MenuCallback;
 		
@@ -93,8 +93,9 @@ namespace BelroVel {
 			if( p_MenuCallback == null ) {
 				return;
 			}
-			p_MenuCallback();
+			MenuCallback lCallback = p_MenuCallback;
 			p_MenuCallback = null;
+			lCallback();
 		}
 		
 		private void _HideMenuCallback() {
@@ -109,8 +110,9 @@ namespace BelroVel {
 			if( p_MenuCallback == null ) {
 				return;
 			}
-			p_MenuCallback();
+			MenuCallback lCallback = p_MenuCallback;
 			p_MenuCallback = null;
+			lCallback();
 		}
 		
 		// Properity accessors

@@ -115,6 +115,7 @@ namespace BelroVel
             // Cleanup any existing daily challenges
             foreach (Transform child in m_Table.transform)
             {
+                child.gameObject.SetActive(false);
                 Destroy(child.gameObject);
             }
             m_Table.Reposition();
@@ -127,8 +128,8 @@ namespace BelroVel
             // if new day, force panel reload with new dailies and reset strings etc
             if (SingletonMonoBehaviour<User>.Instance.UpdateDailyChallenge())
             {
-                // Disable must run first so the old rows are destroyed before new ones are added
-                // to the table.
+                // Disable must run first so the old rows are hidden from the table and destroyed
+                // before new ones are added.
                 OnDisable();
                 OnEnable();
             }

@@ -44,6 +44,7 @@ namespace BelroVel
             if (p_SpeachCoroutine != null)
             {
                 StopCoroutine(p_SpeachCoroutine);
+                p_SpeachCoroutine = null;
             }
 
             p_MiderelIdleBase.transform.ShowAllChildren();
