@@ -261,6 +261,20 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void ALostMinigameCanEndInTheWebDeathBeforeTheResults()
+	{
+		StartMaze(0);
+		Cheat("Complete current maze");
+		Run("wait 1");
+		// A seed on which the tap loses and the web death is drawn.
+		UnityEngine.Random.InitState(3);
+		Do("tap 640 360", "wait 0.5");
+		Assert.NotNull(GameObject.Find("DieBySpiderMinigame(Clone)"));
+		Run("wait 15");
+		Assert.Contains("[MenuPanelResults]", Show());
+	}
+
+	[Fact]
 	public void DeathInAMazeShowsTheDeathSceneAndATapResumesWithOneLifeLess()
 	{
 		StartMaze(0);

@@ -616,14 +616,14 @@ using UnityEngine;
 
 		/// <summary>
 		/// Fading starts at a 0.4 grey and eases each channel back to the colour the sprite had at
-		/// restart; alpha becomes 1 during the fade.
+		/// restart; alpha keeps the sprite's own value during the fade.
 		/// </summary>
 		public void Restart(){
 			
 			if (fadeIn) {
 				_thisSpriteRenderer = GetComponent<SpriteRenderer>();
 				_origCol = _thisSpriteRenderer.color;
-				_thisSpriteRenderer.color = new Color(0.4f, 0.4f, 0.4f);
+				_thisSpriteRenderer.color = new Color(0.4f, 0.4f, 0.4f, _origCol.a);
 				_colNotSet = true;
 				_time = 0;
 			} else {
@@ -640,9 +640,8 @@ using UnityEngine;
 				_thisSpriteRenderer.color = new Color(
 					Mathf.SmoothStep(0.4f, _origCol.r, _time),
 					Mathf.SmoothStep(0.4f, _origCol.g, _time), 
-					Mathf.SmoothStep(0.4f, _origCol.b, _time));
-				// Exact equality only holds if the original alpha is 1; otherwise the fade keeps
-				// running and rewriting the colour each frame.
+					Mathf.SmoothStep(0.4f, _origCol.b, _time),
+					_origCol.a);
 				if (_thisSpriteRenderer.color == _origCol) {
 					_colNotSet = false;
 				}

@@ -167,6 +167,7 @@ public class HUD : SingletonMonoBehaviour<HUD>
 		else
 		{
 			p_Box.localPosition = p_BoxPosition;
+			p_Box.localScale    = Vector3.one;
 		}
 		
 		// Fire effect

@@ -67,9 +67,9 @@ public class MinigameManager : SingletonMonoBehaviour<MinigameManager>
     
                     StartCoroutine(p_PauseForScylla());
     
-                    // p_Chosen blocks further taps, but the loop continues over the remaining hits
-                    // in this same frame.
+                    // p_Chosen blocks further taps, and the loop stops at the first button hit.
                     p_Chosen = true;
+                    break;
                 }
                 else
                 {
@@ -82,11 +82,12 @@ public class MinigameManager : SingletonMonoBehaviour<MinigameManager>
                     EndMinigame();
                     SingletonMonoBehaviour<DeathController>.Instance.Play(GameSession.Terrain.Cave,
                         (
-                            (UnityEngine.Random.Range(0,1) == 1) ? Obstacle.ObstacleType.SpiderMinigame : Obstacle.ObstacleType.Scylla
+                            (UnityEngine.Random.Range(0,2) == 1) ? Obstacle.ObstacleType.SpiderMinigame : Obstacle.ObstacleType.Scylla
                         )
                         , 0, true, delegate { 	SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(p_dist, p_distBest, p_score, p_scoreBest, p_comment); });
 
                     p_Chosen = true;
+                    break;
                 }
             }
         }

@@ -63,8 +63,7 @@ public class MoonBugSetup : SingletonMonoBehaviour<MoonBugSetup>
 	void SetInvulnerable(bool val) {
 		if(Miderel != null) {
 			Miderel.SetInvulnerable(val);
-			// Transparency is set to 0.4 whether the toggle turns on or off.
-			Miderel.SetTransparency(0.4f);
+			Miderel.SetTransparency(val ? 0.4f : 1f);
 		}
 	}
 

@@ -13,7 +13,7 @@ public class OffsetAnim : MonoBehaviour {
 	
 	private void Awake()
 	{
-		animator.StopPlayback();
+		animator.enabled = false;
 		animator.speed = playbackSpeed;
 	}
 	
@@ -23,6 +23,7 @@ public class OffsetAnim : MonoBehaviour {
 		
 		if (_passedTime >= offSetTime)
 		{
+			animator.enabled = true;
 			animator.Play(0);
 			// Only this component is destroyed, so the animator keeps playing.
 			Destroy(this);

@@ -4,9 +4,8 @@ public class ReloadMainScene : MonoBehaviour
 {
 	void Update() 
     {
-        // Any touch present, not only a new one, also triggers, so this can run on every frame a
-        // finger is down.
-        if ((Input.touches.Length >= 1) || (Input.GetMouseButtonDown(0)))
+        // Only a new touch triggers, not a finger held down over several frames.
+        if ((Input.touches.Length >= 1 && Input.touches[0].phase == TouchPhase.Began) || (Input.GetMouseButtonDown(0)))
         {
             BelroVel.MenuController.Instance.TransitionInHead();
 
