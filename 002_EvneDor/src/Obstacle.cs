@@ -88,9 +88,9 @@ public class Obstacle : MonoBehaviour {
         {
             _thisSpriteRenderer = GetComponent<SpriteRenderer>();
             _origCol = _thisSpriteRenderer.color;
-            // Fade starts from mid grey and rises to the sprite's own colour; alpha is set to 1
-            // here, not kept.
-            _thisSpriteRenderer.color = new Color(.4f, .4f, .4f);
+            // Fade starts from mid grey and rises to the sprite's own colour; alpha keeps the
+            // sprite's own value.
+            _thisSpriteRenderer.color = new Color(.4f, .4f, .4f, _origCol.a);
 
             _colNotSet = true;
             _time = 0f;
@@ -108,10 +108,9 @@ public class Obstacle : MonoBehaviour {
             _time += Time.deltaTime;
             // SmoothStep clamps _time to 0..1, so the fade takes about one second and then holds
             // the original colour.
-            _thisSpriteRenderer.color = new Color(Mathf.SmoothStep(.4f, _origCol.r, _time), Mathf.SmoothStep(.4f, _origCol.g, _time), Mathf.SmoothStep(.4f, _origCol.b, _time));
+            _thisSpriteRenderer.color = new Color(Mathf.SmoothStep(.4f, _origCol.r, _time), Mathf.SmoothStep(.4f, _origCol.g, _time), Mathf.SmoothStep(.4f, _origCol.b, _time), _origCol.a);
 
-            // Exact colour equality; if the original alpha is below 1 this never matches and the
-            // fade keeps running.
+            // Exact colour equality, reached once the fade's time is past one second.
             if (_thisSpriteRenderer.color == _origCol)
             {
                 _colNotSet = false;
