@@ -35,6 +35,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void PlayRunsTheIntroIntoAnEasyEndlessRunSteeredBySwipes()
 	{
+		User.Instance.swipeControl = true;
 		Run("call MenuController.JustStartTheGame");
 		Run("wait 2.5");
 		Assert.Equal(GameCore.LevelType.INFINITE_EASY, GameCore.Instance._currentLevelType);
@@ -107,19 +108,19 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ControlOptionsMoveTheHudButtonsAndTurnSwipesOff()
+	public void ControlOptionsStartLeftHandedWithoutSwipesAndMoveTheHudButtons()
 	{
 		Run("push MenuPanelOptions");
+		Assert.Contains("sprite p_ToggleLeftHandControl: toggle_on\n  sprite p_ToggleAccelerometer: toggle_off", Run("show").Replace("\r", ""));
 		Run("call MenuPanelOptions.Button_LeftHandControl");
-		Run("call MenuPanelOptions.Button_Accelerometer");
 		Run("quit");
 		Boot();
 		Run("call MenuController.JustStartTheGame");
 		Run("wait 2.5");
 		Transform h = Live<HUD>().transform;
 		Assert.True(h.Find("p_Controlls").gameObject.activeSelf);
-		Assert.True(h.Find("p_Controlls/p_JumpLeft").gameObject.activeSelf);
-		Assert.False(h.Find("p_Controlls/p_JumpRight").gameObject.activeSelf);
+		Assert.False(h.Find("p_Controlls/p_JumpLeft").gameObject.activeSelf);
+		Assert.True(h.Find("p_Controlls/p_JumpRight").gameObject.activeSelf);
 		Run("swipe left");
 		Assert.Equal(0, Live<RMPlayer>().CurrentTargetLane());
 		Run("call HUD.Button_Left");

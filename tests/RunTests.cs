@@ -362,7 +362,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void SwipesSteerTheRunOnlyWhileSwipeControlIsOn()
 	{
-		Run("push MenuPanelOptions");
+		Do("push MenuPanelOptions", "call MenuPanelOptions.Button_Accelerometer");
 		Assert.Contains("sprite p_ToggleAccelerometer: toggle_on", Show());
 		Do("key Escape", "push MenuPanelSelectDifficulty", "call MenuPanelSelectDifficulty.StartInfiniteEasy", "wait 2.5");
 		RMPlayer p = Live<RMPlayer>();

@@ -39,6 +39,16 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
+	public void AchievementFlagsSurviveARestart()
+	{
+		User.Instance.SetAchivementComplete(3);
+		Run("quit");
+		Boot();
+		Assert.True(User.Instance.GetAchivementComplete(3));
+		Assert.False(User.Instance.GetAchivementComplete(2));
+	}
+
+	[Fact]
 	public void ARunCrossFadesToItsTrackAndBackUnlessMusicIsOff()
 	{
 		Run("call BelroVel.MenuController.JustStartTheGame");
@@ -99,6 +109,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void AJumpAndAFinishedRunReachTheGamesService()
 	{
+		User.Instance.swipeControl = true;
 		PlayGamesPlatform lGames = PlayGamesPlatform.Instance;
 		lGames.increments.Clear();
 		lGames.scores.Clear();

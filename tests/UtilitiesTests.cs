@@ -111,6 +111,13 @@ public class UtilitiesTests : IDisposable
 		Assert.True(BinaryStorage.Save(lFile, new Save { gold = 9, name = "mine" }));
 		Assert.Equal("mine", ((Save)BinaryStorage.LoadFromFile(lFile)).name);
 		Assert.Null(BinaryStorage.LoadFromFile(lFile + "-missing"));
+		// A file that fails to load is not left open.
+		File.WriteAllText(lFile, "not xml");
+		File.WriteAllText(lFile + ".bytes", "not binary");
+		Assert.Null(XmlStorage.Load(lFile, typeof(Save)));
+		Assert.Null(BinaryStorage.LoadFromFile(lFile));
+		File.Open(lFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+		File.Open(lFile + ".bytes", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
 	}
 
 	[Fact]

@@ -753,10 +753,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 			return 0;
 		}
 		
-		// Reads from Application.dataPath on disk rather than through Resources, so the count
-		// depends on the files being present at that path at run time, while MazePackageExists
-		// goes through Resources.Load.
-		string curPath = Application.dataPath + "/Resources/Maze Binary/" + package;
+		string curPath = "Maze Binary/" + package;
 		
 		// Counts upward from maze01 and stops at the first missing file, so a gap in the numbering
 		// hides every maze after it; with no files the result is 0.
@@ -772,11 +769,9 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 				mazeNumStr = "0" + mazeNumStr;
 			}
 			
-			string curMaze = curPath + "/maze" + mazeNumStr + ".bytes";
+			string curMaze = curPath + "/maze" + mazeNumStr;
 			
-			FileInfo fileInfo = new FileInfo (curMaze);
-			
-			if (fileInfo == null || !fileInfo.Exists)
+			if (Resources.Load (curMaze) == null)
 				break;
 			i++;
 		} 

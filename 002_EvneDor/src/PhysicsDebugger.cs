@@ -192,7 +192,7 @@ public class PhysicsDebugger : UnityEngine.MonoBehaviour
     /// </summary>
     public CapsuleCastQuery GetQuery(int pIndex)
     {
-        return queries[(queryPos - queryCount + pIndex) % queries.Length];
+        return queries[(queryPos - queryCount + pIndex + queries.Length) % queries.Length];
     }
 
     public bool CapsuleCast(Vector3 pPoint1, Vector3 pPoint2, float pRadius, Vector3 pDirection, out RaycastHit pHitInfo, float pDistance, int pLayerMask)

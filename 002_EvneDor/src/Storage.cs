@@ -20,8 +20,11 @@ public static class XmlStorage {
                 if (logToConsole) Debug.LogError("Error occured creating a new file stream, could not create a writeable file stream.");
                 return false;
             }
-            xmlSerializer.Serialize(fileStream, data);
-            fileStream.Close();
+            try {
+                xmlSerializer.Serialize(fileStream, data);
+            } finally {
+                fileStream.Close();
+            }
             if (logToConsole)
                 Debug.Log("Xml Serialization complete.");
             return true;
@@ -56,8 +59,12 @@ public static class XmlStorage {
             try {
                 XmlSerializer xmlSerializer = new XmlSerializer(objectType, extraTypes);
                 FileStream fileStream = new FileStream(filename, FileMode.Open);
-                System.Object result = xmlSerializer.Deserialize(fileStream);
-                fileStream.Close();
+                System.Object result;
+                try {
+                    result = xmlSerializer.Deserialize(fileStream);
+                } finally {
+                    fileStream.Close();
+                }
                 if (logToConsole)
                     Debug.Log("Xml Deserialization complete.");
                 return result;
@@ -153,8 +160,11 @@ public static class BinaryStorage {
         try {
             BinaryFormatter formatter = new BinaryFormatter();
             Stream fileStream = new FileStream(filename, FileMode.Create);
-            formatter.Serialize(fileStream, data);
-            fileStream.Close();
+            try {
+                formatter.Serialize(fileStream, data);
+            } finally {
+                fileStream.Close();
+            }
             if (logToConsole)
                 Debug.Log("Binary Serialization Complete.");
             return true;
@@ -200,8 +210,12 @@ public static class BinaryStorage {
             try {
                 IFormatter formatter = new BinaryFormatter();
                 Stream byteStream = new FileStream(filename + ".bytes", FileMode.Open);
-                System.Object result = formatter.Deserialize(byteStream);
-                byteStream.Close();
+                System.Object result;
+                try {
+                    result = formatter.Deserialize(byteStream);
+                } finally {
+                    byteStream.Close();
+                }
                 if (logToConsole)
                     Debug.Log("Binary Deserialization Complete.");
                 return result;

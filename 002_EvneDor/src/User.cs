@@ -93,11 +93,6 @@ public class User : UserBase<User> {
         }
     }
 
-    /// <summary>
-    /// The getter and setter read and write the swipe key while the presence check uses the
-    /// left-hand key; swipeControl below is crossed the same way, so the two properties stay
-    /// paired.
-    /// </summary>
     public bool leftHandControl {
         get {
             if(!HasSetting("setting_lefthandcontrol")) {
@@ -105,10 +100,10 @@ public class User : UserBase<User> {
             }
             
             bool lEnabled;
-            GetSetting("setting_swipecontrol", out lEnabled);
+            GetSetting("setting_lefthandcontrol", out lEnabled);
             return lEnabled;
         } set {
-            SetSetting("setting_swipecontrol", value);            
+            SetSetting("setting_lefthandcontrol", value);            
         }
     }
 
@@ -119,10 +114,10 @@ public class User : UserBase<User> {
             }
             
             bool lEnabled;
-            GetSetting("setting_lefthandcontrol", out lEnabled);
+            GetSetting("setting_swipecontrol", out lEnabled);
             return lEnabled;
         } set {
-            SetSetting("setting_lefthandcontrol", value);            
+            SetSetting("setting_swipecontrol", value);            
         }
     }
 	
@@ -343,13 +338,10 @@ public class User : UserBase<User> {
 				//Check if exists
 				if(HasSetting(Keys.achivementTracking)) {
 					GetSetting(Keys.achivementTracking, out lResult);
-			        p_AchivementStatusCache = Json.Deserialize(lResult) as bool[];
+			        p_AchivementStatusCache = (Json.Deserialize(lResult) as List<object>).Cast<bool>().ToArray();
                 }else{
-                    // First write sizes the array to lIndex and marks lIndex-1, then the resize
-                    // below grows it and marks lIndex as well, so both slots end up true. lIndex 0
-                    // throws here.
-                    p_AchivementStatusCache = new bool[lIndex];
-                    p_AchivementStatusCache[lIndex-1] = true;
+                    p_AchivementStatusCache = new bool[lIndex+1];
+                    p_AchivementStatusCache[lIndex] = true;
                     
                     lResult = MiniJSON.Json.Serialize(p_AchivementStatusCache);
                     SetSetting(Keys.achivementTracking, lResult);
@@ -374,7 +366,7 @@ public class User : UserBase<User> {
 				if(HasSetting(Keys.achivementTracking)) {
 					GetSetting(Keys.achivementTracking, out lResult);
 			        // Indexes past the stored array read as not complete rather than throwing.
-			        p_AchivementStatusCache = Json.Deserialize(lResult) as bool[];
+			        p_AchivementStatusCache = (Json.Deserialize(lResult) as List<object>).Cast<bool>().ToArray();
                 }else{
                     return false;
                 }
