@@ -71,6 +71,17 @@ public class ServiceTests : GameTest
 		lUser.ClearSetting("FuzzyAds_Cooldown_Interstitial");
 		lUser.SetSetting("FuzzyAds_Impressions_Interstitial", 20);
 		Assert.Equal(2, PopToEmptyMenu());
+
+		// A new day clears the cap of every sector, also of the interstitial when the server lists it last.
+		lUser.SetSetting("FuzzyAds_LastInit", DateTime.Now.DayOfYear - 1);
+		Run("frames 1");
+		Host.Start("--data", Data);
+		Dictionary<string, object> lAds = (Dictionary<string, object>)Json.Deserialize((string)Host.Server.AdPriorities["GooglePlay"]);
+		((List<object>)lAds["Sectors"]).Reverse();
+		lAds["DataVersion"] = 2;
+		Host.Server.AdPriorities["GooglePlay"] = Json.Serialize(lAds);
+		Run("wait 8");
+		Assert.Equal(3, PopToEmptyMenu());
 	}
 
 	[Fact]

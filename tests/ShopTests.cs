@@ -278,6 +278,12 @@ public class ShopTests : GameTest
 		Assert.EndsWith("coins 50", s);
 		MenuItemDailyVideos lFirst = Item<MenuItemDailyVideos>("Video: 50"), lSecond = Item<MenuItemDailyVideos>("Video: 75");
 		Assert.True(Shown(lFirst, "p_Watched") && !Shown(lSecond, "p_Locked"));
+		// A video closed before its end pays nothing.
+		Heyzap.HZIncentivizedAd.CloseEarlyForTest();
+		Press("call MenuItemDailyVideos.Click \"Video: 75\"");
+		Heyzap.HZIncentivizedAd.CloseEarlyForTest(false);
+		Assert.EndsWith("coins 50", Show());
+		Assert.False(Shown(lSecond, "p_Watched"));
 		Host.Start("--data", Data);
 		Host.Server.ClockOffset = TimeSpan.FromDays(1);
 		Run("wait 3");

@@ -280,8 +280,8 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
         {
             t += Time.deltaTime;
             // t is clamped to 0..1 so the last frame lands exactly on toVolume even if t passes
-            // overTime.
-            source.volume = Mathf.Lerp(fromVolume, toVolume, Mathf.Clamp01(t / overTime));
+            // overTime. Muted music stays silent while it fades.
+            source.volume = _mutedMusic ? 0.0f : Mathf.Lerp(fromVolume, toVolume, Mathf.Clamp01(t / overTime));
             yield return null;
         }
     }

@@ -48,8 +48,9 @@ public class FAchievementManager : SingletonMonoBehaviour<FAchievementManager>
 		m_Callback = lCallback;
 		// Activate makes Play Games the Social platform, so it must run before Authenticate.
 		GooglePlayGames.PlayGamesPlatform.Activate();
-		Social.localUser.Authenticate(OnAuthCB);
+		// Set first, so an answer given during Authenticate clears it.
 		m_LoggingIn = true;
+		Social.localUser.Authenticate(OnAuthCB);
 	}
 
 	public void SignOut()

@@ -135,6 +135,7 @@ public class SelnoRelController : SingletonMonoBehaviour<SelnoRelController>
 				else
 				{
 					p_ServerList.Clear();
+					p_ServerList.Add(ps_SeedServer);
 					
 					Debug.Log("[Update Server List] Failed to download server list: " + request.selnorelError.message);
 				}

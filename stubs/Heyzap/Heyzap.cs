@@ -1,5 +1,6 @@
 // Stand-in for the Heyzap ads SDK: Fetch makes an ad ready; Show plays it on the next frame, telling the display
 // listener "show", then "incentivized_result_complete" (rewarded video), then "hide". HeyzapAds.Shown records it.
+// Only a test's own HZIncentivizedAd.CloseEarlyForTest call makes a video report "incentivized_result_incomplete".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,7 +23,7 @@ namespace Heyzap
 	class HZAdSlot
 	{
 		readonly string m_Kind;
-		readonly string[] m_States;
+		public readonly string[] m_States;
 		bool m_Available;
 		public Action<string, string> listener;
 
@@ -88,5 +89,11 @@ namespace Heyzap
 		public static void Fetch() { s_Slot.Fetch(); }
 		public static bool IsAvailable() { return s_Slot.IsAvailable(); }
 		public static void Show() { s_Slot.Show(); }
+
+		// Test-only: the videos shown from now on are closed before they finish, until unset.
+		public static void CloseEarlyForTest(bool lEarly = true)
+		{
+			s_Slot.m_States[1] = lEarly ? "incentivized_result_incomplete" : "incentivized_result_complete";
+		}
 	}
 }

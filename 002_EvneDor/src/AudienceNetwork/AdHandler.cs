@@ -12,14 +12,20 @@ public class AdHandler : MonoBehaviour {
   private static readonly Queue<Action> executeOnMainThreadQueue = new Queue<Action>();
 
   public void executeOnMainThread(Action action) {
-    // Queue<T> is not thread-safe, so calls from another thread can race with Update.
-    executeOnMainThreadQueue.Enqueue(action);
+    // Queue<T> is not thread-safe, so calls from another thread lock it as Update does.
+    lock (executeOnMainThreadQueue) {
+      executeOnMainThreadQueue.Enqueue(action);
+    }
   }
 
   private void Update () {
     // Actions queued while draining also run in the same frame.
     while (executeOnMainThreadQueue.Count > 0) {
-      executeOnMainThreadQueue.Dequeue().Invoke();
+      Action action;
+      lock (executeOnMainThreadQueue) {
+        action = executeOnMainThreadQueue.Dequeue();
+      }
+      action.Invoke();
     }
   }
 

@@ -95,8 +95,11 @@ namespace BrivaRo.Adverts
 			}
 			else
 			{
-				// No callback is stored on this path, so the caller gets nothing back.
-				triggerCallback(AdvertDisplayResult.NotReady);
+				// Answered at once, so a callback still pending for a showing ad is kept.
+				if ( callback != null )
+				{
+					callback(AdvertDisplayResult.NotReady);
+				}
 			}
 		}
 
@@ -159,9 +162,8 @@ namespace BrivaRo.Adverts
 			}
 			else if(state.Equals("incentivized_result_incomplete"))
 			{
-				// An unfinished rewarded video is still reported as Complete, so callers cannot
-				// tell it apart from a finished one.
-				OnAdDismissed();
+				// An unfinished rewarded video is reported as Skipped, so it earns no reward.
+				triggerCallback(AdvertDisplayResult.Skipped);
 				HZIncentivizedAd.Fetch();
 			}
 			else if(state.Equals("fetch_failed"))

@@ -382,10 +382,6 @@ namespace BrivaRo.Adverts
 
 							DebugLog("Created Sector '"+lNewSector.sectorName+"' of type '"+(FFAdSector.AdType)System.Enum.Parse(typeof(FFAdSector.AdType), lPriorityResponse.Sectors[i].metaData.sectorType)+"' and provider count '"+m_Providers.Count+"'");
 
-							// Runs once for each sector created, but only the first run of a new
-							// day clears counters. Later runs see the day they just stored.
-							_ResetTimeBasedData();
-
 							if ( m_LogMode == LoggingMode.Verbose )
 							{
 								string lArr = string.Empty;
@@ -399,6 +395,10 @@ namespace BrivaRo.Adverts
 						}
 					}
 				}
+
+				// Runs once all sectors are created, so a new day clears the counters of every one.
+				if ( m_Sectors.Count > 0 )
+					_ResetTimeBasedData();
 			}
 		}
 
