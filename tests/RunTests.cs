@@ -359,6 +359,20 @@ public class RunTests : GameTest
 		Assert.False(On(lHud, "p_Header/p_PotionLeft") || On(lHud, "p_Header/p_PotionRight"));
 	}
 
+	// Going straight on at a junction lets the potion's time run on, so it wears off instead of blinking for good.
+	[Fact]
+	public void APotionRunningAtAJunctionWearsOffAfterGoingStraightOn()
+	{
+		User.Instance.superInvincible = true;
+		StartMaze(2);
+		SpriteRenderer lLook = Live<RMPlayer>().GetComponent<SpriteRenderer>();
+		Do("wait 2", "call HUD.Button_Potion");
+		Assert.True(Until(() => Live<RMPlayer>().IsWaiting(), 10));
+		Do("call HUD.Button_GoUp", "wait 0.5");
+		for (int i = 0; i < 10; i++, Run("frames 1"))
+			Assert.Equal(1f, lLook.color.a);
+	}
+
 	[Fact]
 	public void SwipesSteerTheRunOnlyWhileSwipeControlIsOn()
 	{

@@ -153,8 +153,12 @@ public class CompositeMap : CompositeLevel {
             SingletonMonoBehaviour<GameCore>.Instance.SetTerrain(GameSession.Terrain.Ice);
             break;
         case "CAVE3":
-        case "CAVE5":
+        case "CAVE4":
             SingletonMonoBehaviour<GameCore>.Instance.SetTerrain(GameSession.Terrain.Lava);
+            break;
+        case "CAVE5":
+        case "CAVE6":
+            SingletonMonoBehaviour<GameCore>.Instance.SetTerrain(GameSession.Terrain.Stone);
             break;
         default:
             SingletonMonoBehaviour<GameCore>.Instance.SetTerrain(GameSession.Terrain.Cave);
@@ -235,8 +239,8 @@ public class CompositeMap : CompositeLevel {
 
     public DPoint GetAllDirections(int lIndex) {
         DPoint directions = new DPoint();
-        Segment left = GetSegment(lIndex-1);
-        Segment right = GetSegment(lIndex+1);
+        Segment left = (lIndex%p_width>0)?GetSegment(lIndex-1):null;
+        Segment right = (lIndex%p_width<p_width-1)?GetSegment(lIndex+1):null;
         Segment up = GetSegment(lIndex-p_width);
         Segment down = GetSegment(lIndex+p_width);
         directions.left=(left != null && left.inUse)?true:false;

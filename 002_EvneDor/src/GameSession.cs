@@ -480,10 +480,10 @@ public class GameSession : MonoBehaviour {
 			{
 				numDestroyed++;
 
-				// After RemoveAt the next segment shifts into slot i and the loop still advances,
-				// so that segment is not tested this frame; it is tested on the next shift.
+				// After RemoveAt the next segment shifts into slot i, so i steps back to move it too.
 				Destroy(_segmentObjects[i]);
 				_segmentObjects.RemoveAt(i);
+				i--;
 				
 				// Reads the new front segment to set darkness, maze stops, door completion and
 				// floor colour; this needs at least one segment left in the list.
@@ -623,8 +623,9 @@ public class GameSession : MonoBehaviour {
 				}
 				
 				// DestroyObstacle removes from _obstacleObjects while this loop still indexes it,
-				// so the element after it moves into slot i and is skipped for this frame.
+				// so the element after it moves into slot i and i steps back to move it too.
 				DestroyObstacle(_obstacleObjects[i]);
+				i--;
 			}
 		}
 		

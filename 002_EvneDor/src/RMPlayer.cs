@@ -31,8 +31,12 @@ shadow.shadowAnimator.StopPlayback();
 // direction.
 if(!_waitingToMove){
 footDustSystem.Resume();
+// The speed-up trail comes back with play, but only when the speed-up is active.
+if(_isFast){
+// ultra miderel in normal mode
+_ShowTrailMiderel();
 }
-trailMiderel.gameObject.SetActive(false);
+}
 }
 else{
 // paused
@@ -41,11 +45,7 @@ headlessBodyAnimator.StartPlayback();
 headAnimator.StartPlayback();
 shadow.shadowAnimator.StartPlayback();
 footDustSystem.Pause();
-// The speed-up trail is turned back on while paused, but only when the speed-up is active.
-if(_isFast){
-// ultra miderel in normal mode
-_ShowTrailMiderel();
-}
+trailMiderel.gameObject.SetActive(false);
 
 }
 }
@@ -96,6 +96,8 @@ _powerupTimer = 0f;
 _lightningTimer = 0f;
 _superInvincibleTimer = 0f;
 _speedUpTimer = 0f;
+_speedIncrIndex = 0;
+_speedIncrCountdown = 0f;
 SetDarkness(0);
 KillPowerups();
 ResetBaseSpeed();
@@ -1065,6 +1067,7 @@ _miderelAnimator.SetBool("SidewaysRun", false);
 ShowWaitAnim(false);
 _currentSession.ContinueMaze();
 _waitingToMove = false;
+_pauseTimers = false;
 shadow.SetVisible(true);
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("8", false);
 SingletonMonoBehaviour<AudioManager>.Instance.CancelVoiceCallback();
