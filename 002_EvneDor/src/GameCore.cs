@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.IO;
 using P31.ObserverPattern;
 using BelroVel;
 
