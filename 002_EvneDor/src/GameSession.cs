@@ -133,10 +133,10 @@ public class GameSession : MonoBehaviour {
 
 					    int score = ScoreObserver.ScoreThisRun;
 					    SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.GetDistance, Obstacle.ObstacleType.None, DistanceInMeters(), false));
-					    int highScore = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardDistance : SingletonMonoBehaviour<User>.Instance.easyDistance;
-					    int highScoreAchieved = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardScore : SingletonMonoBehaviour<User>.Instance.easyScore;
+					    int bestDistance = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardDistance : SingletonMonoBehaviour<User>.Instance.easyDistance;
+					    int bestScore = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardScore : SingletonMonoBehaviour<User>.Instance.easyScore;
 
-					    SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(DistanceInMeters(), highScore, score, highScoreAchieved, GetAppropriateScoreComment(DistanceInMeters()));
+					    SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(DistanceInMeters(), bestDistance, score, bestScore, GetAppropriateScoreComment(DistanceInMeters()));
 				    });
                 }
 				// EndGameSession runs right away, while the death animation's callback shows
@@ -585,8 +585,8 @@ public class GameSession : MonoBehaviour {
 			// LanePos maps lanes to -1, 0 and 1.
 			if (pos.z < _miderelStartZ && _miderel.CurrentLane() == Mathf.RoundToInt(pos.x))
 			{
-				Obstacle item = _obstacleObjects[i].GetComponent<Obstacle>();
-				item.jumped = true;
+				Obstacle obstacle = _obstacleObjects[i].GetComponent<Obstacle>();
+				obstacle.jumped = true;
 			}
 			
 			Dynamite dyn = _obstacleObjects[i].GetComponent<Dynamite>();
@@ -612,14 +612,14 @@ public class GameSession : MonoBehaviour {
 				if (dyn != null && dyn.exploded)
 					continue;
 
-				Obstacle item = _obstacleObjects[i].GetComponent<Obstacle>();
-				if (item.jumped)
+				Obstacle obstacle = _obstacleObjects[i].GetComponent<Obstacle>();
+				if (obstacle.jumped)
 				{
-					SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.JumpItem, item.obstacleType, 1, false));
+					SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.JumpItem, obstacle.obstacleType, 1, false));
 				}
 				else
 				{
-					SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.PassItem, item.obstacleType, 1, false));
+					SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.PassItem, obstacle.obstacleType, 1, false));
 				}
 				
 				// DestroyObstacle removes from _obstacleObjects while this loop still indexes it,
@@ -774,15 +774,15 @@ public class GameSession : MonoBehaviour {
 						_darkChunk = false;
 					}
 
-					GameObject obj = _InstantiateSegment(seg.Type, seg.Darkness, fade, 
+					GameObject segmentObject = _InstantiateSegment(seg.Type, seg.Darkness, fade, 
                         zStart, seg.tracks[1].Type, seg.finalSegment, true, seg.door, seg.index
                     );
 
-					if (obj != null)
+					if (segmentObject != null)
 					{
-						obj.transform.position = new Vector3(0, 0.9f, zStart);
-						obj.name = "CaveSegment" + _segmentObjects.Count.ToString();
-						_segmentObjects.Add(obj);
+						segmentObject.transform.position = new Vector3(0, 0.9f, zStart);
+						segmentObject.name = "CaveSegment" + _segmentObjects.Count.ToString();
+						_segmentObjects.Add(segmentObject);
 					}
 
 					// Each obstacle in a row is linked to the other two so they can act as a
@@ -793,7 +793,7 @@ public class GameSession : MonoBehaviour {
 					for (int l = 0; l < 3; l++)
 					{
 						GameObject newObstacle = _InstantiateObstacle(seg.tracks[l].Type, 
-                            obj.GetComponent<SegmentObject>().isIce, fade, l, seg.index
+                            segmentObject.GetComponent<SegmentObject>().isIce, fade, l, seg.index
                         );
 
 						if (newObstacle != null)
@@ -868,7 +868,7 @@ public class GameSession : MonoBehaviour {
         for (int i = 0; i < numberToPlace; i++)
         {
             zStart += SEGMENT_Z_SPACING;
-            GameObject obj = null;
+            GameObject segmentObject = null;
 
             // Increase difficulty for next chunk
             if (_currentSegment >= _currentLevel.GetSegmentLength(_currentDifficulty, _currentChunk))
@@ -957,15 +957,15 @@ public class GameSession : MonoBehaviour {
             }
 
             // Create the segments floor/wall
-            obj = _InstantiateSegment(seg.Type, seg.Darkness, fade, 
+            segmentObject = _InstantiateSegment(seg.Type, seg.Darkness, fade, 
                 zStart, seg.tracks[1].Type
             );
 
-            if (obj != null)
+            if (segmentObject != null)
             {
-                obj.transform.position = new Vector3(0, 0.9f, zStart);
-                obj.name = "CaveSegment" + _segmentObjects.Count.ToString();
-                _segmentObjects.Add(obj);
+                segmentObject.transform.position = new Vector3(0, 0.9f, zStart);
+                segmentObject.name = "CaveSegment" + _segmentObjects.Count.ToString();
+                _segmentObjects.Add(segmentObject);
             }
 
             Obstacle[] lastObjects = new Obstacle[3];
@@ -974,7 +974,7 @@ public class GameSession : MonoBehaviour {
             for (int l = 0; l < 3; l++)
             {
                 GameObject newObstacle = _InstantiateObstacle(seg.tracks[l].Type, 
-                    obj.GetComponent<SegmentObject>().isIce, fade, l, seg.index
+                    segmentObject.GetComponent<SegmentObject>().isIce, fade, l, seg.index
                 );
 
                 if (newObstacle != null)
