@@ -172,13 +172,13 @@ break;
 case PlayerState.Jumping:
 // jump curve, up and down when z pressed jumping!
 _jumpCurveTime += Time.deltaTime;
-float v = jumpCurve.Evaluate(_jumpCurveTime);
+float jumpY = jumpCurve.Evaluate(_jumpCurveTime);
 _miderelAnimator.ResetTrigger("BackToRun");
 
 // Landing happens when the curve drops back to the start height. The value is clamped, so the
 // player never sinks below the floor.
-if(v <= _initY){
-v = _initY;
+if(jumpY <= _initY){
+jumpY = _initY;
 _miderelAnimator.SetBool("OnGround", true);
 trailMiderel.ChangeAnimState("OnGround", true);
 if(headlessBody.activeInHierarchy){
@@ -200,7 +200,7 @@ DelayMovementStop();
 }
 trans.position = new Vector3(
 trans.position.x,
-v,
+jumpY,
 trans.position.z
 );
 break;
@@ -293,9 +293,9 @@ if(_darknessTweening){
 Color darkCol = darknessRenderer.color;
 // Eases the overlay alpha toward the target a little each frame. Tweening stops only when the
 // value reaches the target exactly.
-float val = iTween.FloatUpdate(darkCol.a, _targetDarknessAlpha, 0.75f);
-darknessRenderer.color = new Color(darkCol.r, darkCol.g, darkCol.b, val);
-if(val == _targetDarknessAlpha){
+float alpha = iTween.FloatUpdate(darkCol.a, _targetDarknessAlpha, 0.75f);
+darknessRenderer.color = new Color(darkCol.r, darkCol.g, darkCol.b, alpha);
+if(alpha == _targetDarknessAlpha){
 _darknessTweening = false;
 }
 }
@@ -595,10 +595,10 @@ SingletonMonoBehaviour<GameCore>.Instance.SetGameplayPause(false);
 int _scoreThisRun = ScoreObserver.ScoreThisRun;
 // The distance event is sent before the stored bests are read, so observers can update them first.
 SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.GetDistance, Obstacle.ObstacleType.None, _currentSession.DistanceInMeters()));
-int _easyDistance = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardDistance : SingletonMonoBehaviour<User>.Instance.easyDistance;
-int _easyScore = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardScore : SingletonMonoBehaviour<User>.Instance.easyScore;
+int _bestDistance = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardDistance : SingletonMonoBehaviour<User>.Instance.easyDistance;
+int _bestScore = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardScore : SingletonMonoBehaviour<User>.Instance.easyScore;
 
-SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(_currentSession.DistanceInMeters(), _easyDistance,  _scoreThisRun, _easyScore, GameSession.GetAppropriateScoreComment(_currentSession.DistanceInMeters()));
+SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(_currentSession.DistanceInMeters(), _bestDistance,  _scoreThisRun, _bestScore, GameSession.GetAppropriateScoreComment(_currentSession.DistanceInMeters()));
 }else{
 SingletonMonoBehaviour<BelroVel.MenuController>.Instance.DisplaySaveMe(
 delegate() {
@@ -613,10 +613,10 @@ ResetToMiddleLane();
 SingletonMonoBehaviour<GameCore>.Instance.SetGameplayPause(false);
 int _scoreThisRun = ScoreObserver.ScoreThisRun;
 SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.GetDistance, Obstacle.ObstacleType.None, _currentSession.DistanceInMeters()));
-int _easyDistance = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardDistance : SingletonMonoBehaviour<User>.Instance.easyDistance;
-int _easyScore = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardScore : SingletonMonoBehaviour<User>.Instance.easyScore;
+int _bestDistance = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardDistance : SingletonMonoBehaviour<User>.Instance.easyDistance;
+int _bestScore = SingletonMonoBehaviour<GameCore>.Instance.CurrentSessionHardMode() ? SingletonMonoBehaviour<User>.Instance.hardScore : SingletonMonoBehaviour<User>.Instance.easyScore;
 
-SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(_currentSession.DistanceInMeters(), _easyDistance,  _scoreThisRun, _easyScore, GameSession.GetAppropriateScoreComment(_currentSession.DistanceInMeters()));
+SingletonMonoBehaviour<BelroVel.MenuController>.Instance.PushResults(_currentSession.DistanceInMeters(), _bestDistance,  _scoreThisRun, _bestScore, GameSession.GetAppropriateScoreComment(_currentSession.DistanceInMeters()));
 }
 );
 }
@@ -776,13 +776,13 @@ _hasSkates = val;
 /// leaving ice.
 /// </summary>
 public void SetOnIce(bool ice){
-bool _couldBeStill = _onIce;
+bool _wasOnIce = _onIce;
 _onIce = ice;
 
 _SetIsIceStaking();
 if(_onIce){
 SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.IceStart, Obstacle.ObstacleType.None));
-}else if(!_onIce && _couldBeStill){
+}else if(!_onIce && _wasOnIce){
 SingletonMonoBehaviour<ObserverManager>.Instance.Notify(new GameEvent(GameEvent.GameAction.IceEnd, Obstacle.ObstacleType.None));
 }
 }
@@ -838,14 +838,13 @@ private Vector3 CalculateLaneSwitch(float xPos, float movementVal, float destina
 float currPos = xPos;
 if(xPos < destinationX){
 // move right
-float ts = xPos * 4849664f;
-float tf = destinationX * 4849664f;
-float tamt = tf - ts;
+float scaledPos = xPos * 4849664f;
+float scaledDest = destinationX * 4849664f;
+float scaledGap = scaledDest - scaledPos;
 
-float tumb =  movementVal;
-ts += tamt * tumb * (Time.deltaTime * 1500f) / 4096f;
+scaledPos += scaledGap * movementVal * (Time.deltaTime * 1500f) / 4096f;
 
-currPos = ts / 4849664f;
+currPos = scaledPos / 4849664f;
 if(CloseEnough(currPos, destinationX, LANE_SWITCH_LEEWAY) || currPos > destinationX){
 currPos = destinationX;
 _currentState = PlayerState.Running;
@@ -853,15 +852,14 @@ _currentState = PlayerState.Running;
 
 }else if(xPos > destinationX){
 // move left
-float ts = xPos * 4849664f;
-float tf = destinationX * 4849664f;
-float tamt = tf - ts;
+float scaledPos = xPos * 4849664f;
+float scaledDest = destinationX * 4849664f;
+float scaledGap = scaledDest - scaledPos;
 
-float tumb =  movementVal;
-ts += tamt * tumb * (Time.deltaTime * 1500f) / 4096f;
+scaledPos += scaledGap * movementVal * (Time.deltaTime * 1500f) / 4096f;
 
 
-currPos = ts / 4849664f;
+currPos = scaledPos / 4849664f;
 if(CloseEnough(currPos, destinationX, LANE_SWITCH_LEEWAY) || currPos < destinationX){
 // move left
 currPos = destinationX;
