@@ -9,10 +9,10 @@ public class LevelInterpreter
     /// </summary>
     public const int NUM_BLANK_START = 4;
 
-	public static CompositeMap GenerateMazeLevel(string XMLPath)
+	public static CompositeMap GenerateMazeLevel(string mapPath)
 	{
         CompositeMap newMazeLevel = new CompositeMap();
-        newMazeLevel.LoadMap("Maze Binary/" + XMLPath);
+        newMazeLevel.LoadMap("Maze Binary/" + mapPath);
         return newMazeLevel;
 	}
 
