@@ -133,13 +133,13 @@ namespace BelroVel
 
 			// These per-item values must match the multipliers in the totals, calcscore and
 			// PlayJingle; change all four together.
-			p_ScoreGold.text 			= 500.ToString();
-			p_ScoreGoldHigh.text		= 1000.ToString();
-			p_ScoreRuby.text 			= 1250.ToString();
-			p_ScoreDiamond.text			= 2500.ToString();
-			p_ScoreFairyDiamond.text	= 3500.ToString();
-			p_ScoreDistance.text		= 50.ToString();
-			p_ScoreTime.text			= 100.ToString();
+			p_ScoreGold.text 			= Constants.GOLD_SCORE.ToString();
+			p_ScoreGoldHigh.text		= Constants.HANGGOLD_SCORE.ToString();
+			p_ScoreRuby.text 			= Constants.RUBY_SCORE.ToString();
+			p_ScoreDiamond.text			= Constants.DIAMOND_SCORE.ToString();
+			p_ScoreFairyDiamond.text	= Constants.F_DIAMOND_SCORE.ToString();
+			p_ScoreDistance.text		= Constants.SEGMENT_SCORE.ToString();
+			p_ScoreTime.text			= Constants.TIME_BONUS.ToString();
 				
 			p_AmountGold.text			= ScoreObserver.CountGold.ToString();
 			p_AmountGoldHigh.text		= ScoreObserver.CountHighGold.ToString();
@@ -149,27 +149,27 @@ namespace BelroVel
 			p_AmountDistance.text		= ScoreObserver.Distance.ToString();
 			p_AmountTime.text			= (SingletonMonoBehaviour<GameCore>.Instance._currentLevelType == GameCore.LevelType.INFINITE_EASY) ? "0" : p_TimeLeft.ToString();
 				
-			p_TotalGold.text			= (ScoreObserver.CountGold * 500).ToString();
-			p_TotalGoldHigh.text		= (ScoreObserver.CountHighGold * 1000).ToString();
-			p_TotalRuby.text 			= (ScoreObserver.CountRuby * 1250).ToString();
-			p_TotalDiamond.text			= (ScoreObserver.CountDiamond * 2500).ToString();
-			p_TotalFairyDiamond.text	= (ScoreObserver.CountFairyDiamond * 3500).ToString();
-			p_TotalDistance.text		= (ScoreObserver.Distance * 50).ToString();
-			p_TotalTime.text			= (SingletonMonoBehaviour<GameCore>.Instance._currentLevelType == GameCore.LevelType.INFINITE_EASY) ? "0" : (p_TimeLeft * 100).ToString();
+			p_TotalGold.text			= (ScoreObserver.CountGold * Constants.GOLD_SCORE).ToString();
+			p_TotalGoldHigh.text		= (ScoreObserver.CountHighGold * Constants.HANGGOLD_SCORE).ToString();
+			p_TotalRuby.text 			= (ScoreObserver.CountRuby * Constants.RUBY_SCORE).ToString();
+			p_TotalDiamond.text			= (ScoreObserver.CountDiamond * Constants.DIAMOND_SCORE).ToString();
+			p_TotalFairyDiamond.text	= (ScoreObserver.CountFairyDiamond * Constants.F_DIAMOND_SCORE).ToString();
+			p_TotalDistance.text		= (ScoreObserver.Distance * Constants.SEGMENT_SCORE).ToString();
+			p_TotalTime.text			= (SingletonMonoBehaviour<GameCore>.Instance._currentLevelType == GameCore.LevelType.INFINITE_EASY) ? "0" : (p_TimeLeft * Constants.TIME_BONUS).ToString();
 				
 			// Example: 10 gold, 2 rubies and 300 distance give 10*500 + 2*1250 + 300*50 = 22500,
 			// plus time left * 100 where it applies.
 			int calcscore = 
-				ScoreObserver.CountGold * 500 +
-				ScoreObserver.CountHighGold * 1000 +
-				ScoreObserver.CountRuby * 1250 +
-				ScoreObserver.CountDiamond * 2500 +
-				ScoreObserver.CountFairyDiamond * 3500 +
-				ScoreObserver.Distance * 50;
+				ScoreObserver.CountGold * Constants.GOLD_SCORE +
+				ScoreObserver.CountHighGold * Constants.HANGGOLD_SCORE +
+				ScoreObserver.CountRuby * Constants.RUBY_SCORE +
+				ScoreObserver.CountDiamond * Constants.DIAMOND_SCORE +
+				ScoreObserver.CountFairyDiamond * Constants.F_DIAMOND_SCORE +
+				ScoreObserver.Distance * Constants.SEGMENT_SCORE;
 				
 			if (SingletonMonoBehaviour<GameCore>.Instance._currentLevelType != GameCore.LevelType.INFINITE_EASY)
 			{
-				calcscore += p_TimeLeft * 100;
+				calcscore += p_TimeLeft * Constants.TIME_BONUS;
 			}
 			
 			// The banner only shows when the score strictly beats the previous best; a tie does
@@ -241,27 +241,27 @@ namespace BelroVel
 			switch (p_ItemIndex)
             {
 				case 0:
-					p_RunningTotal += ScoreObserver.CountGold * 500;
+					p_RunningTotal += ScoreObserver.CountGold * Constants.GOLD_SCORE;
 					break;
 				
 				case 1:
-					p_RunningTotal += ScoreObserver.CountHighGold * 1000;
+					p_RunningTotal += ScoreObserver.CountHighGold * Constants.HANGGOLD_SCORE;
 					break;
 				
 				case 2:
-					p_RunningTotal += ScoreObserver.CountRuby * 1250;
+					p_RunningTotal += ScoreObserver.CountRuby * Constants.RUBY_SCORE;
 					break;
 				
 				case 3:
-					p_RunningTotal += ScoreObserver.CountDiamond * 2500;
+					p_RunningTotal += ScoreObserver.CountDiamond * Constants.DIAMOND_SCORE;
 					break;
 
 				case 4:
-					p_RunningTotal += ScoreObserver.CountFairyDiamond * 3500;
+					p_RunningTotal += ScoreObserver.CountFairyDiamond * Constants.F_DIAMOND_SCORE;
 					break;
 				
 				case 5:
-					p_RunningTotal += ScoreObserver.Distance * 50;
+					p_RunningTotal += ScoreObserver.Distance * Constants.SEGMENT_SCORE;
 					break;
 				
 				// The time row adds nothing in easy infinite mode, matching the "0" shown in its
@@ -269,7 +269,7 @@ namespace BelroVel
 				case 6:
 					if (SingletonMonoBehaviour<GameCore>.Instance._currentLevelType != GameCore.LevelType.INFINITE_EASY)
 					{
-						p_RunningTotal += p_TimeLeft * 100;
+						p_RunningTotal += p_TimeLeft * Constants.TIME_BONUS;
 					}
 					break;
 				
