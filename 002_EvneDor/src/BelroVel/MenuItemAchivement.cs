@@ -20,12 +20,12 @@ namespace BelroVel
 			instance.name = "Achivement: " + lName;
 			instance.SetActive(true);
 			
-			MenuItemAchivement lPackage = instance.GetComponent<MenuItemAchivement>();
+			MenuItemAchivement lItem = instance.GetComponent<MenuItemAchivement>();
 			
-			lPackage.p_Name.text = lName;
-			lPackage.p_Trophie.gameObject.SetActive(lUnlocked);
+			lItem.p_Name.text = lName;
+			lItem.p_Trophie.gameObject.SetActive(lUnlocked);
 			
-			lPackage.p_Description = lDescription;
+			lItem.p_Description = lDescription;
 			
 			return instance.transform;
 		}

@@ -26,18 +26,18 @@ namespace BelroVel
 		{
 			GameObject instance = Instantiate(gameObject, Vector3.zero, Quaternion.identity) as GameObject;
 
-			MenuItemChallenge lPackage = instance.GetComponent<MenuItemChallenge>();
+			MenuItemChallenge lItem = instance.GetComponent<MenuItemChallenge>();
 
-			lPackage.p_ChallengeIndex = lChallegenIndex;
-			instance.name = "Challenge: " + lPackage.p_ChallengeIndex;
+			lItem.p_ChallengeIndex = lChallegenIndex;
+			instance.name = "Challenge: " + lItem.p_ChallengeIndex;
 			instance.SetActive(true);
 
-			lPackage.p_ChallengeLocked = lLocked;
+			lItem.p_ChallengeLocked = lLocked;
 
-			lPackage.p_Label.text 	= SingletonMonoBehaviour<LocalisationManager>.Instance.GetLocalisation("challengeName"+ (lChallegenIndex + 1));	
-			lPackage._SetLocked(lPackage.p_ChallengeLocked);
+			lItem.p_Label.text 	= SingletonMonoBehaviour<LocalisationManager>.Instance.GetLocalisation("challengeName"+ (lChallegenIndex + 1));	
+			lItem._SetLocked(lItem.p_ChallengeLocked);
 
-			lPackage.p_Flash.enabled = lFlashing;
+			lItem.p_Flash.enabled = lFlashing;
 
 			return instance.transform;
 		}

@@ -18,14 +18,14 @@ namespace BelroVel
 		{
 			GameObject instance = Instantiate(gameObject, Vector3.zero, Quaternion.identity) as GameObject;
 			
-			MenuItemChallengeComplete lPackage = instance.GetComponent<MenuItemChallengeComplete>();
+			MenuItemChallengeComplete lItem = instance.GetComponent<MenuItemChallengeComplete>();
 			
 			instance.name = "Challenge: " + lLabel;
 			instance.SetActive(true);
 
-			lPackage.p_Label.text = lLabel;
-			lPackage.p_Success.SetActive(lComplete);
-			lPackage.p_Failed.SetActive    (!lComplete);	
+			lItem.p_Label.text = lLabel;
+			lItem.p_Success.SetActive(lComplete);
+			lItem.p_Failed.SetActive    (!lComplete);	
 
 			return instance.transform;
 		}

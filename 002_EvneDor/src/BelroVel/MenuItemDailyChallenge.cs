@@ -51,8 +51,8 @@ namespace BelroVel
 				itemScript.p_Map.gameObject.SetActive (false);
 				itemScript.p_Reward.text = string.Format ("{0:n0}", goldDay.gold).Replace (',', '.');
 			} else {
-				MazePackageReward levelUp = lItem.Rewards [0] as MazePackageReward;
-				if (levelUp.AlreadyOwned ()) {
+				MazePackageReward mazeReward = lItem.Rewards [0] as MazePackageReward;
+				if (mazeReward.AlreadyOwned ()) {
 					GoldRewardPackage goldAlt = lItem.Rewards [1] as GoldRewardPackage;
 					itemScript.p_Coin.gameObject.SetActive (true);
 					itemScript.p_Map.gameObject.SetActive (false);
