@@ -58,12 +58,12 @@ namespace BelroVel
 
 		public void Click ()
 		{
-			DialogCallback btn1 = new DialogCallback (() => {
+			DialogCallback onBuyConfirmed = new DialogCallback (() => {
 				// The shop blocker stays on until the receipt arrives, or until the error dialog
 				// path in _WaitForShopError clears it.
 				MenuShopBlocker.Instance.enabled = true;
-				p_Cost.Pay (new Recipt ((bool lRecipt) => {
-					if (lRecipt) {
+				p_Cost.Pay (new Recipt ((bool lSuccess) => {
+					if (lSuccess) {
 						// An in-app cost is expected to grant its own reward, so Give here runs
 						// only for other cost types; that stops the gold being granted twice.
 						if (! (p_Cost is InAppPurchaseCost)) {
@@ -90,7 +90,7 @@ namespace BelroVel
 							400,
 							LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogInAppBuy1.ToString()) + p_Name.text + LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogInAppBuy3.ToString()),
 							LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogButtonYes.ToString()),
-							btn1,
+							onBuyConfirmed,
 							null,
 							LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogButtonNo.ToString())
 						);

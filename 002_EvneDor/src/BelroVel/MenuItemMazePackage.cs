@@ -124,7 +124,7 @@ namespace BelroVel
 									+ LocalisationManager.Instance.GetLocalisation (LocalisationEnum.ShopDialogBuy3.ToString ());
 				}
 				
-				DialogCallback button1 = new DialogCallback (() => {
+				DialogCallback onBuyConfirmed = new DialogCallback (() => {
 					p_CostPackage.Pay (new Recipt ((bool lResult) => {
 						if (lResult) {
 							// As with coins, an in-app cost is expected to grant its reward
@@ -145,7 +145,7 @@ namespace BelroVel
 						400, 
 						buyTitle, 
 						LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogButtonOk.ToString ()), 
-						button1,
+						onBuyConfirmed,
 						null, 
 						LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogButtonCancel.ToString ())
 					);
@@ -156,7 +156,7 @@ namespace BelroVel
 						LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogButtonOk.ToString ())
 					);
 			} else {
-				DialogCallback button2 = new DialogCallback (() => {
+				DialogCallback openCoinShop = new DialogCallback (() => {
 					MenuController.Instance.PushPanel (p_CoinShop);
 				});
 				
@@ -167,7 +167,7 @@ namespace BelroVel
 						LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogBuyItemInsufficientCoins.ToString ()), 
 						LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogButtonYes.ToString ()), 
 						null, 
-						button2, 
+						openCoinShop, 
 						LocalisationManager.Instance.GetLocalisation (LocalisationEnum.dialogButtonNo.ToString ())
 					);
 			}

@@ -141,8 +141,8 @@ namespace BelroVel
                     // the error coroutine disables it.
                     SingletonMonoBehaviour<MenuShopBlocker>.Instance.enabled = true;
 
-                    costPackage.Pay(new Recipt( delegate(bool lRecipt){
-                        if(lRecipt)
+                    costPackage.Pay(new Recipt( delegate(bool lSuccess){
+                        if(lSuccess)
                         {                           
                             // Real-money purchases do not call Give() here. The reward is granted
                             // elsewhere by the payment flow.
