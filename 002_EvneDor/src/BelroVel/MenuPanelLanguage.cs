@@ -47,11 +47,11 @@ namespace BelroVel
             }
         }
 
-        public void SetLanguage(MenuItemLanguage code)
+        public void SetLanguage(MenuItemLanguage lItem)
         {
             // The chosen code is stored before the localisation manager re-runs Awake, so it can
             // be read on reload.
-            PlayerPrefs.SetString("langCode", code.langCode);
+            PlayerPrefs.SetString("langCode", lItem.langCode);
 
             SingletonMonoBehaviour<LocalisationManager>.Instance.Awake();
 

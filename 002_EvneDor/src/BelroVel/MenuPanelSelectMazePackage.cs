@@ -76,11 +76,11 @@ namespace BelroVel
 						}
 					}
 
-					Transform lTable = p_ItemTemplate.Create(lItem, lPackageComplete);
-					lTable.parent = m_Table.transform;
+					Transform lItemTransform = p_ItemTemplate.Create(lItem, lPackageComplete);
+					lItemTransform.parent = m_Table.transform;
 					
-					lTable.transform.localScale = Vector3.one;
-					lTable.transform.localPosition = Vector3.zero;
+					lItemTransform.transform.localScale = Vector3.one;
+					lItemTransform.transform.localPosition = Vector3.zero;
 				}
 				catch(System.Exception e)
 				{

@@ -33,11 +33,11 @@ namespace BelroVel
 					continue;
 				
 				//Don't need to do null checking, because this should always be MiderelRetroMania compliant
-				Transform lTable = p_ItemTemplate.Create(lItem);
-				lTable.parent = m_Table.transform;
+				Transform lItemTransform = p_ItemTemplate.Create(lItem);
+				lItemTransform.parent = m_Table.transform;
 				
-				lTable.transform.localScale = Vector3.one;
-				lTable.transform.localPosition = Vector3.zero;
+				lItemTransform.transform.localScale = Vector3.one;
+				lItemTransform.transform.localPosition = Vector3.zero;
 			}
 			
 			m_Table.Reposition();

@@ -28,12 +28,12 @@ namespace BelroVel
 				var lName = SingletonMonoBehaviour<LocalisationManager>.Instance.GetLocalisation("trophyName" + (i+1).ToString("00"));
 				var lDescription = SingletonMonoBehaviour<LocalisationManager>.Instance.GetLocalisation("trophyDesc" + (i+1).ToString("00"));
 				var lUnlocked = i%2==0;
-				Transform lTable = p_ItemTemplate.Create(lName, lUnlocked, lDescription);
-				lTable.parent = m_ScrollView.transform;
+				Transform lItemTransform = p_ItemTemplate.Create(lName, lUnlocked, lDescription);
+				lItemTransform.parent = m_ScrollView.transform;
 				// Items are stacked by hand, one template height apart, since no table lays them
 				// out.
-				lTable.localPosition = new Vector3(0, i*-p_ItemTemplate.GetComponent<UIWidget>().height, 0);;
-				lTable.localScale = Vector3.one;
+				lItemTransform.localPosition = new Vector3(0, i*-p_ItemTemplate.GetComponent<UIWidget>().height, 0);;
+				lItemTransform.localScale = Vector3.one;
 			}
 
 			m_ScrollView.ResetPosition ();
