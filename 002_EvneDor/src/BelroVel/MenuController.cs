@@ -124,8 +124,7 @@ namespace BelroVel {
 			// Only the top panel is hidden, because the panels below it were already hidden when
 			// the next one was pushed.
 			if( p_PanelStack.Count > 0 ) {
-				MenuPanelBase lBase = p_PanelStack.Peek();
-				lBase.HideNow();
+				p_PanelStack.Peek().HideNow();
 			}
 			p_PanelStack.Clear();
 			
@@ -409,8 +408,7 @@ namespace BelroVel {
 			
 			// Hide, not HideNow, so the top panel animates out while the intro plays.
 			if( p_PanelStack.Count > 0 ) {
-				MenuPanelBase lBase = p_PanelStack.Peek();
-				lBase.Hide();
+				p_PanelStack.Peek().Hide();
 				p_PanelStack.Clear();
 			}
 			
