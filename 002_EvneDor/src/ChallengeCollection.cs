@@ -475,12 +475,12 @@ public class ChallengeCollection
 	/// slots. Every module named is deserialised from disk during this call, so each challenge
 	/// costs 39 module loads plus the empty module.
 	/// </summary>
-	private Challenge SetupChallenge(string name, int timeToComplete, int num, string[] modulesString, ChallengeObjective obj1, ChallengeObjective obj2, ChallengeObjective obj3, ChallengeObjective obj4){
+	private Challenge SetupChallenge(string name, int timeToComplete, int challengeNum, string[] modulesString, ChallengeObjective obj1, ChallengeObjective obj2, ChallengeObjective obj3, ChallengeObjective obj4){
 		// challengeModules and objectives are assigned below. emptyModules is not assigned here,
 		// so the Add call relies on Challenge supplying that list itself.
 		Challenge challenge = new Challenge();
 		// Number of challenge
-		challenge.challengeNum = num;
+		challenge.challengeNum = challengeNum;
 
 		// Update modules list
 		challenge.challengeModules = new List<LevelModule>();
