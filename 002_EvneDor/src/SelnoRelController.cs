@@ -308,10 +308,10 @@ public class SelnoRelController : SingletonMonoBehaviour<SelnoRelController>
 	{
 		if (User.Instance.HasSetting(Keys.localServerTime))
 		{
-			long _milliseconds = 0L;
-			User.Instance.GetSetting(Keys.localServerTime, out _milliseconds);
-			// The stored value is tick count, not milliseconds, despite the local name.
-			return new System.DateTime(_milliseconds);
+			long _ticks = 0L;
+			User.Instance.GetSetting(Keys.localServerTime, out _ticks);
+			// The stored value is tick count, not milliseconds.
+			return new System.DateTime(_ticks);
 		}
 		
 		// With no sync yet, the Unix epoch in local time stands in as an old timestamp.
