@@ -101,14 +101,14 @@ namespace SoldaTo
 
             try
             {
-                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaClass nativeBridge = new AndroidJavaClass("com.brivaro.localnotifications.AndroidNativeBridge");
 
                 // The activity is looked up once, and it is handed to the bridge before the first
                 // call.
                 if (_currentActivity == null)
                 {
-                    _currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                    _currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                     Debug.LogWarning("Attempting to set main activity for AndroidNative Bridge");
                     _currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => { nativeBridge.CallStatic("SetMainActivity", new object[] { _currentActivity }); }));
                 }
