@@ -67,13 +67,13 @@ public class WebViewCrashDetector : SingletonMonoBehaviour<WebViewCrashDetector>
 		
 		Debug.Log("WebViewCrashDetector: LocalTriggerIndex is "+_localTriggerIndex);
 		
-		bool flag = false;
+		bool checkFlag = false;
 		
-		if(SingletonMonoBehaviour<User>.Instance.GetSetting(CHECK_FLAG_KEY, out flag))
+		if(SingletonMonoBehaviour<User>.Instance.GetSetting(CHECK_FLAG_KEY, out checkFlag))
 		{
 			// If the flag is still set at boot, the last session ended before delayedFlagCheck
 			// cleared it.
-			if (flag)
+			if (checkFlag)
 			{
 				Debug.Log("WebViewCrashDetector: Check flag is still set. Crash detected. Hold on to your hats! She's going down!");
 				_whitelistActive = true;
