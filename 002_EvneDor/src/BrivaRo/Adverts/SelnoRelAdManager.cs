@@ -384,13 +384,13 @@ namespace BrivaRo.Adverts
 
 							if ( m_LogMode == LoggingMode.Verbose )
 							{
-								string lArr = string.Empty;
+								string lProviderNames = string.Empty;
 								for( int j = 0; j < lPriorityResponse.Sectors[i]._providers.Length; j++ )
 								{
-									lArr = lArr+lPriorityResponse.Sectors[i]._providers[j]+", ";
+									lProviderNames = lProviderNames+lPriorityResponse.Sectors[i]._providers[j]+", ";
 								}
 								
-								DebugLog("Created sector for: "+lPriorityResponse.Sectors[i].Name+" with providers: \n"+lArr+"\nActive plugin count: "+m_Providers.Count);
+								DebugLog("Created sector for: "+lPriorityResponse.Sectors[i].Name+" with providers: \n"+lProviderNames+"\nActive plugin count: "+m_Providers.Count);
 							}
 						}
 					}
@@ -557,7 +557,7 @@ namespace BrivaRo.Adverts
 
 						// impressionsCooldown is in seconds, at 10,000,000 ticks per second. For
 						// example, 30 s means 300,000,000 ticks.
-						if (lDurationTicks < lSector.metaData.impressionsCooldown * 10000000L)
+						if (lDurationTicks < lSector.metaData.impressionsCooldown * TimeSpan.TicksPerSecond)
 						{
 							return true;
 						}
@@ -610,7 +610,7 @@ namespace BrivaRo.Adverts
 
 						// gracePeriod is in hours, at 36,000,000,000 ticks per hour. For example,
 						// 2 means 72,000,000,000 ticks after the first stored boot tick.
-						if ( lDuration < lSector.metaData.gracePeriod * 36000000000 )
+						if ( lDuration < lSector.metaData.gracePeriod * TimeSpan.TicksPerHour )
 						{
 							return true;
 						}
