@@ -51,12 +51,12 @@ public class StatsObserver : Observer
 	/// <summary>
 	/// Only types seeded in Reset are keys here, so any other type would throw.
 	/// </summary>
-	private static void IncLoo(GameEvent e) 
+	private static void IncrementLoot(GameEvent e) 
 	{
 		int val = p_Loot[e.relevantObstacle];
 		p_Loot[e.relevantObstacle] = val+1;
 	}
-    private static void IncPic(GameEvent e)
+    private static void IncrementPickup(GameEvent e)
     {
         int val = p_Pickup[e.relevantObstacle];
         p_Pickup[e.relevantObstacle] = val + 1;
@@ -153,28 +153,28 @@ public class StatsObserver : Observer
 				}
 				// Each case here matches a key seeded in Reset.
 				case(Obstacle.ObstacleType.Potion):
-					IncPic(e);
+					IncrementPickup(e);
 					break;
 				case(Obstacle.ObstacleType.Speed):
-					IncPic(e);
+					IncrementPickup(e);
 					break;
 				case(Obstacle.ObstacleType.Time):
-					IncPic(e);
+					IncrementPickup(e);
 					break;
 				case(Obstacle.ObstacleType.Life):
-					IncPic(e);
+					IncrementPickup(e);
 					break;
 					case(Obstacle.ObstacleType.Gold):
-					IncLoo(e);
+					IncrementLoot(e);
 					break;
 				case(Obstacle.ObstacleType.HangGold):
-					IncLoo(e);
+					IncrementLoot(e);
 					break;
 				case(Obstacle.ObstacleType.Diamond):
-					IncLoo(e);
+					IncrementLoot(e);
 					break;
 				case(Obstacle.ObstacleType.Ruby):
-					IncLoo(e);
+					IncrementLoot(e);
 					break;
 				default:
 					break;
@@ -202,10 +202,10 @@ public class StatsObserver : Observer
 					Dictionary<string,string> lValues = new Dictionary<string, string>(){{"Result", GameSession.LastSessionWon ? "Win" : "Lose"}};
 					MetricsManager.LogEventWithParameters (MetricKey, lValues, false);
 
-					string MetricKey2 = "RUN_" + levelType + (GameSession.LastSessionWon ? "_WIN" : "_LOSE");
+					string OutcomeMetricKey = "RUN_" + levelType + (GameSession.LastSessionWon ? "_WIN" : "_LOSE");
 					// The session number is reported one-based, so session 0 is sent as MAZE_1.
 					lValues = new Dictionary<string, string>(){{"Result", "MAZE_" + (GameCore.Instance.CurrentSessionNum() + 1)}};
-					MetricsManager.LogEventWithParameters (MetricKey2, lValues, false);
+					MetricsManager.LogEventWithParameters (OutcomeMetricKey, lValues, false);
 					break;
 				}
 				default:
