@@ -17,7 +17,7 @@ public class ScoreObserver : Observer
 	public static void IncreaseScoreWithRemainingTime(float remaining)
 	{
 		// Every second remaining is worth 100 points, so 2.345 s gives 234.
-		ScoreThisRun += Mathf.FloorToInt(remaining*100);
+		ScoreThisRun += Mathf.FloorToInt(remaining*Constants.TIME_BONUS);
 	}
 
 	public static void ResetScore()
@@ -39,23 +39,23 @@ public class ScoreObserver : Observer
 			switch(e.relevantObstacle)
 			{
 			case(Obstacle.ObstacleType.Gold):
-				ScoreThisRun += 500;
+				ScoreThisRun += Constants.GOLD_SCORE;
 				CountGold++;
 				break;
 			case(Obstacle.ObstacleType.HangGold):
-				ScoreThisRun += 1000;
+				ScoreThisRun += Constants.HANGGOLD_SCORE;
 				CountHighGold++;
 				break;
 			case(Obstacle.ObstacleType.Ruby):
-				ScoreThisRun += 1250;
+				ScoreThisRun += Constants.RUBY_SCORE;
 				CountRuby++;
 				break;
 			case(Obstacle.ObstacleType.Diamond):
-				ScoreThisRun += 2500;
+				ScoreThisRun += Constants.DIAMOND_SCORE;
 				CountDiamond++;
 				break;
 			case(Obstacle.ObstacleType.FairyDiamond):
-				ScoreThisRun += 3500;
+				ScoreThisRun += Constants.F_DIAMOND_SCORE;
 				CountFairyDiamond++;
 				break;
 			default:
@@ -63,13 +63,13 @@ public class ScoreObserver : Observer
 			}
 			break;
 		case(GameEvent.GameAction.PassSegment):
-			ScoreThisRun += 50;
+			ScoreThisRun += Constants.SEGMENT_SCORE;
 			// PassSegment adds one to Distance, but a MoveDistance event overwrites it with the
 			// absolute count.
 			Distance++;
 				break;
 		case(GameEvent.GameAction.SaveFamily):
-			ScoreThisRun += 5000;
+			ScoreThisRun += Constants.HERO_BONUS;
 			break;
 		case(GameEvent.GameAction.MoveDistance):
 			Distance = e.count;
