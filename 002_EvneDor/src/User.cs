@@ -135,11 +135,11 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_MoreLives")) {
-				int lInt;
-				GetSetting("Item_MoreLives", out lInt);
+				int lLevel;
+				GetSetting("Item_MoreLives", out lLevel);
 				// Clamp keeps a saved level valid if the store later offers fewer tiers, e.g.
 				// stored 5 with 3 items gives index 2. A negative stored value is not clamped.
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			// Assumes the chosen tier's first reward is a MultiStoreLeaf; any other type makes the
@@ -156,9 +156,9 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_MoreTime")) {
-				int lInt;
-				GetSetting("Item_MoreTime", out lInt);
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				int lLevel;
+				GetSetting("Item_MoreTime", out lLevel);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			return (float)(lGroup.Items[lSelected].Rewards[0] as MultiStoreLeaf).Value;
@@ -173,9 +173,9 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_MoreLight")) {
-				int lInt;
-				GetSetting("Item_MoreLight", out lInt);
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				int lLevel;
+				GetSetting("Item_MoreLight", out lLevel);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			return (float)(lGroup.Items[lSelected].Rewards[0] as MultiStoreLeaf).Value;
@@ -190,9 +190,9 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_InvincibleTime")) {
-				int lInt;
-				GetSetting("Item_InvincibleTime", out lInt);
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				int lLevel;
+				GetSetting("Item_InvincibleTime", out lLevel);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			return (float)(lGroup.Items[lSelected].Rewards[0] as MultiStoreLeaf).Value;
@@ -207,9 +207,9 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_GoldMultiplier")) {
-				int lInt;
-				GetSetting("Item_GoldMultiplier", out lInt);
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				int lLevel;
+				GetSetting("Item_GoldMultiplier", out lLevel);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			return (float)(lGroup.Items[lSelected].Rewards[0] as MultiStoreLeaf).Value;
@@ -218,9 +218,9 @@ public class User : UserBase<User> {
     public bool iceSkates {
         get {
             if(HasSetting("Item_Skates")) {
-				bool lFlag;
-				GetSetting("Item_Skates", out lFlag);
-                return lFlag;
+				bool lOwned;
+				GetSetting("Item_Skates", out lOwned);
+                return lOwned;
 			}
             return false;
         }
@@ -228,9 +228,9 @@ public class User : UserBase<User> {
     public bool timeMagnet {
         get {
 			if(HasSetting("Item_TimeMagnet")) {
-				bool lFlag;
-				GetSetting("Item_TimeMagnet", out lFlag);
-                return lFlag;
+				bool lOwned;
+				GetSetting("Item_TimeMagnet", out lOwned);
+                return lOwned;
 			}
             return false;
 		}
@@ -238,9 +238,9 @@ public class User : UserBase<User> {
     public bool goldMagnet {
         get {
 			if(HasSetting("Item_GoldMagnet")) {
-				bool lFlag;
-				GetSetting("Item_GoldMagnet", out lFlag);
-                return lFlag;
+				bool lOwned;
+				GetSetting("Item_GoldMagnet", out lOwned);
+                return lOwned;
 			}
             return false;
 		}
@@ -248,9 +248,9 @@ public class User : UserBase<User> {
 	public bool superInvincible {
         get {
 			if(HasSetting("Item_SuperInvincible")) {
-				bool lFlag;
-				GetSetting("Item_SuperInvincible", out lFlag);
-                return lFlag;
+				bool lOwned;
+				GetSetting("Item_SuperInvincible", out lOwned);
+                return lOwned;
 			}
             return false;
 		}
@@ -269,9 +269,9 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_ExtraTime")) {
-				int lInt;
-				GetSetting("Item_ExtraTime", out lInt);
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				int lLevel;
+				GetSetting("Item_ExtraTime", out lLevel);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			return (float)(lGroup.Items[lSelected].Rewards[0] as MultiStoreLeaf).Value;
@@ -286,9 +286,9 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_BoostPower")) {
-				int lInt;
-				GetSetting("Item_BoostPower", out lInt);
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				int lLevel;
+				GetSetting("Item_BoostPower", out lLevel);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			return (float)(lGroup.Items[lSelected].Rewards[0] as MultiStoreLeaf).Value;
@@ -303,9 +303,9 @@ public class User : UserBase<User> {
 			
 			int lSelected = 0;
 			if(HasSetting("Item_FairyLight")) {
-				int lInt;
-				GetSetting("Item_FairyLight", out lInt);
-				lSelected = System.Math.Min(lGroup.Items.Length-1, lInt);
+				int lLevel;
+				GetSetting("Item_FairyLight", out lLevel);
+				lSelected = System.Math.Min(lGroup.Items.Length-1, lLevel);
 			}
 			
 			return (float)(lGroup.Items[lSelected].Rewards[0] as MultiStoreLeaf).Value;
@@ -831,8 +831,7 @@ public class User : UserBase<User> {
 			SetSetting(Keys.challengeTracking, 0);
             
 			// An empty JSON object: no maze complete.
-			Dictionary<string, string> lMazed = new Dictionary<string, string>();
-            SetSetting(Keys.mazeTracking, Json.Serialize(lMazed));
+            SetSetting(Keys.mazeTracking, Json.Serialize(new Dictionary<string, string>()));
 		}	
 	#endregion
 }
