@@ -74,18 +74,18 @@ public class IntegerAnimCurve : IComparer<IntegerKeyframe>
     /// </summary>
     public void RemoveKeyAtTime(int time)
     {
-        int num2 = keys.BinarySearch(new IntegerKeyframe()
+        int index = keys.BinarySearch(new IntegerKeyframe()
         {
             time = time,
             value = 0
         }, this);
 
-        if (num2 < 0)
+        if (index < 0)
         {
             return;
         }
 
-        keys.RemoveAt(num2);
+        keys.RemoveAt(index);
     }
 
     /// <summary>
