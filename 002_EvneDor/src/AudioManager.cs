@@ -28,8 +28,8 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
     private void Start()
     {
         // At most eight sounds play at once; a request with no idle source is dropped.
-        soundSources = new AudioSource[8]; 
-        for (int i = 0; i < 8; i++)
+        soundSources = new AudioSource[Constants.MAX_SIMULTANEOUS_SOUNDS]; 
+        for (int i = 0; i < Constants.MAX_SIMULTANEOUS_SOUNDS; i++)
         {
             soundSources[i] = gameObject.AddComponent<AudioSource>();
             soundSources[i].volume = 0.6f;

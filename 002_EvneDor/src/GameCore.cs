@@ -72,7 +72,7 @@ public class GameCore : SingletonMonoBehaviour<GameCore>
 	private int _persistantDistance = 0;
 	
 	[SerializeField]
-	public float startTimePerSession = 60f;
+	public float startTimePerSession = DEFAULT_START_TIME;
 	
 	private float _remainingTime = 0;
 	
