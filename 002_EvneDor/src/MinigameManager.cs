@@ -58,7 +58,7 @@ public class MinigameManager : SingletonMonoBehaviour<MinigameManager>
                     AudioManager.Instance.PlaySound("ScyllaDie");
 
                     //award level remaining time as a bonus for saving the family
-                    int goldForLevel = Mathf.FloorToInt(remainingTime) * 1 + 50;
+                    int goldForLevel = Mathf.FloorToInt(remainingTime) * Constants.TIME_VAL + Constants.HERO_VAL;
                     User.Instance.IncrementGold( goldForLevel );
                     MoonBug.Log("Awarded the player " + goldForLevel + " gold reward.");
 
@@ -74,7 +74,7 @@ public class MinigameManager : SingletonMonoBehaviour<MinigameManager>
                 else
                 {
                     //award level remaining time as a bonus for saving the family
-                    int goldForLevel2 = Mathf.FloorToInt(remainingTime) * 1;
+                    int goldForLevel2 = Mathf.FloorToInt(remainingTime) * Constants.TIME_VAL;
                     User.Instance.IncrementGold( goldForLevel2 );
                     MoonBug.Log("Awarded the player " + goldForLevel2 + " gold reward.");
 
