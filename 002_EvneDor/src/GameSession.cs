@@ -752,7 +752,7 @@ public class GameSession : MonoBehaviour {
 						if (seg.Type == "CAVE7" || seg.Type == "CAVE8")
 							newTerrain = Terrain.Ice;
 						
-						SingletonMonoBehaviour<DecorationsManager>.Instance.AddSideDecoration(newTerrain, sideChance < 0.5f ? true : false, new Vector3(sideChance < 0.5f ? DECORATION_SIDE_POS : -2.4f, 0, zStart - 0.4f), GetNextSpriteLayer());
+						SingletonMonoBehaviour<DecorationsManager>.Instance.AddSideDecoration(newTerrain, sideChance < 0.5f ? true : false, new Vector3(sideChance < 0.5f ? DECORATION_SIDE_POS : -DECORATION_SIDE_POS, 0, zStart - 0.4f), GetNextSpriteLayer());
 					}
 
 					if (SingletonMonoBehaviour<GameCore>.Instance._currentLevelType != GameCore.LevelType.INFINITE_HARD)
@@ -930,7 +930,7 @@ public class GameSession : MonoBehaviour {
                 }
 
                 SingletonMonoBehaviour<DecorationsManager>.Instance.AddSideDecoration(newTerrain, sideChance < 0.5f ? true : false, 
-                    new Vector3(sideChance < 0.5f ? DECORATION_SIDE_POS : -2.4f, 0, zStart - 0.4f), GetNextSpriteLayer()
+                    new Vector3(sideChance < 0.5f ? DECORATION_SIDE_POS : -DECORATION_SIDE_POS, 0, zStart - 0.4f), GetNextSpriteLayer()
                 );
             }
 

@@ -380,20 +380,20 @@ SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupInvincible", fals
 }else if((_hitObstacle.name).Contains("item_GoldFloor")){
 // Gold amounts are the base value times the user's multiplier, rounded down. Example: a Ruby (5)
 // with a 1.5 multiplier gives 7.
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(1f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.GOLD_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 }else if((_hitObstacle.name).Contains("item_Ruby")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(5f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.RUBY_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 }else if((_hitObstacle.name).Contains("item_GoldCeiling")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(2f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.HANG_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 }else if((_hitObstacle.name).Contains("item_Diamond")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(10f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.DIAMOND_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 
 }else if((_hitObstacle.name).Contains("item_FairyDiamond")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(15f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.F_DIAMOND_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 (_hitObstacle.GetComponent<FairyDiamond>()).collected = true;
 }else if((_hitObstacle.name).Contains("item_ExtraLife")){
@@ -461,23 +461,23 @@ SetTransparency(INVINCIBLE_TRANSPARENCY);
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupInvincible", false);
 _shouldNotify = true;
 }else if((_hitObstacle.name).Contains("item_GoldFloor")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(1f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.GOLD_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 _shouldNotify = true;
 }else if((_hitObstacle.name).Contains("item_Ruby")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(5f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.RUBY_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 _shouldNotify = true;
 }else if((_hitObstacle.name).Contains("item_GoldCeiling")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(2f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.HANG_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 _shouldNotify = true;
 }else if((_hitObstacle.name).Contains("item_Diamond")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(10f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.DIAMOND_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 _shouldNotify = true;
 }else if((_hitObstacle.name).Contains("item_FairyDiamond")){
-SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(15f * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
+SingletonMonoBehaviour<GameCore>.Instance.IncrPersistantGold(Mathf.FloorToInt(Constants.F_DIAMOND_VAL * SingletonMonoBehaviour<User>.Instance.itemGoldMultiplier));
 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound("PickupGold", false);
 (_hitObstacle.GetComponent<FairyDiamond>()).collected = true;
 _shouldNotify = true;
